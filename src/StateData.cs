@@ -1,0 +1,6 @@
+public class StateData 
+{
+	public StateData()
+	{
+	}
+}

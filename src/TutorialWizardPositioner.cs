@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TutorialWizardPositioner : MonoBehaviour
+{
+	void Start () {
+	
+	}
+	void Update () {
+	
+	}
+}
