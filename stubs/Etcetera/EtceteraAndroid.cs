@@ -1,0 +1,24 @@
+// Stand-in for the Etcetera Android plugin: the rating dialog records that it was asked (EtceteraAndroidManager
+// gives its answer), the store page records that it was opened, and the gallery is a folder.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class EtceteraAndroid
+{
+	public static List<string> reviewsAsked = new List<string>();
+	public static int reviewPagesOpened;
+
+	public static void askForReviewNow(string title, string message, bool isAmazonAppStore) { reviewsAsked.Add(title); }
+
+	public static void openReviewPageInPlayStore(bool isAmazonAppStore) { reviewPagesOpened++; }
+
+	public static bool saveImageToGallery(string pathToPhoto, string title)
+	{
+		if (!File.Exists(pathToPhoto)) return false;
+		string gallery = Path.Combine(Application.persistentDataPath, "Gallery");
+		Directory.CreateDirectory(gallery);
+		File.Copy(pathToPhoto, Path.Combine(gallery, title + Path.GetExtension(pathToPhoto)), true);
+		return true;
+	}
+}

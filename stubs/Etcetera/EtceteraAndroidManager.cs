@@ -1,0 +1,20 @@
+// Stand-in for the Etcetera Android plugin's event manager: the player's answer to the rating dialog,
+// picked by the host or a test, raises the event the plugin would.
+using System;
+
+public class EtceteraAndroidManager
+{
+	public enum ReviewAnswer { DontAskAgain, RemindMeLater, OpenMarket }
+
+	public static event Action askForReviewDontAskAgainEvent;
+	public static event Action askForReviewRemindMeLaterEvent;
+	public static event Action askForReviewWillOpenMarketEvent;
+
+	public static void AnswerReview(ReviewAnswer answer)
+	{
+		Action handler = answer == ReviewAnswer.DontAskAgain ? askForReviewDontAskAgainEvent
+			: answer == ReviewAnswer.RemindMeLater ? askForReviewRemindMeLaterEvent : askForReviewWillOpenMarketEvent;
+		if (answer == ReviewAnswer.OpenMarket) EtceteraAndroid.reviewPagesOpened++;
+		if (handler != null) handler();
+	}
+}

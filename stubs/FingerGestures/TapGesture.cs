@@ -1,0 +1,4 @@
+// Stand-in for FingerGestures' TapGesture: a tap.
+public class TapGesture : Gesture
+{
+}

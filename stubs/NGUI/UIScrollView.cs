@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIScrollView: only marks a draggable area.
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+}
