@@ -1,0 +1,255 @@
+// Stand-in for Unity's physics: rigidbodies falling under gravity, axis-aligned box colliders, contact messages and raycasts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		static int _nextId;
+		internal readonly int _id = _nextId++;
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public PhysicMaterial material { get; set; }
+		public PhysicMaterial sharedMaterial { get; set; }
+		public Rigidbody attachedRigidbody
+		{
+			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.GetComponent<Rigidbody>(); if (rb) return rb; } return null; }
+		}
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+		public override Bounds bounds { get { return Physics.BoxBounds(transform, center, size); } }
+	}
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+	public class Rigidbody : Component
+	{
+		internal Vector3 _force, _stepVelocity;
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public bool useGravity { get; set; } = true;
+		public bool isKinematic { get; set; }
+		public RigidbodyConstraints constraints { get; set; }
+		public CollisionDetectionMode collisionDetectionMode { get; set; }
+		public RigidbodyInterpolation interpolation { get; set; }
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (mode == ForceMode.Force) _force += force;
+			else if (mode == ForceMode.Acceleration) _force += force * mass;
+			else velocity += mode == ForceMode.Impulse ? force / mass : force;
+		}
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+		public void MovePosition(Vector3 position) { transform.position = position; }
+	}
+
+	public class Collision
+	{
+		public Collider collider { get; internal set; }
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Vector3 relativeVelocity { get; internal set; }
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction { get; set; }
+		public float staticFriction { get; set; }
+		public float bounciness { get; set; }
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider { get; internal set; }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public float distance { get; internal set; }
+	}
+
+	public struct LayerMask
+	{
+		static readonly List<string> _names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+		// Layer names the project uses get the next free user layer (8 and up) the first time they are named.
+		public static int NameToLayer(string layerName)
+		{
+			int i = _names.IndexOf(layerName);
+			if (i < 0 && !string.IsNullOrEmpty(layerName) && _names.Count < 32) { _names.Add(layerName); i = _names.Count - 1; }
+			return i;
+		}
+		public static string LayerToName(int layer) { return layer >= 0 && layer < _names.Count ? _names[layer] : ""; }
+	}
+
+	public class Physics
+	{
+		public const int DefaultRaycastLayers = ~4;
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static int solverIterationCount { get; set; } = 6;
+		static HashSet<(Collider, Collider)> _contacts = new HashSet<(Collider, Collider)>();
+		const float Skin = 1e-3f;
+
+		internal static void Reset() { gravity = new Vector3(0f, -9.81f, 0f); _contacts.Clear(); }
+
+		internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
+		{
+			Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 p = t.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1)));
+				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+			}
+			Bounds b = new Bounds();
+			b.SetMinMax(min, max);
+			return b;
+		}
+
+		static List<Collider> ActiveColliders()
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (GameObject go in Engine.Objects)
+				if (go.activeInHierarchy) foreach (Component c in go._components) if (c is Collider col && !col._destroyed && col.enabled) list.Add(col);
+			return list;
+		}
+
+		static float Overlap(Bounds a, Bounds b, int axis)
+		{
+			float[] amin = { a.min.x, a.min.y, a.min.z }, amax = { a.max.x, a.max.y, a.max.z }, bmin = { b.min.x, b.min.y, b.min.z }, bmax = { b.max.x, b.max.y, b.max.z };
+			return Math.Min(amax[axis], bmax[axis]) - Math.Max(amin[axis], bmin[axis]);
+		}
+
+		internal static void Step(float dt)
+		{
+			List<Collider> colliders = ActiveColliders();
+			Dictionary<Collider, Rigidbody> body = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+			Dictionary<Collider, Bounds> bounds = colliders.ToDictionary(c => c, c => c.bounds);
+			foreach (Rigidbody rb in body.Values.Where(r => r != null).Distinct().ToArray())
+			{
+				rb._stepVelocity = rb.velocity;
+				if (rb.isKinematic) continue;
+				Vector3 v = rb.velocity + ((rb.useGravity ? gravity : Vector3.zero) + rb._force / rb.mass) * dt;
+				rb._force = Vector3.zero;
+				v *= Math.Max(0f, 1f - rb.drag * dt);
+				float[] vel = { v.x, v.y, v.z };
+				Collider[] own = colliders.Where(c => body[c] == rb && !c.isTrigger).ToArray();
+				for (int axis = 0; axis < 3; axis++)
+				{
+					if ((((int)rb.constraints) & (2 << axis)) != 0) vel[axis] = 0f;
+					if (vel[axis] == 0f) continue;
+					Vector3 delta = new Vector3(axis == 0 ? vel[0] * dt : 0f, axis == 1 ? vel[1] * dt : 0f, axis == 2 ? vel[2] * dt : 0f);
+					rb.transform.position += delta;
+					foreach (Collider c in own) bounds[c] = c.bounds;
+					float push = 0f;
+					foreach (Collider mine in own)
+						foreach (Collider other in colliders)
+						{
+							if (body[other] == rb || other.isTrigger) continue;
+							Bounds a = bounds[mine], b = bounds[other];
+							if (Overlap(a, b, 0) <= Skin || Overlap(a, b, 1) <= Skin || Overlap(a, b, 2) <= Skin) continue;
+							push = Math.Max(push, Overlap(a, b, axis));
+						}
+					if (push > 0f)
+					{
+						float back = Math.Min(push, Math.Abs(vel[axis] * dt)) * Math.Sign(vel[axis]);
+						rb.transform.position -= new Vector3(axis == 0 ? back : 0f, axis == 1 ? back : 0f, axis == 2 ? back : 0f);
+						foreach (Collider c in own) bounds[c] = c.bounds;
+						vel[axis] = 0f;
+					}
+				}
+				rb.velocity = new Vector3(vel[0], vel[1], vel[2]);
+			}
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					Rigidbody ra = body[a], rbb = body[b];
+					if (ra == rbb) continue;
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (trigger ? ra == null && rbb == null : (ra == null || ra.isKinematic) && (rbb == null || rbb.isKinematic)) continue;
+					Bounds ba = bounds[a], bb = bounds[b];
+					if (Overlap(ba, bb, 0) < -Skin || Overlap(ba, bb, 1) < -Skin || Overlap(ba, bb, 2) < -Skin) continue;
+					now.Add(a._id < b._id ? (a, b) : (b, a));
+				}
+			foreach (var pair in now) if (!_contacts.Contains(pair)) Contact(pair.Item1, pair.Item2, "Enter");
+			foreach (var pair in _contacts) if (!now.Contains(pair) && pair.Item1 && pair.Item2) Contact(pair.Item1, pair.Item2, "Exit");
+			_contacts = now;
+		}
+
+		static void Contact(Collider a, Collider b, string phase)
+		{
+			bool trigger = a.isTrigger || b.isTrigger;
+			Send(a, b, trigger, phase);
+			Send(b, a, trigger, phase);
+		}
+
+		static void Send(Collider self, Collider other, bool trigger, string phase)
+		{
+			object arg = other;
+			if (!trigger)
+			{
+				Rigidbody r1 = self.attachedRigidbody, r2 = other.attachedRigidbody;
+				arg = new Collision { collider = other, relativeVelocity = (r2 ? r2._stepVelocity : Vector3.zero) - (r1 ? r1._stepVelocity : Vector3.zero) };
+			}
+			string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+			self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			Rigidbody rb = self.attachedRigidbody;
+			if (rb && rb.gameObject != self.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			direction = direction.normalized;
+			float best = distance;
+			float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
+			foreach (Collider c in ActiveColliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				Bounds b = c.bounds;
+				float[] min = { b.min.x, b.min.y, b.min.z }, max = { b.max.x, b.max.y, b.max.z };
+				float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+				int hitAxis = -1;
+				for (int i = 0; i < 3; i++)
+				{
+					if (Math.Abs(d[i]) < 1e-9f) { if (o[i] < min[i] || o[i] > max[i]) tmin = float.PositiveInfinity; continue; }
+					float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+					if (Math.Min(t1, t2) > tmin) { tmin = Math.Min(t1, t2); hitAxis = i; }
+					tmax = Math.Min(tmax, Math.Max(t1, t2));
+				}
+				if (hitAxis < 0 || tmin < 0f || tmin > tmax || tmin > best) continue;
+				best = tmin;
+				float[] n = new float[3];
+				n[hitAxis] = -Math.Sign(d[hitAxis]);
+				hitInfo = new RaycastHit { collider = c, point = origin + direction * tmin, normal = new Vector3(n[0], n[1], n[2]), distance = tmin };
+			}
+			return hitInfo.collider != null;
+		}
+	}
+}
