@@ -34,12 +34,32 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = go;
 			go._components.Add(c);
+			InitSerialized(c);
 			if (c is MonoBehaviour mb)
 			{
 				Behaviours.Add(mb);
 				if (awaken && Loading == 0 && go.activeInHierarchy) Wake(mb);
 			}
 			return c;
+		}
+
+		// As Unity's serializer does: serialized strings, arrays, lists and [Serializable] classes of the game's scripts are never null.
+		static void InitSerialized(object o, int depth = 0)
+		{
+			for (Type t = o.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.GetValue(o) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (IsSerializableClass(ft) && depth < 7) { object v = Activator.CreateInstance(ft); InitSerialized(v, depth + 1); f.SetValue(o, v); }
+				}
+		}
+		static bool IsSerializableClass(Type type)
+		{
+			return type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false) && (type.Namespace == null || !type.Namespace.StartsWith("System")) && type.GetConstructor(Type.EmptyTypes) != null;
 		}
 
 		static void Wake(MonoBehaviour mb)
@@ -363,7 +383,7 @@ namespace UnityEngine
 				result = copy;
 				return true;
 			}
-			if (type.IsDefined(typeof(SerializableAttribute), false) && (type.Namespace == null || !type.Namespace.StartsWith("System")) && type.GetConstructor(Type.EmptyTypes) != null)
+			if (IsSerializableClass(type))
 			{
 				result = Activator.CreateInstance(type);
 				CopyFields(v, result, map);

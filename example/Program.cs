@@ -1,0 +1,34 @@
+// The host's part: loads the first scene, runs frames and turns typed lines into the input the player would give.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+Host.Boot("Preloader");
+Host.Run(1f);
+string line;
+while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+{
+	string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+	if (w.Length == 0) continue;
+	string arg = w.Length > 1 ? w[1].Trim() : "";
+	try
+	{
+		switch (w[0])
+		{
+			case "click": Host.Click(arg); break;
+			case "press": Host.Press(arg.Substring(0, arg.LastIndexOf(' ')), arg.EndsWith("down")); break;
+			case "key": Host.KeyDown(Key(arg)); Host.Frame(); Host.KeyUp(Key(arg)); break;
+			case "keydown": Host.KeyDown(Key(arg)); break;
+			case "keyup": Host.KeyUp(Key(arg)); break;
+			case "axis": Host.SetAxis(arg.Split(' ')[0], float.Parse(arg.Split(' ')[1], CultureInfo.InvariantCulture)); break;
+			case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "look": Console.Write(Host.Tree()); break;
+			case "quit": return;
+			default: Console.WriteLine("? click <path> | press <path> down|up | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | look | quit"); break;
+		}
+	}
+	catch (Exception e) when (!(e is OutOfMemoryException)) { Console.WriteLine(e.Message); }
+	Host.Run(0.1f);
+}
+
+static KeyCode Key(string name) { return Enum.Parse<KeyCode>(name, true); }
