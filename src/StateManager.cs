@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class StateManager : Singleton<StateManager>
 {
+	public const string START = "START";
+	public const string MAIN = "MAIN";
+	public const string INTRO = "INTRO";
+	public const string GAME = "GAME";
+
 	private StateMachine _stateMachine;
 	private string _state;
 		
