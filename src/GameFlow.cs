@@ -1,0 +1,112 @@
+using UnityEngine;
+
+/// <summary>
+/// The Game scene's root: registers the state controllers and the game's general vars, runs the
+/// startup commands in order through a command queue, then starts the state manager in MAIN.
+/// Feature code adds its controllers, commands and wiring in the marked regions.
+/// </summary>
+public class GameFlow : StateManagerFlowController
+{
+	private CommandQueue _commandQueue;
+
+	protected override void _Init()
+	{
+		base._Init();
+
+		_RegisterVars();
+
+	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+
+	#endregion
+	}
+
+	void Start()
+	{
+		// Commands that fail are reported; the rest still run.
+		_commandQueue = new CommandQueue(false, _HandleCommandsDone, _HandleCommandFailed);
+
+	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
+		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+	#endregion
+
+		_commandQueue.Start();
+	}
+
+	/// <summary>
+	/// Pauses a running round (the pause button; true when the pause comes from the system).
+	/// </summary>
+	public void pause(bool fromSystem)
+	{
+		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.PAUSE));
+
+	#region Pause wiring
+
+	#endregion
+	}
+
+	private void _HandleCommandsDone(object result)
+	{
+	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
+
+	#endregion
+
+		Singleton<StateManager>.Instance.Init();
+		Singleton<StateManager>.Instance.state = StateManager.MAIN;
+	}
+
+	private void _HandleCommandFailed(object result)
+	{
+		Debug.LogWarning("GameFlow: a startup command failed: " + result);
+	}
+
+	/// <summary>
+	/// The vars the game reads that no feature manager owns, with their starting values; the saved
+	/// ones come back at the next start.
+	/// </summary>
+	private void _RegisterVars()
+	{
+		VarManager vars = Singleton<VarManager>.Instance;
+
+		// Settings and progress kept between runs
+		vars.RegisterVar<bool>(new VarData<bool>("HIGH_QUALITY", true));
+		vars.RegisterVar<int>(new VarData<int>("Coins", 0));
+		vars.RegisterVar<int>(new VarData<int>("CoinsSpent", 0));
+		vars.RegisterVar<float>(new VarData<float>("TimePlayed_Total", 0f));
+		vars.RegisterVar<float>(new VarData<float>("Score_MaxOverall", 0f));
+
+		foreach (string varName in new string[] { "HIGH_QUALITY", "Coins", "CoinsSpent", "TimePlayed_Total", "Score_MaxOverall" })
+		{
+			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
+		}
+
+		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("HIGH_QUALITY");
+		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("Coins");
+
+		// The round
+		vars.RegisterVar<float>(new VarData<float>("Height", 0f));
+		vars.RegisterVar<int>(new VarData<int>("TowerLevel", 0));
+		vars.RegisterVar<int>(new VarData<int>("Health", Singleton<SettingsManager>.Instance.startHealth));
+		vars.RegisterVar<int>(new VarData<int>("MaxHealth", Singleton<SettingsManager>.Instance.startHealth));
+		vars.RegisterVar<int>(new VarData<int>("Mana", Singleton<SettingsManager>.Instance.startMana));
+		vars.RegisterVar<int>(new VarData<int>("MaxMana", Singleton<SettingsManager>.Instance.startMana));
+		vars.RegisterVar<bool>(new VarData<bool>("PHYSICS_PAUSED", false));
+		vars.RegisterVar<float>(new VarData<float>("FLOATING_SPEED", 0f));
+		vars.RegisterVar<float>(new VarData<float>("WindForce", 0f));
+		vars.RegisterVar<float>(new VarData<float>("DropSpeedSpeedUp", 0f));
+		vars.RegisterVar<int>(new VarData<int>("RotationAllowed", 1));
+		vars.RegisterVar<int>(new VarData<int>("EnemyBaseLevel", 0));
+		vars.RegisterVar<float>(new VarData<float>("TimePlayed", 0f));
+		vars.RegisterVar<float>(new VarData<float>("Score_MaxInGame", 0f));
+		vars.RegisterVar<float>(new VarData<float>("Score_NewMaxOverall", 0f));
+		vars.RegisterVar<int>(new VarData<int>("CoinsEarned", 0));
+		vars.RegisterVar<int>(new VarData<int>("CoinsEarnedInCheckpoins", 0));
+		vars.RegisterVar<int>(new VarData<int>("ManaUsed", 0));
+		vars.RegisterVar<int>(new VarData<int>("ZapperUsed", 0));
+		vars.RegisterVar<int>(new VarData<int>("UndoUsed", 0));
+		vars.RegisterVar<int>(new VarData<int>("IceBricksTurnedGold", 0));
+
+	#region Vars of other features that have no manager of their own
+
+	#endregion
+	}
+}
