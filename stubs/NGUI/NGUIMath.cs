@@ -12,9 +12,9 @@ public static class NGUIMath
 			for (int i = 0; i < 4; i++) {
 				Vector3 corner = new Vector3((i % 2 == 0 ? -0.5f : 0.5f) * w.width, (i < 2 ? -0.5f : 0.5f) * w.height, 0f);
 				Vector3 p = relativeTo.InverseTransformPoint(w.transform.TransformPoint(corner));
-				min = any ? Vector3.Min(min, p) : p;
-				max = any ? Vector3.Max(max, p) : p;
-				any = true;
+				if (!any) { min = p; max = p; any = true; }
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
 			}
 		}
 		return new Bounds((min + max) * 0.5f, max - min);
