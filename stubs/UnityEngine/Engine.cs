@@ -139,6 +139,7 @@ namespace UnityEngine
 				if (m.Invoke(mb, args) is IEnumerator routine && m.ReturnType == typeof(IEnumerator)) StartCoroutine(mb, routine);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			catch (ArgumentException e) { Debug.LogError(mb.GetType().Name + "." + name + ": " + e.Message); }
 			return true;
 		}
 
@@ -196,8 +197,9 @@ namespace UnityEngine
 				op.isDone = true;
 			}
 			if (PendingLevel != null) { string level = PendingLevel; PendingLevel = null; LoadLevel(level); }
-			foreach (var d in _destroyQueue.ToArray())
-				if (d.Value <= Time.time) { _destroyQueue.Remove(d); DestroyNow(d.Key); }
+			var due = _destroyQueue.Where(d => d.Value <= Time.time).ToArray();
+			_destroyQueue.RemoveAll(d => d.Value <= Time.time);
+			foreach (var d in due) DestroyNow(d.Key);
 			Input.EndFrame();
 		}
 
@@ -287,14 +289,14 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				if (go.activeInHierarchy) Sleep(go);
-				DestroyTree(go);
 				if (go.transform._parent != null) go.transform._parent._children.Remove(go.transform);
+				DestroyTree(go);
 			}
 			else if (obj is Component c && !(c is Transform))
 			{
 				if (c is MonoBehaviour mb && mb._onEnableCalled) { mb._onEnableCalled = false; Call(mb, "OnDisable"); }
-				DestroyComponent(c);
 				c.gameObject._components.Remove(c);
+				DestroyComponent(c);
 			}
 			else obj._destroyed = true;
 		}
@@ -303,8 +305,8 @@ namespace UnityEngine
 		{
 			foreach (Transform child in go.transform) DestroyTree(child.gameObject);
 			foreach (Component c in go._components.ToArray()) DestroyComponent(c);
-			go._destroyed = true;
 			Objects.Remove(go);
+			go._destroyed = true;
 		}
 
 		static void DestroyComponent(Component c)
