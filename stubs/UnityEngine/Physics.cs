@@ -135,18 +135,20 @@ namespace UnityEngine
 			return list;
 		}
 
+		// How far two boxes overlap along an axis (negative: the gap between them).
 		static float Overlap(Bounds a, Bounds b, int axis)
 		{
-			float[] amin = { a.min.x, a.min.y, a.min.z }, amax = { a.max.x, a.max.y, a.max.z }, bmin = { b.min.x, b.min.y, b.min.z }, bmax = { b.max.x, b.max.y, b.max.z };
-			return Math.Min(amax[axis], bmax[axis]) - Math.Max(amin[axis], bmin[axis]);
+			Vector3 d = a.center - b.center, e = a.extents + b.extents;
+			return axis == 0 ? e.x - Math.Abs(d.x) : axis == 1 ? e.y - Math.Abs(d.y) : e.z - Math.Abs(d.z);
 		}
 
 		internal static void Step(float dt)
 		{
-			List<Collider> colliders = ActiveColliders();
-			Dictionary<Collider, Rigidbody> body = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
-			Dictionary<Collider, Bounds> bounds = colliders.ToDictionary(c => c, c => c.bounds);
-			foreach (Rigidbody rb in body.Values.Where(r => r != null).Distinct().ToArray())
+			Collider[] cols = ActiveColliders().ToArray();
+			int n = cols.Length;
+			Rigidbody[] body = cols.Select(c => c.attachedRigidbody).ToArray();
+			Bounds[] bounds = cols.Select(c => c.bounds).ToArray();
+			foreach (Rigidbody rb in body.Where(r => !ReferenceEquals(r, null)).Distinct().ToArray())
 			{
 				rb._stepVelocity = rb.velocity;
 				if (rb.isKinematic) continue;
@@ -154,45 +156,45 @@ namespace UnityEngine
 				rb._force = Vector3.zero;
 				v *= Math.Max(0f, 1f - rb.drag * dt);
 				float[] vel = { v.x, v.y, v.z };
-				Collider[] own = colliders.Where(c => body[c] == rb && !c.isTrigger).ToArray();
+				int[] own = Enumerable.Range(0, n).Where(i => ReferenceEquals(body[i], rb) && !cols[i].isTrigger).ToArray();
 				for (int axis = 0; axis < 3; axis++)
 				{
 					if ((((int)rb.constraints) & (2 << axis)) != 0) vel[axis] = 0f;
 					if (vel[axis] == 0f) continue;
 					Vector3 delta = new Vector3(axis == 0 ? vel[0] * dt : 0f, axis == 1 ? vel[1] * dt : 0f, axis == 2 ? vel[2] * dt : 0f);
 					rb.transform.position += delta;
-					foreach (Collider c in own) bounds[c] = c.bounds;
 					float push = 0f;
-					foreach (Collider mine in own)
-						foreach (Collider other in colliders)
+					foreach (int i in own)
+					{
+						bounds[i] = cols[i].bounds;
+						for (int j = 0; j < n; j++)
 						{
-							if (body[other] == rb || other.isTrigger) continue;
-							Bounds a = bounds[mine], b = bounds[other];
+							if (ReferenceEquals(body[j], rb) || cols[j].isTrigger) continue;
+							Bounds a = bounds[i], b = bounds[j];
 							if (Overlap(a, b, 0) <= Skin || Overlap(a, b, 1) <= Skin || Overlap(a, b, 2) <= Skin) continue;
 							push = Math.Max(push, Overlap(a, b, axis));
 						}
+					}
 					if (push > 0f)
 					{
 						float back = Math.Min(push, Math.Abs(vel[axis] * dt)) * Math.Sign(vel[axis]);
 						rb.transform.position -= new Vector3(axis == 0 ? back : 0f, axis == 1 ? back : 0f, axis == 2 ? back : 0f);
-						foreach (Collider c in own) bounds[c] = c.bounds;
+						foreach (int i in own) bounds[i] = cols[i].bounds;
 						vel[axis] = 0f;
 					}
 				}
 				rb.velocity = new Vector3(vel[0], vel[1], vel[2]);
 			}
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
+			for (int i = 0; i < n; i++)
+				for (int j = i + 1; j < n; j++)
 				{
-					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = body[a], rbb = body[b];
-					if (ra == rbb) continue;
-					bool trigger = a.isTrigger || b.isTrigger;
+					Rigidbody ra = body[i], rbb = body[j];
+					if (ReferenceEquals(ra, rbb)) continue;
+					bool trigger = cols[i].isTrigger || cols[j].isTrigger;
 					if (trigger ? ra == null && rbb == null : (ra == null || ra.isKinematic) && (rbb == null || rbb.isKinematic)) continue;
-					Bounds ba = bounds[a], bb = bounds[b];
-					if (Overlap(ba, bb, 0) < -Skin || Overlap(ba, bb, 1) < -Skin || Overlap(ba, bb, 2) < -Skin) continue;
-					now.Add(a._id < b._id ? (a, b) : (b, a));
+					if (Overlap(bounds[i], bounds[j], 0) < -Skin || Overlap(bounds[i], bounds[j], 1) < -Skin || Overlap(bounds[i], bounds[j], 2) < -Skin) continue;
+					now.Add(cols[i]._id < cols[j]._id ? (cols[i], cols[j]) : (cols[j], cols[i]));
 				}
 			foreach (var pair in now) if (!_contacts.Contains(pair)) Contact(pair.Item1, pair.Item2, "Enter");
 			foreach (var pair in _contacts) if (!now.Contains(pair) && pair.Item1 && pair.Item2) Contact(pair.Item1, pair.Item2, "Exit");
