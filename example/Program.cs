@@ -17,14 +17,17 @@ while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			case "click": Host.Click(arg); break;
 			case "press": Host.Press(arg.Substring(0, arg.LastIndexOf(' ')), arg.EndsWith("down")); break;
+			case "tap": Host.Tap(arg); break;
+			case "swipe": Host.Swipe(Enum.Parse<FingerGestures.SwipeDirection>(arg, true)); break;
 			case "key": Host.KeyDown(Key(arg)); Host.Frame(); Host.KeyUp(Key(arg)); break;
 			case "keydown": Host.KeyDown(Key(arg)); break;
 			case "keyup": Host.KeyUp(Key(arg)); break;
 			case "axis": Host.SetAxis(arg.Split(' ')[0], float.Parse(arg.Split(' ')[1], CultureInfo.InvariantCulture)); break;
 			case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
-			case "look": Console.Write(Host.Tree()); break;
+			case "look": Console.Write(Host.Look()); break;
+			case "tree": Console.Write(Host.Tree()); break;
 			case "quit": return;
-			default: Console.WriteLine("? click <path> | press <path> down|up | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | look | quit"); break;
+			default: Console.WriteLine("? click <path> | press <path> down|up | tap <path> | swipe left|right | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | look | tree | quit"); break;
 		}
 	}
 	catch (Exception e) when (!(e is OutOfMemoryException)) { Console.WriteLine(e.Message); }

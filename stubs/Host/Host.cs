@@ -48,6 +48,10 @@ namespace UnityEngine
 		}
 		public static void Press(string path, bool pressed) { Get(path).SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver); }
 
+		// A recognised tap on the object (its OnTap message and the gesture event), and a swipe.
+		public static void Tap(string path) { FingerGestures.FireEvent(new TapGesture { Selection = Get(path) }); }
+		public static void Swipe(FingerGestures.SwipeDirection direction) { FingerGestures.FireEvent(new SwipeGesture { Direction = direction }); }
+
 		public static void KeyDown(KeyCode key) { Input.Press(key, true); }
 		public static void KeyUp(KeyCode key) { Input.Press(key, false); }
 		public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
@@ -57,6 +61,19 @@ namespace UnityEngine
 			return GameObject.Find(path) ?? throw new InvalidOperationException("No active object '" + path + "'");
 		}
 		public static string PathOf(GameObject go) { return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name; }
+
+		// What the screen shows: each active object with a visible text, one "path: text" a line.
+		public static string Look()
+		{
+			StringBuilder screen = new StringBuilder();
+			foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy).ToArray())
+				foreach (MonoBehaviour text in go.GetComponents<MonoBehaviour>())
+				{
+					string shown = text is UILabel label && label.alpha > 0f ? label.text : text is tk2dTextMesh mesh ? mesh.text : null;
+					if (text.enabled && !string.IsNullOrEmpty(shown)) screen.Append(PathOf(go)).Append(": ").Append(shown.Replace("\n", " / ")).Append('\n');
+				}
+			return screen.ToString();
+		}
 
 		// The active objects, one path a line.
 		public static string Tree() { return string.Concat(Engine.Objects.Where(g => g.activeInHierarchy).Select(g => PathOf(g) + "\n")); }
