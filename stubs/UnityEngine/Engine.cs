@@ -178,11 +178,14 @@ namespace UnityEngine
 			Input.BeginFrame();
 			foreach (MonoBehaviour mb in Behaviours.ToArray()) EnsureStarted(mb);
 			Time._fixedAccumulator += Time.deltaTime;
+			Time._inFixedUpdate = false;
 			while (Time._fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0f)
 			{
 				Time._fixedAccumulator -= Time.fixedDeltaTime;
+				Time._inFixedUpdate = true;
 				CallAll("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
+				Time._inFixedUpdate = false;
 			}
 			CallAll("Update");
 			RunInvokes();

@@ -35,6 +35,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		internal Vector3 _force, _stepVelocity;
+		internal bool _grounded;
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
@@ -156,6 +157,15 @@ namespace UnityEngine
 				rb._force = Vector3.zero;
 				v *= Math.Max(0f, 1f - rb.drag * dt);
 				float[] vel = { v.x, v.y, v.z };
+				if (rb._grounded)
+				{
+					// Friction of what it rests on slows its sliding.
+					PhysicMaterial m = rb.GetComponent<Collider>()?.material;
+					float slow = (m != null ? m.dynamicFriction : 0.6f) * gravity.magnitude * dt;
+					vel[0] = Math.Abs(vel[0]) <= slow ? 0f : vel[0] - Math.Sign(vel[0]) * slow;
+					vel[2] = Math.Abs(vel[2]) <= slow ? 0f : vel[2] - Math.Sign(vel[2]) * slow;
+				}
+				rb._grounded = false;
 				int[] own = Enumerable.Range(0, n).Where(i => ReferenceEquals(body[i], rb) && !cols[i].isTrigger).ToArray();
 				for (int axis = 0; axis < 3; axis++)
 				{
@@ -180,6 +190,7 @@ namespace UnityEngine
 						float back = Math.Min(push, Math.Abs(vel[axis] * dt)) * Math.Sign(vel[axis]);
 						rb.transform.position -= new Vector3(axis == 0 ? back : 0f, axis == 1 ? back : 0f, axis == 2 ? back : 0f);
 						foreach (int i in own) bounds[i] = cols[i].bounds;
+						rb._grounded |= axis == 1 && vel[1] < 0f;
 						vel[axis] = 0f;
 					}
 				}

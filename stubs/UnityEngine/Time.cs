@@ -9,7 +9,9 @@ namespace UnityEngine
 		internal static float _fixedAccumulator;
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float deltaTime { get; private set; }
+		static float _deltaTime;
+		internal static bool _inFixedUpdate;
+		public static float deltaTime { get { return _inFixedUpdate ? fixedDeltaTime : _deltaTime; } private set { _deltaTime = value; } }
 		public static float unscaledDeltaTime { get { return FrameStep; } }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
