@@ -1,0 +1,7 @@
+/// <summary>
+/// How a conditional parser compares a value.
+/// </summary>
+public enum ComparisonType
+{
+	EQUAL
+}

@@ -1,0 +1,5 @@
+// Stand-in for the AdMob plugin's banner sizes.
+public enum AdMobBanner
+{
+	SmartBanner
+}

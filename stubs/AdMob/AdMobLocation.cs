@@ -1,0 +1,5 @@
+// Stand-in for the AdMob plugin's banner positions.
+public enum AdMobLocation
+{
+	BottomCenter
+}

@@ -1,0 +1,93 @@
+// Stand-in for the Android in-app billing plugin that InAppBillingIAPManager is written against:
+// lists every asked product with a price, answers every purchase unpaid and restores nothing. Only a
+// test's own call to AnswerNextPurchasePaid makes the next purchase answer paid. Answers come a
+// frame later, as the store's would.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InAppBilling : MonoBehaviour
+{
+	public const string PRICE = "$1.99";
+
+	public static event Action billingSupportedEvent;
+	public static event Action<string> billingNotSupportedEvent;
+	public static event Action<List<InAppBillingProduct>> queryInventorySucceededEvent;
+	public static event Action<string> queryInventoryFailedEvent;
+	public static event Action<string> purchaseSucceededEvent;
+	public static event Action<string, string> purchaseFailedEvent;
+	public static event Action<List<string>> restoreSucceededEvent;
+
+	private static InAppBilling _instance;
+	private static bool _nextPurchasePaid;
+	private List<Action> _pending = new List<Action>();
+
+	/// <summary>
+	/// Test hook: the next purchase answers paid. Nothing in the game calls this.
+	/// </summary>
+	public static void AnswerNextPurchasePaid()
+	{
+		_nextPurchasePaid = true;
+	}
+
+	public static void init(string publicKey)
+	{
+		Debug.Log("InAppBilling: init");
+		_Later(() => { if(billingSupportedEvent != null) billingSupportedEvent(); });
+	}
+
+	public static void queryInventory(string[] skus)
+	{
+		List<InAppBillingProduct> products = new List<InAppBillingProduct>();
+		foreach(string sku in skus)
+		{
+			products.Add(new InAppBillingProduct(sku, PRICE));
+		}
+		_Later(() => { if(queryInventorySucceededEvent != null) queryInventorySucceededEvent(products); });
+	}
+
+	public static void purchaseProduct(string sku)
+	{
+		bool paid = _nextPurchasePaid;
+		_nextPurchasePaid = false;
+		Debug.Log("InAppBilling: purchaseProduct " + sku + (paid ? " answered paid" : " answered unpaid"));
+		_Later(() =>
+		{
+			if(paid)
+			{
+				if(purchaseSucceededEvent != null) purchaseSucceededEvent(sku);
+			}
+			else if(purchaseFailedEvent != null)
+			{
+				purchaseFailedEvent(sku, "User cancelled");
+			}
+		});
+	}
+
+	public static void restoreTransactions()
+	{
+		Debug.Log("InAppBilling: restoreTransactions (nothing owned)");
+		_Later(() => { if(restoreSucceededEvent != null) restoreSucceededEvent(new List<string>()); });
+	}
+
+	private static void _Later(Action callback)
+	{
+		if(_instance == null)
+		{
+			GameObject go = new GameObject("InAppBilling");
+			DontDestroyOnLoad(go);
+			_instance = go.AddComponent<InAppBilling>();
+		}
+		_instance._pending.Add(callback);
+	}
+
+	private void Update()
+	{
+		Action[] pending = _pending.ToArray();
+		_pending.Clear();
+		foreach(Action callback in pending)
+		{
+			callback();
+		}
+	}
+}
