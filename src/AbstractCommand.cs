@@ -46,6 +46,14 @@ public abstract class AbstractCommand : ICommand
 
 	protected void _CommandDone(string result)
 	{
+		_CommandDone(result, result);
+	}
+
+	/// <summary>
+	/// Ends the command; the success or fail callback gets data (for example what a service answered).
+	/// </summary>
+	protected void _CommandDone(string result, object data)
+	{
 		if (_done)
 		{
 			return;
@@ -57,7 +65,7 @@ public abstract class AbstractCommand : ICommand
 
 		if (callback != null)
 		{
-			callback(result);
+			callback(data);
 		}
 
 		if (_onDone != null)
