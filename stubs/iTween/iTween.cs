@@ -60,6 +60,8 @@ public class iTween : MonoBehaviour
 		if (a.Contains("islocal")) tween._local = (bool)a["islocal"];
 		if (a.Contains("ignoretimescale")) tween._realTime = (bool)a["ignoretimescale"];
 		tween._lastRealTime = Time.realtimeSinceStartup;
+		// A "from" tween jumps to the given values at once and eases back from there.
+		if (method == "from") tween._Targets();
 	}
 
 	private static object _Enum(Type type, object value)
@@ -90,7 +92,7 @@ public class iTween : MonoBehaviour
 		_Send("oncomplete", null);
 	}
 
-	// Takes the start and end values when the delay is over, and ends running tweens of the same kind.
+	// Ends running tweens of the same kind and takes the start and end values when the delay is over.
 	private void _Start()
 	{
 		_started = true;
@@ -99,6 +101,12 @@ public class iTween : MonoBehaviour
 				if (other != this && other._started && other._kind == _kind) other._Dispose();
 			}
 		}
+		if (_from == null) _Targets();
+		_Send("onstart", null);
+	}
+
+	private void _Targets()
+	{
 		Hashtable a = _args;
 		if (_kind == "value") {
 			_from = a["from"];
@@ -133,7 +141,6 @@ public class iTween : MonoBehaviour
 			_to = to;
 			if (_method == "from") _Apply(0f);
 		}
-		_Send("onstart", null);
 	}
 
 	private Vector3 _Current()
