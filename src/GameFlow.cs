@@ -26,6 +26,7 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue = new CommandQueue(false, _HandleCommandsDone, _HandleCommandFailed);
 
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
+		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
 	#endregion
 

@@ -98,7 +98,7 @@ public class LanguageManager : Singleton<LanguageManager>
 		Dictionary<string, string> texts = new Dictionary<string, string>();
 		TextAsset file = (TextAsset)Resources.Load("Languages/" + languageId, typeof(TextAsset));
 
-		if (file == null)
+		if (file == null || file.text == null)
 		{
 			Debug.LogWarning("LanguageManager: no texts for language " + languageId);
 			return texts;

@@ -2,4 +2,5 @@
 public class UILabel : UIWidget
 {
 	public string text { get; set; } = "";
+	public UIFont bitmapFont { get; set; }
 }

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Boots the game as a device would: Preloader, then the Game scene, until the state is MAIN.
+/// Each harness has its own save folder, kept across its boots (so a second boot is the next start).
+/// </summary>
+public class GameHarness
+{
+	public readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	/// <summary>The widest the loading bar's fill got during the last boot.</summary>
+	public int maxFillWidth;
+
+	public GameHarness Boot(string deviceLanguage = "English")
+	{
+		Directory.CreateDirectory(saveFolder);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
+		Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", deviceLanguage);
+
+		Host.Boot("Preloader");
+
+		UISprite fill = GameObject.Find("UI Root/Loading/Fill").GetComponent<UISprite>();
+		maxFillWidth = 0;
+
+		Host.RunUntil(() =>
+		{
+			maxFillWidth = Math.Max(maxFillWidth, fill.width);
+			return State == StateManager.MAIN;
+		}, 30f);
+
+		return this;
+	}
+
+	/// <summary>The game state, or null before the state manager has started.</summary>
+	public static string State
+	{
+		get
+		{
+			try
+			{
+				return Singleton<StateManager>.exists ? Singleton<StateManager>.Instance.state : null;
+			}
+			catch (NullReferenceException)
+			{
+				return null;
+			}
+		}
+	}
+
+	public static VarManager Vars
+	{
+		get { return Singleton<VarManager>.Instance; }
+	}
+
+	public static void Run(float seconds)
+	{
+		Host.Run(seconds);
+	}
+
+	public static void Click(string path)
+	{
+		Host.Click(path);
+	}
+}
