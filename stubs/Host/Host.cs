@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -22,6 +23,10 @@ namespace UnityEngine
 			Debug._errors.Clear();
 			AndroidJavaObject._calls.Clear();
 			RenderTexture.active = null;
+			// Listeners of the stand-ins' static events belonged to the objects just dropped.
+			foreach (Type type in typeof(Host).Assembly.GetTypes())
+				foreach (EventInfo e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
 			Engine.LoadLevel(scene);
 		}
 
