@@ -28,6 +28,7 @@ public class GameFlow : StateManagerFlowController
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
