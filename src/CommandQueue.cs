@@ -8,6 +8,9 @@ using System.Collections.Generic;
 /// </summary>
 public class CommandQueue
 {
+	/// <summary>Told of every command that ends, with its result.</summary>
+	public Action<ICommand, string> CommandDone;
+
 	private Queue<ICommand> _commands = new Queue<ICommand>();
 	private bool _stopOnFail;
 	private Action<object> _onComplete;
@@ -91,6 +94,11 @@ public class CommandQueue
 		}
 
 		_currentCommand = null;
+
+		if (CommandDone != null)
+		{
+			CommandDone(command, result);
+		}
 
 		if (result != "SUCCESS")
 		{

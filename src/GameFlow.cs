@@ -24,6 +24,8 @@ public class GameFlow : StateManagerFlowController
 	{
 		// Commands that fail are reported; the rest still run.
 		_commandQueue = new CommandQueue(false, _HandleCommandsDone, _HandleCommandFailed);
+		_commandQueue.CommandDone += (command, result) => Debug.Log("Startup: " + command.GetType().Name + " " + result);
+		StateChanged += stateEvent => Debug.Log("State: " + stateEvent.stateName);
 
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitFontsCommand(), false);
