@@ -19,14 +19,12 @@ public class SkyGradient : MonoBehaviour
 		_sprite = GetComponent<tk2dSprite>();
 		_normalColor = _sprite.color;
 		Singleton<EventManager>.Instance.AddEventListener(CastEffectEvent.DARK_SKY, _HandleDarkSky);
-		Singleton<EventManager>.Instance.AddEventListener(GameEvent.GAME_OVER, _HandleGameOver);
 	}
 
 	void OnDestroy()
 	{
 		if (Singleton<EventManager>.exists) {
 			Singleton<EventManager>.Instance.RemoveEventListener(CastEffectEvent.DARK_SKY, _HandleDarkSky);
-			Singleton<EventManager>.Instance.RemoveEventListener(GameEvent.GAME_OVER, _HandleGameOver);
 		}
 	}
 
@@ -43,12 +41,6 @@ public class SkyGradient : MonoBehaviour
 	private void _HandleBrightened()
 	{
 		Singleton<EventManager>.Instance.DispatchEvent(new CastEffectEvent(CastEffectEvent.DARK_SKY_DONE));
-	}
-
-	private void _HandleGameOver(BaseEvent evt)
-	{
-		iTween.Stop(gameObject);
-		_UpdateDarkness(0f);
 	}
 
 	private void _Fade(float from, float to, float delay, string onComplete)
