@@ -30,6 +30,7 @@ public class GameFlow : StateManagerFlowController
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
@@ -50,6 +51,15 @@ public class GameFlow : StateManagerFlowController
 	private void _HandleCommandsDone(object result)
 	{
 	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
+		AdManager adManager = Singleton<AdManager>.Instance;
+		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.Initialize();
+		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		Singleton<CrossPromotionManager>.Instance.Initialize();
+		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
+		Singleton<OfferWallManager>.Instance.Initialize();
 
 	#endregion
 
