@@ -67,7 +67,7 @@ public class Brick : MonoBehaviour
 	private void _Rotate(float angle)
 	{
 		if (_collided || Singleton<VarManager>.Instance.GetVar<int>("RotationAllowed") == 0) return;
-		transform.Rotate(0f, 0f, angle);
+		transform.Rotate(new Vector3(0f, 0f, angle));
 	}
 
 	public void setMoveDown(bool moveDown)

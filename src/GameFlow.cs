@@ -16,6 +16,8 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
+		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 
 	#endregion
 	}
@@ -27,6 +29,8 @@ public class GameFlow : StateManagerFlowController
 
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+		_commandQueue.AddCommand(new InitColorsCommand(), false);
+		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
@@ -40,6 +44,7 @@ public class GameFlow : StateManagerFlowController
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.PAUSE));
 
 	#region Pause wiring
+		Singleton<GameManager>.Instance.paused = true;
 
 	#endregion
 	}
