@@ -16,6 +16,7 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 
