@@ -38,7 +38,9 @@ public class ColorManager : Singleton<ColorManager>
 
 	private void _HandleTowerLevelChange(BaseEvent evt)
 	{
-		int level = Singleton<VarManager>.Instance.GetVar<int>("TowerLevel");
-		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.COLOR_CHANGE, level));
+		VarData<int> towerLevel = (VarData<int>)evt.data;
+		if (towerLevel.val != towerLevel.previousVal) {
+			Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.COLOR_CHANGE, towerLevel.val));
+		}
 	}
 }

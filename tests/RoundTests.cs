@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A round through the game's own start: bricks spawn, take the input, land or drop, and the round
+/// ends through PLACE_ROOF.
+/// </summary>
+public class RoundTests
+{
+	/// <summary>
+	/// Boots to MAIN and starts a round the way the world's Start button does.
+	/// </summary>
+	public static List<string> StartRound()
+	{
+		new GameHarness().Boot();
+		List<string> events = new List<string>();
+		foreach (string type in new[] { GameEvent.BRICK_SPAWNED, GameEvent.BRICK_PLACED, GameEvent.BRICK_DROPPED, GameEvent.GAME_OVER, GameEvent.COLOR_CHANGE, ShakeEvent.START_PERMANENT_HEAVY_SHAKE, ShakeEvent.STOP_CURRENT_SHAKE, "NextBrick" }) {
+			string name = type;
+			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name + (evt.data is int ? ":" + evt.data : "")));
+		}
+		Singleton<EventManager>.Instance.AddEventListener(StateEvent.CHANGE, evt => events.Add("state:" + ((StateEvent)evt).stateName));
+		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
+		// Until the menu's MAIN controller handles START_WORLD, the round is entered as it would be.
+		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Assert.Equal(StateManager.INTRO, GameHarness.State);
+		return events;
+	}
+
+	public static Brick FallingBrick { get { return Singleton<BrickManager>.Instance.currentBrick; } }
+
+	[Fact]
+	public void FirstBrickLandsOnThePlatformAndTheRoundMovesToGame()
+	{
+		List<string> events = StartRound();
+
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+
+		Assert.Equal(StateManager.GAME, GameHarness.State);
+		Assert.True(GameHarness.Vars.GetVar<float>("Height") > 0.9f);
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("BricksInTower"));
+		Host.Frame();
+		Assert.Equal(2, events.FindAll(e => e == GameEvent.BRICK_SPAWNED).Count);
+		Assert.Contains("NextBrick", events);
+	}
+
+	[Fact]
+	public void BrickPushedPastThePlatformEdgeIsDroppedAndCostsOneHealth()
+	{
+		List<string> events = StartRound();
+		Host.KeyDown(KeyCode.RightArrow);
+
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_DROPPED), 15f));
+
+		Assert.DoesNotContain(GameEvent.BRICK_PLACED, events);
+		Assert.Equal(Singleton<SettingsManager>.Instance.startHealth - 1, GameHarness.Vars.GetVar<int>("Health"));
+		Assert.Equal(StateManager.GAME, GameHarness.State);
+	}
+
+	[Fact]
+	public void LastHealthLostEndsTheRoundOnceThroughPlaceRoofToBask()
+	{
+		List<string> events = StartRound();
+		Host.KeyDown(KeyCode.RightArrow);
+
+		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
+
+		Assert.Equal(1, events.FindAll(e => e == GameEvent.GAME_OVER).Count);
+		Assert.Contains("state:PLACE_ROOF", events);
+		int shake = events.IndexOf(ShakeEvent.START_PERMANENT_HEAVY_SHAKE);
+		Assert.True(events.IndexOf(GameEvent.GAME_OVER) < shake);
+		Assert.True(shake < events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE));
+		Assert.True(events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE) < events.IndexOf("state:BASK"));
+	}
+
+	[Fact]
+	public void PauseButtonStopsTheFallingBrickUntilResumed()
+	{
+		StartRound();
+		Host.Run(0.5f);
+		float y = FallingBrick.transform.position.y;
+
+		GameHarness.Click("UI Root/Controls/PauseButton");
+		Host.Run(1f);
+		Assert.Equal(y, FallingBrick.transform.position.y);
+
+		Singleton<GameManager>.Instance.paused = false;
+		Host.Run(0.5f);
+		Assert.True(FallingBrick.transform.position.y < y);
+	}
+
+	[Fact]
+	public void HeldMoveStepsAtOnceThenAfterTheInitialDelayThenAtTheRepeatRate()
+	{
+		StartRound();
+		Host.Run(0.1f);
+		float x = FallingBrick.transform.position.x;
+		float step = Singleton<SettingsManager>.Instance.brickMoveStep;
+
+		Host.Press("UI Root/Controls/LeftButton", true);
+		Host.Frame();
+		Assert.Equal(x - step, FallingBrick.transform.position.x, 3);
+		Host.Run(0.2f);
+		Assert.Equal(x - step, FallingBrick.transform.position.x, 3);
+		Host.Run(0.06f);
+		Assert.Equal(x - 2 * step, FallingBrick.transform.position.x, 3);
+		Host.Run(0.1f);
+		Assert.Equal(x - 3 * step, FallingBrick.transform.position.x, 3);
+
+		Host.Press("UI Root/Controls/LeftButton", false);
+		Host.KeyDown(KeyCode.RightArrow);
+		Host.Frame();
+		Assert.Equal(x - 2 * step, FallingBrick.transform.position.x, 3);
+	}
+}

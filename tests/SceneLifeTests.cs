@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The round's surroundings: colours by tower level and the camera shakes.
+/// </summary>
+public class SceneLifeTests
+{
+	[Fact]
+	public void ReachingANewTowerLevelSendsColorChangeWithThatLevel()
+	{
+		List<string> events = RoundTests.StartRound();
+		Host.KeyDown(KeyCode.DownArrow);
+
+		Assert.True(Host.RunUntil(() => GameHarness.Vars.GetVar<int>("TowerLevel") == 1, 60f));
+
+		Assert.Equal(new[] { GameEvent.COLOR_CHANGE + ":1" }, events.FindAll(e => e.StartsWith(GameEvent.COLOR_CHANGE)));
+		Assert.True(GameHarness.Vars.GetVar<float>("Height") >= Singleton<TowerLevelManager>.Instance.GetTowerLevelHeights(1)[0]);
+	}
+
+	[Fact]
+	public void PlacedBrickShakesTheCamerasBrieflyAndTheySettleBack()
+	{
+		List<string> events = RoundTests.StartRound();
+		Transform cameras = GameObject.Find("CameraContainer").transform;
+		Vector3 start = cameras.localPosition;
+		Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f);
+
+		Host.Frame();
+		Assert.NotEqual(start, cameras.localPosition);
+		Host.Run(0.5f);
+		Assert.Equal(start, cameras.localPosition);
+	}
+}
