@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class LanguageTests
@@ -9,6 +10,27 @@ public class LanguageTests
 
 		Assert.Equal("en", GameHarness.Vars.GetVarString("SELECTED_LANGUAGE"));
 		Assert.Equal("Please rate us on Google Play. Thank you!", LanguageManager.Gets("RATE_POPUP_TEXT"));
+
+		foreach (UILanguageLabel label in Object.FindObjectsOfType(typeof(UILanguageLabel)))
+		{
+			string text = label.GetComponent<UILabel>().text;
+			Assert.True(text != label.languageID && !text.Contains("{"), label.name + " shows " + text);
+		}
+	}
+
+	[Fact]
+	public void JapaneseDevicePicksJpAndLabelsGetTheJapaneseFont()
+	{
+		new GameHarness().Boot("Japanese");
+		Assert.Equal("jp", GameHarness.Vars.GetVarString("SELECTED_LANGUAGE"));
+
+		GameObject popup = new GameObject("Popup");
+		UILabel label = popup.AddComponent<UILabel>();
+		label.bitmapFont = Singleton<ResourceManager>.Instance.GetByName("FntCoolvetica55").GetComponent<UIFont>();
+		WBTools.AddFontChanger(popup);
+		Host.Frame();
+
+		Assert.Equal("Meiryo_30_O_JP_RU", label.bitmapFont.name);
 	}
 
 	[Fact]
