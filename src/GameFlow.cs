@@ -16,6 +16,9 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
+		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
+		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 
 	#endregion
 	}
@@ -30,6 +33,9 @@ public class GameFlow : StateManagerFlowController
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+		_commandQueue.AddCommand(new InitColorsCommand(), false);
+		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
+		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion
 
@@ -44,6 +50,7 @@ public class GameFlow : StateManagerFlowController
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.PAUSE));
 
 	#region Pause wiring
+		Singleton<GameManager>.Instance.paused = true;
 
 	#endregion
 	}
