@@ -194,6 +194,7 @@ public class EnemyManager : Singleton<EnemyManager>
 		Singleton<VarManager>.Instance.RegisterVar<int>(new VarData<int>(varName, 0));
 		if (saved) {
 			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
+			Singleton<SaveDataManager>.Instance.RegisterSaveEvent(varName);
 		}
 	}
 

@@ -23,7 +23,7 @@ public class EnemyStateController : StateController
 	{
 		base.Enable(prevStateName, data);
 		_following = true;
-		_HandleHeightChanged(null);
+		_UpdateTargetY();
 		Singleton<EventManager>.Instance.AddEventListener("Height", _HandleHeightChanged);
 	}
 
@@ -53,6 +53,11 @@ public class EnemyStateController : StateController
 	}
 
 	protected virtual void _HandleHeightChanged(BaseEvent evt)
+	{
+		_UpdateTargetY();
+	}
+
+	private void _UpdateTargetY()
 	{
 		_targetY = Mathf.Max(Singleton<VarManager>.Instance.GetVar<float>("Height"), _enemy.eventHeight) + EXTRA_EVENT_HEIGHT;
 	}

@@ -36,6 +36,8 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitColorsCommand(), false);
 		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
+		_commandQueue.AddCommand(new InitEnemyCommand(), false);
+		_commandQueue.AddCommand(new InitPowerUpsCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion
 

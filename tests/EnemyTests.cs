@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Enemy wizards in a round of WORLD_2, through the game's own start.
+/// </summary>
+public class EnemyTests
+{
+	public static GameHarness StartRoundWithEnemy(GameHarness harness = null)
+	{
+		harness = harness ?? new GameHarness();
+		harness.Boot();
+		Singleton<EnemyManager>.Instance.firstEnemyHeight = 1f;
+		EnterRound("WORLD_2");
+		return harness;
+	}
+
+	/// <summary>
+	/// Starts a round of the world as its Start button does.
+	/// </summary>
+	public static void EnterRound(string worldId)
+	{
+		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
+		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+	}
+
+	static Enemy CurrentEnemy { get { return Singleton<EnemyManager>.Instance.currentEnemy; } }
+
+	[Fact]
+	public void SpeedUpEnemyIntroducesItselfCastsItsLevelAndMovesOut()
+	{
+		GameHarness harness = StartRoundWithEnemy();
+		List<bool> spedUp = new List<bool>();
+		Singleton<EventManager>.Instance.AddEventListener(GameEvent.ENEMY_CAST_SEQUENCE_DONE, evt => spedUp.Add(RoundTests.FallingBrick.GetComponent<BrickTrailBehaviour>() != null && GameHarness.Vars.GetVar<float>("DropSpeedSpeedUp") > 0));
+
+		Assert.True(Host.RunUntil(() => CurrentEnemy != null, 30f));
+		Assert.IsType<EnemySpeedUp>(CurrentEnemy);
+		Enemy enemy = CurrentEnemy;
+		Assert.True(Host.RunUntil(() => enemy.state == "INTRODUCTION" && Object.FindObjectOfType(typeof(TextBubble)) != null, 30f));
+		TextBubble bubble = (TextBubble)Object.FindObjectOfType(typeof(TextBubble));
+		Assert.Contains("The Hasty Wizard", Host.Look());
+		Host.Run(1f);
+		Host.Tap("GameWorld");
+
+		Assert.True(Host.RunUntil(() => enemy.state == "WAIT_TO_CAST", 5f));
+		Assert.True(bubble == null);
+		Assert.True(Host.RunUntil(() => CurrentEnemy == null, 60f));
+		Assert.Equal(new[] { true, true }, spedUp);
+		Assert.Equal(1, enemy.level);
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("EnemySpeedUp_Count"));
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("EnemySpeedUp_End_Count_Total"));
+
+		harness.Boot();
+		Assert.True(GameHarness.Vars.GetVar<bool>("EnemySpeedUpINTRODUCTION_SHOWN"));
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("EnemySpeedUp_End_Count_Total"));
+	}
+
+	[Fact]
+	public void ZappingAWaitingEnemySpendsAChargeAndSendsItAway()
+	{
+		new GameHarness().Boot();
+		GameHarness.Vars.SetVar<bool>("EnemySpeedUpINTRODUCTION_SHOWN", true);
+		Singleton<EnemyManager>.Instance.firstEnemyHeight = 1f;
+		EnterRound("WORLD_2");
+		int mana = GameHarness.Vars.GetVar<int>("Mana");
+		Assert.True(Host.RunUntil(() => Singleton<EnemyManager>.Instance.enemyState == "WAIT_TO_CAST", 30f));
+		Enemy enemy = CurrentEnemy;
+
+		Host.Click("UI Root/BoostButtonsLeft/EnemyZapperButton");
+
+		Assert.Equal("ZAPPED", enemy.state);
+		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));
+		Assert.True(Host.RunUntil(() => CurrentEnemy == null, 10f));
+	}
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Power-ups and perks during a round, through the game's own start.
+/// </summary>
+public class PowerUpTests
+{
+	static List<string> StartRound()
+	{
+		new GameHarness().Boot();
+		List<string> events = new List<string>();
+		foreach (string type in new[] { GameEvent.POWERUP_ACQUIRED, GameEvent.POWERUP_USED, GameEvent.BRICK_PLACED, CastEffectEvent.DARK_SKY_DONE, CastEffectEvent.CAST_EFFECT_COMPLETE }) {
+			string name = type;
+			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name));
+		}
+		EnemyTests.EnterRound("WORLD_1");
+		Assert.True(Host.RunUntil(() => RoundTests.FallingBrick != null, 5f));
+		return events;
+	}
+
+	static void TapFloating(string powerUpId)
+	{
+		PowerUpManager powerUps = Singleton<PowerUpManager>.Instance;
+		Host.Tap(Host.PathOf(powerUps.SpawnFloatingPowerup(powerUps.GetPowerUpById(powerUpId))));
+	}
+
+	[Fact]
+	public void APowerUpFloatsUpAndATapAcquiresIt()
+	{
+		List<string> events = StartRound();
+
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType(typeof(FloatingPowerUp)) != null, 30f));
+		Host.Tap(Host.PathOf(((FloatingPowerUp)Object.FindObjectOfType(typeof(FloatingPowerUp))).gameObject));
+
+		Host.Frame();
+		Assert.Contains(GameEvent.POWERUP_ACQUIRED, events);
+		Assert.Null(Object.FindObjectOfType(typeof(FloatingPowerUp)));
+	}
+
+	[Fact]
+	public void GoldenBrickPowerUpTurnsTheFallingBrickGold()
+	{
+		List<string> events = StartRound();
+		Brick brick = RoundTests.FallingBrick;
+
+		TapFloating("UpgradableGoldenBricks");
+
+		Assert.Equal("GOLDEN", brick.state);
+		Assert.Contains(GameEvent.POWERUP_USED, events);
+	}
+
+	[Fact]
+	public void ExtraHealthIsOfferedOnlyBelowMaximumAndAddsALife()
+	{
+		StartRound();
+		GameHarness.Vars.SetVar<int>("UpgradableHealth", 2);
+		PowerUp extraHealth = Singleton<PowerUpManager>.Instance.GetPowerUpById("INSTANT_EXTRA_HEALTH");
+		int max = GameHarness.Vars.GetVar<int>("MaxHealth");
+		Assert.False(extraHealth.isAvailable);
+		GameHarness.Vars.SetVar<int>("Health", max - 1);
+		Assert.True(extraHealth.isAvailable);
+
+		TapFloating("INSTANT_EXTRA_HEALTH");
+
+		Assert.Equal(max, GameHarness.Vars.GetVar<int>("Health"));
+	}
+
+	[Fact]
+	public void UndoWithAChargeRemovesTheNewestBrickAfterAMoment()
+	{
+		List<string> events = StartRound();
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+		Brick placed = Singleton<BrickManager>.Instance.bricks[0];
+		int mana = GameHarness.Vars.GetVar<int>("Mana");
+
+		Host.Click("UI Root/BoostButtons/UndoButton");
+		Host.Run(0.2f);
+		Assert.True(placed != null);
+		Host.Run(0.2f);
+
+		Assert.True(placed == null);
+		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("BricksInTower"));
+	}
+}
