@@ -105,9 +105,9 @@ public class BaskStateController : BaseStateController {
 	/// iTween calls this on every tween update; the label shows the value passed in followed by
 	/// "m!".
 	/// </summary>
-	private void _ScoreTweenUpdateCallBack( int newValue )
+	private void _ScoreTweenUpdateCallBack( float newValue )
 	{
-		_towerHeightLabel.GetComponent<UILabel>().text = newValue.ToString() + "m!";
+		_towerHeightLabel.GetComponent<UILabel>().text = ((int)newValue).ToString() + "m!";
 	}
 	
 	private void _ScoreTweenCompleteCallBack()

@@ -19,6 +19,7 @@ public class GameFlow : StateManagerFlowController
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
+		AddStateController("BASK", gameObject.AddComponent<BaskStateController>());
 
 	#endregion
 	}
