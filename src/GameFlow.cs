@@ -61,6 +61,7 @@ public class GameFlow : StateManagerFlowController
 		AdManager adManager = Singleton<AdManager>.Instance;
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
 		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.Initialize();
 		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
