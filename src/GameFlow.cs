@@ -16,6 +16,9 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
+		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
+		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 
 	#endregion
 	}
@@ -24,9 +27,16 @@ public class GameFlow : StateManagerFlowController
 	{
 		// Commands that fail are reported; the rest still run.
 		_commandQueue = new CommandQueue(false, _HandleCommandsDone, _HandleCommandFailed);
+		_commandQueue.CommandDone += (command, result) => Debug.Log("Startup: " + command.GetType().Name + " " + result);
+		StateChanged += stateEvent => Debug.Log("State: " + stateEvent.stateName);
 
 	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
+		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
+		_commandQueue.AddCommand(new InitColorsCommand(), false);
+		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
+		_commandQueue.AddCommand(new InitRatingsCommand(), false);
+		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
@@ -40,6 +50,7 @@ public class GameFlow : StateManagerFlowController
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.PAUSE));
 
 	#region Pause wiring
+		Singleton<GameManager>.Instance.paused = true;
 
 	#endregion
 	}
@@ -47,6 +58,16 @@ public class GameFlow : StateManagerFlowController
 	private void _HandleCommandsDone(object result)
 	{
 	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
+		AdManager adManager = Singleton<AdManager>.Instance;
+		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
+		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.Initialize();
+		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		Singleton<CrossPromotionManager>.Instance.Initialize();
+		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
+		Singleton<OfferWallManager>.Instance.Initialize();
 
 	#endregion
 
