@@ -80,7 +80,7 @@ public class RoundTests
 		Host.Run(0.5f);
 		float y = FallingBrick.transform.position.y;
 
-		GameHarness.Click("UI Root/Controls/PauseButton");
+		GameHarness.Click("GUI/GuiCamera/Controls/PauseButton");
 		Host.Run(1f);
 		Assert.Equal(y, FallingBrick.transform.position.y);
 
@@ -97,7 +97,7 @@ public class RoundTests
 		float x = FallingBrick.transform.position.x;
 		float step = Singleton<SettingsManager>.Instance.brickMoveStep;
 
-		Host.Press("UI Root/Controls/LeftButton", true);
+		Host.Press("GUI/GuiCamera/Controls/LeftButton", true);
 		Host.Frame();
 		Assert.Equal(x - step, FallingBrick.transform.position.x, 3);
 		Host.Run(0.2f);
@@ -107,7 +107,7 @@ public class RoundTests
 		Host.Run(0.1f);
 		Assert.Equal(x - 3 * step, FallingBrick.transform.position.x, 3);
 
-		Host.Press("UI Root/Controls/LeftButton", false);
+		Host.Press("GUI/GuiCamera/Controls/LeftButton", false);
 		Host.KeyDown(KeyCode.RightArrow);
 		Host.Frame();
 		Assert.Equal(x - 2 * step, FallingBrick.transform.position.x, 3);
