@@ -65,12 +65,13 @@ public class RoundTests
 
 		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 
-		Assert.Equal(1, events.FindAll(e => e == GameEvent.GAME_OVER).Count);
+		Assert.Single(events, GameEvent.GAME_OVER);
 		Assert.Contains("state:PLACE_ROOF", events);
 		int shake = events.IndexOf(ShakeEvent.START_PERMANENT_HEAVY_SHAKE);
 		Assert.True(events.IndexOf(GameEvent.GAME_OVER) < shake);
 		Assert.True(shake < events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE));
 		Assert.True(events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE) < events.IndexOf("state:BASK"));
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 	}
 
 	[Fact]
