@@ -37,6 +37,7 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitColorsCommand(), false);
 		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
+		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
@@ -58,6 +59,16 @@ public class GameFlow : StateManagerFlowController
 	private void _HandleCommandsDone(object result)
 	{
 	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
+		AdManager adManager = Singleton<AdManager>.Instance;
+		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
+		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
+		adManager.Initialize();
+		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		Singleton<CrossPromotionManager>.Instance.Initialize();
+		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
+		Singleton<OfferWallManager>.Instance.Initialize();
 
 	#endregion
 

@@ -23,9 +23,9 @@ public class BaskTests
 	{
 		EndRound();
 		GameHarness.Vars.SetVar<float>("Score_MaxInGame", 42f);
-		UILabel height = GameObject.Find("UI Root/Top/BASK_MESSAGE(Clone)/Content/TowerHeightLabel").GetComponent<UILabel>();
+		UILabel height = GameObject.Find("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/TowerHeightLabel").GetComponent<UILabel>();
 
-		Assert.Equal("You've earned " + GameHarness.Vars.GetVar<int>("CoinsEarned"), GameObject.Find("UI Root/Top/BASK_MESSAGE(Clone)/Content/CoinsEarnedLabel").GetComponent<UILabel>().text);
+		Assert.Equal("You've earned " + GameHarness.Vars.GetVar<int>("CoinsEarned"), GameObject.Find("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/CoinsEarnedLabel").GetComponent<UILabel>().text);
 		Assert.Equal("0m!", height.text);
 		Host.Run(1.6f);
 		Assert.NotEqual("0m!", height.text);

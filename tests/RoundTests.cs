@@ -65,12 +65,13 @@ public class RoundTests
 
 		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 
-		Assert.Equal(1, events.FindAll(e => e == GameEvent.GAME_OVER).Count);
+		Assert.Single(events, GameEvent.GAME_OVER);
 		Assert.Contains("state:PLACE_ROOF", events);
 		int shake = events.IndexOf(ShakeEvent.START_PERMANENT_HEAVY_SHAKE);
 		Assert.True(events.IndexOf(GameEvent.GAME_OVER) < shake);
 		Assert.True(shake < events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE));
 		Assert.True(events.IndexOf(ShakeEvent.STOP_CURRENT_SHAKE) < events.IndexOf("state:BASK"));
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 	}
 
 	[Fact]
@@ -80,7 +81,7 @@ public class RoundTests
 		Host.Run(0.5f);
 		float y = FallingBrick.transform.position.y;
 
-		GameHarness.Click("UI Root/Controls/PauseButton");
+		GameHarness.Click("GUI/GuiCamera/Controls/PauseButton");
 		Host.Run(1f);
 		Assert.Equal(y, FallingBrick.transform.position.y);
 
@@ -97,7 +98,7 @@ public class RoundTests
 		float x = FallingBrick.transform.position.x;
 		float step = Singleton<SettingsManager>.Instance.brickMoveStep;
 
-		Host.Press("UI Root/Controls/LeftButton", true);
+		Host.Press("GUI/GuiCamera/Controls/LeftButton", true);
 		Host.Frame();
 		Assert.Equal(x - step, FallingBrick.transform.position.x, 3);
 		Host.Run(0.2f);
@@ -107,7 +108,7 @@ public class RoundTests
 		Host.Run(0.1f);
 		Assert.Equal(x - 3 * step, FallingBrick.transform.position.x, 3);
 
-		Host.Press("UI Root/Controls/LeftButton", false);
+		Host.Press("GUI/GuiCamera/Controls/LeftButton", false);
 		Host.KeyDown(KeyCode.RightArrow);
 		Host.Frame();
 		Assert.Equal(x - 2 * step, FallingBrick.transform.position.x, 3);
