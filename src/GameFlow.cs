@@ -19,6 +19,7 @@ public class GameFlow : StateManagerFlowController
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
+		AddStateController("BASK", gameObject.AddComponent<BaskStateController>());
 
 	#endregion
 	}
@@ -63,6 +64,7 @@ public class GameFlow : StateManagerFlowController
 		AdManager adManager = Singleton<AdManager>.Instance;
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
 		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.Initialize();
 		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());

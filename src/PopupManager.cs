@@ -2,38 +2,75 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Opens popups by their resource name on top of each other and closes them again, announcing both.
+/// Opens popups by the name of their layout, stacked in front of each other, and closes them.
 /// </summary>
 public class PopupManager : Singleton<PopupManager>
 {
-	private List<GameObject> _popups = new List<GameObject>();
+	/// <summary>
+	/// Each popup sits this much closer to the camera than the one below it.
+	/// </summary>
+	private const float _Z_STEP = -10f;
 
-	public int openPopupCount { get { return _popups.Count; } }
+	private List<BasePopup> _openPopups = new List<BasePopup>();
+
+	public int openPopupCount
+	{
+		get { return _openPopups.Count; }
+	}
 
 	public void openPopup(string popupName)
 	{
 		openPopup(popupName, true);
 	}
 
-	public void openPopup(string popupName, bool flag)
+	/// <summary>
+	/// With stack false the popup opens only when no other popup is open.
+	/// </summary>
+	public void openPopup(string popupName, bool stack)
 	{
-		GameObject popup = Singleton<ResourceManager>.Instance.InstantiateByName(popupName);
-		if (popup == null) return;
-		_popups.Add(popup);
-		Singleton<EventManager>.Instance.DispatchEvent(new PopupEvent(PopupEvent.OPEN, popupName));
-		popup.SendMessage("HandlePopupOpened", SendMessageOptions.DontRequireReceiver);
+		if (!stack && _openPopups.Count > 0)
+		{
+			return;
+		}
+
+		GameObject prefab = Singleton<ResourceManager>.Instance.GetByName(popupName);
+		if (prefab == null)
+		{
+			return;
+		}
+
+		GameObject popupGO = NGUITools.AddChild(gameObject, prefab);
+		BasePopup popup = popupGO.GetComponent<BasePopup>();
+		_openPopups.Add(popup);
+		popup.SetInitialPosition(_Z_STEP * _openPopups.Count);
+
+		Singleton<EventManager>.Instance.DispatchEvent(new PopupEvent(PopupEvent.OPEN, popupGO));
+		popup.HandlePopupOpen();
 	}
 
 	public void ClosePopup(GameObject popup)
 	{
-		if (!_popups.Remove(popup)) return;
-		popup.SendMessage("HandlePopupClose", SendMessageOptions.DontRequireReceiver);
-		Destroy(popup);
-		Singleton<EventManager>.Instance.DispatchEvent(new PopupEvent(PopupEvent.CLOSED, popup.name));
+		BasePopup basePopup = popup.GetComponent<BasePopup>();
+		if (basePopup != null && _openPopups.Contains(basePopup))
+		{
+			basePopup.HandlePopupClose();
+		}
 	}
 
 	public void _CloseTopPopup()
 	{
-		if (_popups.Count > 0) ClosePopup(_popups[_popups.Count - 1]);
+		if (_openPopups.Count > 0)
+		{
+			ClosePopup(_openPopups[_openPopups.Count - 1].gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Called by the popup once it is gone; listeners of CLOSED see the new count.
+	/// </summary>
+	internal void _HandlePopupClosed(BasePopup popup)
+	{
+		_openPopups.Remove(popup);
+		Singleton<EventManager>.Instance.DispatchEvent(new PopupEvent(PopupEvent.CLOSED, popup.gameObject));
 	}
 }

@@ -67,7 +67,7 @@ public class EnemyTests
 		Assert.True(Host.RunUntil(() => Singleton<EnemyManager>.Instance.enemyState == "WAIT_TO_CAST", 30f));
 		Enemy enemy = CurrentEnemy;
 
-		Host.Click("UI Root/BoostButtonsLeft/EnemyZapperButton");
+		Host.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtonsLeft/EnemyZapperButton");
 
 		Assert.Equal("ZAPPED", enemy.state);
 		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));

@@ -75,7 +75,7 @@ public class PowerUpTests
 		Brick placed = Singleton<BrickManager>.Instance.bricks[0];
 		int mana = GameHarness.Vars.GetVar<int>("Mana");
 
-		Host.Click("UI Root/BoostButtons/UndoButton");
+		Host.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtons/UndoButton");
 		Host.Run(0.2f);
 		Assert.True(placed != null);
 		Host.Run(0.2f);
