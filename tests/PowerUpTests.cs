@@ -84,4 +84,26 @@ public class PowerUpTests
 		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));
 		Assert.Equal(0, GameHarness.Vars.GetVar<int>("BricksInTower"));
 	}
+
+	[Fact]
+	public void ALevelThreeCastDarkensTheSkyAndCompletesSoPerksWorkAgain()
+	{
+		List<string> events = StartRound();
+		GameHarness.Vars.SetVar<int>("UpgradableGoldenBricks", 3);
+		SkyGradient sky = GameObject.Find("BackgroundParallax/Sky").GetComponent<SkyGradient>();
+		Color normal = sky.GetComponent<tk2dSprite>().color;
+
+		TapFloating("UpgradableGoldenBricks");
+		Host.Run(0.7f);
+		Assert.NotEqual(normal, sky.GetComponent<tk2dSprite>().color);
+
+		Assert.True(Host.RunUntil(() => events.Contains(CastEffectEvent.CAST_EFFECT_COMPLETE), 5f));
+		Assert.Contains(CastEffectEvent.DARK_SKY_DONE, events);
+		Assert.Equal(normal, sky.GetComponent<tk2dSprite>().color);
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+		int mana = GameHarness.Vars.GetVar<int>("Mana");
+		Host.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtons/UndoButton");
+		Host.Run(0.4f);
+		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));
+	}
 }
