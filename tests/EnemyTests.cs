@@ -17,10 +17,12 @@ public class EnemyTests
 	}
 
 	/// <summary>
-	/// Starts a round of the world as its Start button does.
+	/// Starts a round of the world (unlocked and selected) as its Start button does.
 	/// </summary>
 	public static void EnterRound(string worldId)
 	{
+		GameHarness.Vars.SetVar<int>(worldId, 1);
+		GameHarness.Vars.SetVar<string>("SelectedWorld", worldId);
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
 		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
 	}
