@@ -12,7 +12,7 @@ public class iTween : MonoBehaviour
 
 	private string _kind, _method;
 	private Hashtable _args;
-	private float _time = 1f, _delay, _elapsed, _lastRealTime;
+	private float _time = 1f, _delay, _elapsed;
 	private EaseType _ease = EaseType.easeOutExpo;
 	private LoopType _loop = LoopType.none;
 	private bool _local, _realTime, _started, _reverse, _done;
@@ -59,7 +59,6 @@ public class iTween : MonoBehaviour
 		if (a.Contains("looptype")) tween._loop = (LoopType)_Enum(typeof(LoopType), a["looptype"]);
 		if (a.Contains("islocal")) tween._local = (bool)a["islocal"];
 		if (a.Contains("ignoretimescale")) tween._realTime = (bool)a["ignoretimescale"];
-		tween._lastRealTime = Time.realtimeSinceStartup;
 		// A "from" tween jumps to the given values at once and eases back from there.
 		if (method == "from") tween._Targets();
 	}
@@ -72,9 +71,7 @@ public class iTween : MonoBehaviour
 	private void Update()
 	{
 		if (_done) return;
-		float now = Time.realtimeSinceStartup;
-		float dt = _realTime ? now - _lastRealTime : Time.deltaTime;
-		_lastRealTime = now;
+		float dt = _realTime ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (!_started) {
 			_delay -= dt;
 			if (_delay > 0f) return;
