@@ -28,23 +28,22 @@ public class Curtain : MonoBehaviour {
 
 	private void _HandleClosed() {
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.CURTAIN_CLOSED));
-		Invoke("_Open", holdTime);
-	}
-
-	private void _Open() {
-		_Move(openY, "_HandleOpened");
+		_Move(openY, "_HandleOpened", holdTime);
 	}
 
 	private void _HandleOpened() {
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.CURTAIN_OPENED));
 	}
 
-	private void _Move(float y, string onComplete) {
+	private void _Move(float y, string onComplete, float delay = 0f) {
 		iTween.Stop(gameObject);
 		Hashtable tweenArgs = new Hashtable();
 		tweenArgs.Add("y", y);
 		tweenArgs.Add("islocal", true);
 		tweenArgs.Add("time", time);
+		tweenArgs.Add("delay", delay);
+		// Real time: a popup opened in a paused round waits for the curtain too.
+		tweenArgs.Add("ignoretimescale", true);
 		tweenArgs.Add("easetype", iTween.EaseType.easeInOutQuad);
 		tweenArgs.Add("oncomplete", onComplete);
 		tweenArgs.Add("oncompletetarget", gameObject);

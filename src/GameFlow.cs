@@ -16,6 +16,7 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		Singleton<EventManager>.Instance.AddEventListener(GameEvent.BACK, _HandleBackInPause);
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
@@ -52,8 +53,20 @@ public class GameFlow : StateManagerFlowController
 
 	#region Pause wiring
 		Singleton<GameManager>.Instance.paused = true;
+		Singleton<PopupManager>.Instance.openPopup("Pause", false);
 
 	#endregion
+	}
+
+	/// <summary>
+	/// The back key, like the Pause popup's resume button, closes the Pause popup.
+	/// </summary>
+	private void _HandleBackInPause(BaseEvent evt)
+	{
+		if (Singleton<StateManager>.Instance.state == "PAUSE")
+		{
+			Singleton<PopupManager>.Instance._CloseTopPopup();
+		}
 	}
 
 	private void _HandleCommandsDone(object result)

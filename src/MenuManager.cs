@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MenuManager : Singleton<MenuManager>
 {
-	private static readonly string[] _STATS = { "Score_MaxOverall", "TimePlayed_Total", "Coins", "CoinsSpent" };
+	private static readonly string[] _STATS = { "TimePlayed_Total", "Coins", "CoinsSpent" };
 
 	public MenuGroup GetMenuByName(string menuName)
 	{

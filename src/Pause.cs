@@ -35,6 +35,7 @@ public class Pause : BasePopup
 		World world = Singleton<WorldManager>.Instance.currentWorld;
 		MenuGroup menuGroup = Singleton<WorldManager>.Instance.GetMenuGroup(world.id);
 		
+		_prevState = Singleton<StateManager>.Instance.state;
 		Singleton<StateManager>.Instance.state = "PAUSE";
 		
 		
@@ -105,6 +106,7 @@ public class Pause : BasePopup
 	public override void HandlePopupClose()
 	{
 		_HideAd();
+		Singleton<StateManager>.Instance.state = _prevState;
 		base.HandlePopupClose();
 	}
 	

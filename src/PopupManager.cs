@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Opens popups by the name of their layout, stacked in front of each other, and closes them.
+/// Opens popups by the name of their layout, stacked in front of each other, and closes them; a
+/// menu button's SUBMENU_OPEN_REQUEST opens the popup its data names. Android's back key is
+/// announced as GameEvent.BACK.
 /// </summary>
 public class PopupManager : Singleton<PopupManager>
 {
@@ -12,6 +14,27 @@ public class PopupManager : Singleton<PopupManager>
 	private const float _Z_STEP = -10f;
 
 	private List<BasePopup> _openPopups = new List<BasePopup>();
+
+	private void Awake()
+	{
+		Singleton<EventManager>.Instance.AddEventListener(MenuEvent.SUBMENU_OPEN_REQUEST, _HandleSubMenuOpenRequest);
+	}
+
+	private void OnDestroy()
+	{
+		if (Singleton<EventManager>.exists)
+		{
+			Singleton<EventManager>.Instance.RemoveEventListener(MenuEvent.SUBMENU_OPEN_REQUEST, _HandleSubMenuOpenRequest);
+		}
+	}
+
+	private void Update()
+	{
+		if (Input.GetKeyUp(KeyCode.Escape))
+		{
+			Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.BACK));
+		}
+	}
 
 	public int openPopupCount
 	{
@@ -63,6 +86,11 @@ public class PopupManager : Singleton<PopupManager>
 		{
 			ClosePopup(_openPopups[_openPopups.Count - 1].gameObject);
 		}
+	}
+
+	private void _HandleSubMenuOpenRequest(BaseEvent evt)
+	{
+		openPopup((string)evt.data, false);
 	}
 
 	/// <summary>

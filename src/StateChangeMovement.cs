@@ -9,7 +9,7 @@ public class StateChangeMovement : MonoBehaviour
 {
 	public string label;
 	public string[] states = new string[0];
-	public Vector3 position;
+	public Vector3 targetPosition;
 	public float time = 0.3f;
 	public float delay;
 	public bool deactivateAtTarget;
@@ -33,7 +33,7 @@ public class StateChangeMovement : MonoBehaviour
 
 	public bool atTargetPos
 	{
-		get { return !_moving && transform.localPosition == position; }
+		get { return !_moving && transform.localPosition == targetPosition; }
 	}
 
 	public void Move(bool instant)
@@ -46,7 +46,7 @@ public class StateChangeMovement : MonoBehaviour
 
 		if (instant || (deactivateAtTarget && !gameObject.activeSelf))
 		{
-			transform.localPosition = position;
+			transform.localPosition = targetPosition;
 			_Finish();
 			return;
 		}
@@ -80,7 +80,7 @@ public class StateChangeMovement : MonoBehaviour
 		_elapsed += Time.deltaTime;
 		float t = time > 0f ? Mathf.Clamp01((_elapsed - delay) / time) : (_elapsed >= delay ? 1f : 0f);
 		// Ease out: fast start, soft arrival.
-		transform.localPosition = Vector3.Lerp(_from, position, 1f - (1f - t) * (1f - t));
+		transform.localPosition = Vector3.Lerp(_from, targetPosition, 1f - (1f - t) * (1f - t));
 		if (t >= 1f)
 		{
 			_Finish();

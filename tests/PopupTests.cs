@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+public class PopupTests
+{
+	[Fact]
+	public void QualityLowAndHighSetHighQualityKeptAfterARestart()
+	{
+		GameHarness game = new GameHarness().Boot();
+		GameHarness.Run(1.5f);
+		Host.Click("GUI/GuiCamera/Menu/SettingButtons/QualityButton");
+		Assert.True(Host.RunUntil(() => GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS") != null, 3f));
+
+		Host.Click("GUI/GuiCamera/Popups/Quality/LowButton");
+		Assert.False(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
+		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
+
+		game.Boot();
+		Assert.False(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
+		GameHarness.Run(1.5f);
+		Host.Click("GUI/GuiCamera/Menu/SettingButtons/QualityButton");
+		Assert.True(Host.RunUntil(() => GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS_LOW_QUALITY") != null, 3f));
+		Host.Click("GUI/GuiCamera/Popups/Quality/HighButton");
+		Assert.True(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
+	}
+
+	[Fact]
+	public void StatisticsListsItsRowsCountsTheBestHeightAndTheBackKeyClosesIt()
+	{
+		new GameHarness().Boot();
+		GameHarness.Vars.SetVar<float>("Score_MaxOverall", 42f);
+		GameHarness.Vars.SetVar<float>("Score_NewMaxOverall", 42f);
+		GameHarness.Run(1.5f);
+		Host.Click("GUI/GuiCamera/Menu/SettingButtons/StatisticsButton");
+		Assert.Equal("MENU", GameHarness.State);
+		GameHarness.Run(2f);
+
+		string screen = Host.Look();
+		Assert.Contains("Coins spent: 0", screen);
+		Assert.Contains("Statistics/Scores/BestHeight/Value: 42", screen);
+		Assert.Contains("New highscore!", screen);
+
+		Host.KeyDown(KeyCode.Escape);
+		Host.Frame();
+		Host.KeyUp(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(StateManager.MAIN, GameHarness.State);
+		Assert.Null(GameObject.Find("GUI/GuiCamera/Popups/Statistics"));
+	}
+}
