@@ -26,6 +26,7 @@ public class LargeBrick : InGameBrickEvent
 	
 	private void _StopCameraShake()
 	{
+		Singleton<EventManager>.Instance.DispatchEvent(new ShakeEvent(ShakeEvent.STOP_CURRENT_SHAKE));
 	}
 	
 	protected override void _PauseEvent()
