@@ -84,7 +84,7 @@ public class BrickManager : Singleton<BrickManager>
 		_bricks.Remove(brick);
 		_Dispatch(GameEvent.BRICK_CHANGED, brick);
 		_Dispatch(GameEvent.BRICK_DISCARDED, brick);
-		Destroy(brick.gameObject);
+		_DestroyBrick(brick);
 	}
 
 	public void RemoveBrick(Brick brick)
@@ -97,7 +97,7 @@ public class BrickManager : Singleton<BrickManager>
 			Singleton<VarManager>.Instance.AddToVar<int>("BricksInTower", -1);
 		}
 		_Dispatch(GameEvent.BRICK_REMOVED, brick);
-		Destroy(brick.gameObject);
+		_DestroyBrick(brick);
 	}
 
 	/// <summary>
@@ -106,7 +106,7 @@ public class BrickManager : Singleton<BrickManager>
 	public void Reset()
 	{
 		foreach (Brick brick in _bricks) {
-			if (brick != null) Destroy(brick.gameObject);
+			if (brick != null) _DestroyBrick(brick);
 		}
 		_bricks.Clear();
 		_currentBrick = null;
@@ -192,7 +192,7 @@ public class BrickManager : Singleton<BrickManager>
 				}
 				Singleton<VarManager>.Instance.AddToVar<int>("Health", -1);
 				_Dispatch(GameEvent.BRICK_DROPPED, brick);
-				Destroy(brick.gameObject);
+				_DestroyBrick(brick);
 			} else if (y < platformHeight && !brick.hasLabel && brick.IsFalling() && dangerLabelPrefab != null && _labelCount < maxLabels) {
 				GameObject label = (GameObject)Instantiate(dangerLabelPrefab);
 				label.transform.parent = labelContainer.transform;
@@ -250,7 +250,7 @@ public class BrickManager : Singleton<BrickManager>
 		_running = false;
 		if (_currentBrick != null) {
 			_bricks.Remove(_currentBrick);
-			Destroy(_currentBrick.gameObject);
+			_DestroyBrick(_currentBrick);
 			_currentBrick = null;
 		}
 		VarManager vars = Singleton<VarManager>.Instance;
@@ -259,6 +259,19 @@ public class BrickManager : Singleton<BrickManager>
 		bool newBest = score > vars.GetVar<float>("Score_MaxOverall");
 		vars.SetVar<float>("Score_NewMaxOverall", newBest ? score : 0f);
 		if (newBest) vars.SetVar<float>("Score_MaxOverall", score);
+	}
+
+	/// <summary>
+	/// The wizard standing on the brick steps off before it goes; the brick is out of the physics at
+	/// once, so nothing lands on it in the meantime.
+	/// </summary>
+	private void _DestroyBrick(Brick brick)
+	{
+		foreach (CharacterPositioner character in brick.GetComponentsInChildren<CharacterPositioner>()) {
+			character.transform.parent = brickContainer != null ? brickContainer.transform.parent : null;
+		}
+		brick.gameObject.SetActive(false);
+		Destroy(brick.gameObject);
 	}
 
 	private void _Dispatch(string eventType, object data)
