@@ -8,7 +8,8 @@ public class BasePopup : MonoBehaviour
 {
 	protected float _zPos;
 
-	private void Awake()
+	// In Start, once every object of the popup has had its Awake (a popup's parts set themselves up there).
+	private void Start()
 	{
 		_Init();
 	}

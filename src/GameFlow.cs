@@ -62,12 +62,14 @@ public class GameFlow : StateManagerFlowController
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
 		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<HouseAdManager>());
 		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.Initialize();
 		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
 		Singleton<CrossPromotionManager>.Instance.Initialize();
 		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
 		Singleton<OfferWallManager>.Instance.Initialize();
+		Singleton<OfferWallManager>.Instance.RegisterShowOfferWallEvent(CoinsForAdPopup.SHOW_OFFER_WALL);
 
 	#endregion
 

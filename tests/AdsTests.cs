@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -8,24 +9,63 @@ public class AdsTests
 		get { return GameHarness.Vars.GetVar<bool>("wa_iap_remove_ads"); }
 	}
 
+	static GameObject OpenPopup(string name)
+	{
+		Singleton<PopupManager>.Instance.openPopup(name);
+		Host.Frame();
+		return Singleton<PopupManager>.Instance.GetComponentInChildren<BasePopup>().gameObject;
+	}
+
 	[Fact]
-	public void RemoveAdsHasTheStoresPriceAndAPurchaseAnswersUnpaidUnlessTheTestPays()
+	public void RemoveAdsShowsTheStoresPriceAndBuyAnswersUnpaidUnlessTheTestPays()
 	{
 		new GameHarness().Boot();
 		GameHarness.Run(0.2f);
-		InAppPurchaseManager iap = Singleton<InAppPurchaseManager>.Instance;
-		Assert.Equal(InAppBilling.PRICE, iap.GetInAppPurchaseByProductId("wa_iap_remove_ads").formattedPrice);
+		GameObject popup = OpenPopup("RemoveAds");
+		string path = Host.PathOf(popup);
+		Assert.Equal(InAppBilling.PRICE, popup.transform.Find("RemoveAdsButton/PriceLabel").GetComponent<UILabel>().text);
+		UIButton buy = popup.transform.Find("RemoveAdsButton").GetComponent<UIButton>();
 
-		bool? paid = null;
-		iap.Purchase("wa_iap_remove_ads", 1, result => paid = result);
+		GameHarness.Click(path + "/RemoveAdsButton");
+		Assert.False(buy.isEnabled);
 		GameHarness.Run(0.1f);
-		Assert.False(paid);
+		Assert.True(buy.isEnabled);
+		Assert.False(RemoveAds);
+
+		GameHarness.Click(path + "/CheckReceiptButton");
+		GameHarness.Run(0.1f);
+		Assert.True(buy.isEnabled);
 		Assert.False(RemoveAds);
 
 		InAppBilling.AnswerNextPurchasePaid();
-		iap.Purchase("wa_iap_remove_ads", 1, result => paid = result);
+		GameHarness.Click(path + "/RemoveAdsButton");
 		GameHarness.Run(0.1f);
-		Assert.True(paid);
 		Assert.True(RemoveAds);
+		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
+	}
+
+	[Fact]
+	public void AfterEnoughPlayAdsRotateThroughThePersonalAdsAndEachNetworkFromTheSavedIndex()
+	{
+		new GameHarness().Boot();
+		List<string> failed = new List<string>();
+		Singleton<EventManager>.Instance.AddEventListener(GameEvent.AD_FAILED, evt => failed.Add((string)evt.data));
+		AdManager ads = Singleton<AdManager>.Instance;
+		Assert.False(ads.ShowAd());
+
+		GameHarness.Vars.SetVar<float>("TimePlayed_Total", 1000f);
+		GameHarness.Vars.SetVar<int>("AD_IMPLEMENTATION_INDEX", 1);
+		Assert.True(ads.ShowAd());
+		Assert.NotNull(Singleton<PopupManager>.Instance.GetComponentInChildren<CoinsForAdPopup>());
+
+		Assert.False(ads.ShowAd());
+		Assert.Equal(new[] { "ChartBoost", "AdMob" }, failed);
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("AD_IMPLEMENTATION_INDEX"));
+
+		Assert.True(ads.ShowAd());
+		GameObject houseAd = GameObject.Find("TrickyTowersAd(Clone)") ?? GameObject.Find("TrickyTowersAd");
+		Host.Frame();
+		GameHarness.Click(Host.PathOf(houseAd) + "/AdCamera/Panel/Anchor/TrickyTowersAd/Ad");
+		Assert.Single(Host.OpenedURLs);
 	}
 }
