@@ -288,7 +288,7 @@ public class MissionManager : Singleton<MissionManager>
 		{
 			VarManager vars = Singleton<VarManager>.Instance;
 			string worldId = vars.HasVar("SelectedWorld") ? vars.GetVarString("SelectedWorld") : null;
-			return string.IsNullOrEmpty(worldId) ? _worldIds[0] : worldId;
+			return string.IsNullOrEmpty(worldId) ? "WORLD_1" : worldId;
 		}
 	}
 }

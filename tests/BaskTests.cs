@@ -32,4 +32,46 @@ public class BaskTests
 		Host.Run(1f);
 		Assert.Equal("42m!", height.text);
 	}
+
+	[Fact]
+	public void ShareTakesAPhotoOpensTheSharePopupSavesAndSharesIt()
+	{
+		EndRound();
+		GameHarness.Vars.SetVar<float>("Score_MaxInGame", 42f);
+		Host.Run(1f);
+
+		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/ShareButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType(typeof(SharePopup)) != null, 3f));
+		string photo = Singleton<ScreenshotManager>.Instance.screenshotFilePath;
+		Assert.StartsWith(Application.persistentDataPath, photo);
+		Assert.Equal(0x89, File.ReadAllBytes(photo)[0]);
+		Host.Run(1f);
+
+		GameObject popup = ((SharePopup)Object.FindObjectOfType(typeof(SharePopup))).gameObject;
+		Host.Click(Host.PathOf(popup) + "/CRButton");
+		Assert.Equal("Saved!", GameObject.Find(Host.PathOf(popup) + "/CRButton/Label").GetComponent<UILabel>().text);
+		Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Gallery")));
+
+		Host.Click(Host.PathOf(popup) + "/ShareButton");
+		Assert.Contains(Host.AndroidCalls, c => c.Contains("putExtra") && c.Contains("42m"));
+		Assert.Contains(Host.AndroidCalls, c => c.EndsWith("startActivity(android.content.Intent.createChooser)"));
+
+		Host.Click(Host.PathOf(popup) + "/NoButton");
+		Host.Run(1f);
+		Assert.Null(Object.FindObjectOfType(typeof(SharePopup)));
+		Assert.Equal("BASK", GameHarness.State);
+	}
+
+	[Fact]
+	public void NextClosesTheCurtainAndGoesToMainWhenNoMissionWaits()
+	{
+		EndRound();
+		Host.Run(1f);
+
+		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
+		Assert.Equal("BASK", GameHarness.State);
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 2f));
+		Assert.Null(GameObject.Find("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)"));
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("BricksInTower"));
+	}
 }
