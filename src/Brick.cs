@@ -96,6 +96,7 @@ public class Brick : MonoBehaviour
 	void FixedUpdate()
 	{
 		if (_collided) return;
+		rigidbody.useGravity = false;
 		rigidbody.velocity = new Vector3(0f, _floating ? 0f : -dropSpeed, 0f);
 		_extraDownSpeed = 0f;
 	}
@@ -104,6 +105,7 @@ public class Brick : MonoBehaviour
 	{
 		if (_collided) return;
 		_collided = true;
+		rigidbody.useGravity = true;
 		rigidbody.velocity = Vector3.zero;
 		if (Singleton<BrickManager>.exists) Singleton<BrickManager>.Instance.BrickLanded(this);
 	}

@@ -120,6 +120,7 @@ public class BrickManager : Singleton<BrickManager>
 	{
 		if (brick != _currentBrick) return;
 		_currentBrick = null;
+		if (!brick.large) brick.rigidbody.mass = Singleton<SettingsManager>.Instance.brickMass;
 		VarManager vars = Singleton<VarManager>.Instance;
 		vars.AddToVar<int>("BricksInTower", 1);
 		if (vars.GetVar<int>("BricksInTower") > vars.GetVar<int>("BricksInTower_MaxInGame")) {
@@ -153,6 +154,10 @@ public class BrickManager : Singleton<BrickManager>
 		GameObject brickObject = (GameObject)Instantiate(brickPrefabs[index], position, Quaternion.identity);
 		if (brickContainer != null) brickObject.transform.parent = brickContainer.transform;
 		_currentBrick = brickObject.GetComponent<Brick>();
+		SettingsManager settings = Singleton<SettingsManager>.Instance;
+		brickObject.rigidbody.mass = settings.currentBrickMass;
+		brickObject.rigidbody.drag = settings.brickDrag;
+		brickObject.rigidbody.angularDrag = settings.brickAngularDrag;
 		_bricks.Add(_currentBrick);
 		vars.SetVar<int>("NextBrick", Random.Range(0, brickPrefabs.Length));
 		_Dispatch(GameEvent.BRICK_SPAWNED, _currentBrick);
