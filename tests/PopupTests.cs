@@ -9,7 +9,8 @@ public class PopupTests
 		GameHarness game = new GameHarness().Boot();
 		GameHarness.Run(1.5f);
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/QualityButton");
-		Assert.True(Host.RunUntil(() => GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS") != null, 3f));
+		GameHarness.Run(0.5f);
+		Assert.NotNull(GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS"));
 
 		Host.Click("GUI/GuiCamera/Popups/Quality/LowButton");
 		Assert.False(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
@@ -19,7 +20,8 @@ public class PopupTests
 		Assert.False(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
 		GameHarness.Run(1.5f);
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/QualityButton");
-		Assert.True(Host.RunUntil(() => GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS_LOW_QUALITY") != null, 3f));
+		GameHarness.Run(0.5f);
+		Assert.NotNull(GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS_LOW_QUALITY"));
 		Host.Click("GUI/GuiCamera/Popups/Quality/HighButton");
 		Assert.True(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
 	}
@@ -32,8 +34,8 @@ public class PopupTests
 		GameHarness.Vars.SetVar<float>("Score_NewMaxOverall", 42f);
 		GameHarness.Run(1.5f);
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/StatisticsButton");
-		Assert.Equal("MENU", GameHarness.State);
 		GameHarness.Run(2f);
+		Assert.Equal("MENU", GameHarness.State);
 
 		string screen = Host.Look();
 		Assert.Contains("Coins spent: 0", screen);
