@@ -46,7 +46,7 @@ public class MissionManager : Singleton<MissionManager>
 			_AddMission(worldId, new Mission(worldId + "_BRICKS", "MISSION_BRICKS", 1,
 				new VarMissionTarget("BricksInTower_MaxInGame", _Targets(new float[] { 5, 8, 10, 12, 15, 20 }, w * 2), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
 			_AddMission(worldId, new Mission(worldId + "_HEIGHT", "MISSION_HEIGHT", 1,
-				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 30, 50, 80, 100, 120, 150 }, w * 20), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
+				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 80, 100, 120, 150, 180, 200 }, w * 20), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
 			_AddMission(worldId, new Mission(worldId + "_LOW_TOWER", "MISSION_LOW_TOWER", 2,
 				new VarMissionTarget("BricksInTower_MaxInGame", _Targets(new float[] { 6, 8, 10, 12, 14, 16 }, w * 2), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}"),
 				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 50, 60, 70, 80, 90, 100 }, w * 10), VarMissionTarget.LOWER_THAN, false, "{HEIGHT}")));

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Missions through the game: targets met in a round, MISSION_UPDATE, world levels, saved progress.
+/// </summary>
+public class MissionTests
+{
+	/// <summary>
+	/// Boots to MAIN and starts a round in the selected world, recording the mission events.
+	/// </summary>
+	static List<string> StartRound(GameHarness harness)
+	{
+		harness.Boot();
+		Singleton<MissionManager>.Instance.Init();
+		List<string> events = new List<string>();
+		foreach (string type in new[] { MissionEvent.COMPLETED, MissionEvent.FAILED }) {
+			string name = type;
+			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name + ":" + ((Mission)evt.data).id));
+		}
+		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
+		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		return events;
+	}
+
+	[Fact]
+	public void ARoundCompletesTheBricksMissionWithTheCounterShowingAndFailsTheLowTower()
+	{
+		List<string> events = StartRound(new GameHarness());
+		Mission bricks = Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1");
+		Assert.Equal("Build a tower of 5 bricks.", bricks.GetDescription());
+
+		Assert.True(Host.RunUntil(() => GameHarness.Vars.GetVar<int>("BricksInTower") == 2, 20f));
+		Assert.Equal("2", GameObject.Find("GUI/GuiCamera/Hud/BrickCounter/BRICK_COUNTER(Clone)/Counter").GetComponent<tk2dTextMesh>().text);
+		Assert.True(Host.RunUntil(() => events.Contains("COMPLETED:WORLD_1_BRICKS"), 60f));
+
+		// The low-tower mission cannot be met once the tower is too high: it fails for this round.
+		Assert.Contains("FAILED:WORLD_1_LOW_TOWER", events);
+		Assert.False(bricks.isFailed || Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission3").isCompleted);
+		Assert.True(Singleton<MissionManager>.Instance.hasMissionsToFinish);
+	}
+}
