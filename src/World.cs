@@ -1,23 +1,25 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A world of the menu. Its level is the saved int var named by its id: 0 while locked, then
-/// 1, 2, ... while its levels are played; at SettingsManager.finalWorldLevel its final level is
-/// completed. Completing a level applies that level's effects. Whether the unlock was shown is
-/// the saved var "&lt;id&gt;UnlockShown".
+/// A world of the menu. Its level is the saved int var named by its id, the number of its levels
+/// completed; at SettingsManager.finalWorldLevel its final level is completed, which unlocks the
+/// next world (the first world is unlocked from the start). Whether the unlock was shown is the
+/// saved var "&lt;id&gt;UnlockShown".
 /// </summary>
 public class World : Objective
 {
 	private string _id;
+	private World _previousWorld;
 	private List<WorldLevel> _levels = new List<WorldLevel>();
 
-	public World(string id, bool unlockedAtStart)
+	public World(string id, World previousWorld)
 	{
 		_id = id;
+		_previousWorld = previousWorld;
 
 		VarManager vars = Singleton<VarManager>.Instance;
-		vars.RegisterVar(new VarData<int>(_id, unlockedAtStart ? 1 : 0));
-		vars.RegisterVar(new VarData<bool>(_id + "UnlockShown", unlockedAtStart));
+		vars.RegisterVar(new VarData<int>(_id, 0));
+		vars.RegisterVar(new VarData<bool>(_id + "UnlockShown", _previousWorld == null));
 		foreach (string varName in new string[] { _id, _id + "UnlockShown" })
 		{
 			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
@@ -42,14 +44,9 @@ public class World : Objective
 		get { return _levels; }
 	}
 
-	public int level
-	{
-		get { return Singleton<VarManager>.Instance.GetVar<int>(_id); }
-	}
-
 	public bool unlocked
 	{
-		get { return level >= 1; }
+		get { return _previousWorld == null || _previousWorld.finalLevelCompleted; }
 	}
 
 	public bool unlockShown
@@ -67,15 +64,15 @@ public class World : Objective
 
 	public bool finalLevelCompleted
 	{
-		get { return level >= Singleton<SettingsManager>.Instance.finalWorldLevel; }
+		get { return Singleton<VarManager>.Instance.GetVar<int>(_id) >= Singleton<SettingsManager>.Instance.finalWorldLevel; }
 	}
 
 	/// <summary>
-	/// The level being played (the last one once all are completed; the first while locked).
+	/// The level being played (the last one once all are completed).
 	/// </summary>
 	public WorldLevel currentLevel
 	{
-		get { return _GetLevel(level); }
+		get { return _GetLevel(Singleton<VarManager>.Instance.GetVar<int>(_id)); }
 	}
 
 	/// <summary>
@@ -83,34 +80,18 @@ public class World : Objective
 	/// </summary>
 	public WorldLevel previousLevel
 	{
-		get { return _GetLevel(level - 1); }
+		get { return _GetLevel(Singleton<VarManager>.Instance.GetVar<int>(_id) - 1); }
 	}
 
-	private WorldLevel _GetLevel(int levelNr)
+	private WorldLevel _GetLevel(int index)
 	{
-		if (_levels.Count == 0)
-		{
-			return null;
-		}
-		return _levels[System.Math.Max(0, System.Math.Min(levelNr, _levels.Count) - 1)];
+		return _levels.Count == 0 ? null : _levels[System.Math.Max(0, System.Math.Min(index, _levels.Count - 1))];
 	}
 
 	private void _HandleLevelChanged(BaseEvent evt)
 	{
-		VarData<int> varData = (VarData<int>)evt.data;
-		// Each level passed applies its effects; passing the final level completes the world.
-		for (int levelNr = System.Math.Max(varData.previousVal, 1); levelNr < varData.val && levelNr <= _levels.Count; levelNr++)
-		{
-			if (_levels[levelNr - 1].effects != null)
-			{
-				foreach (VarTarget effect in _levels[levelNr - 1].effects)
-				{
-					effect.Apply();
-				}
-			}
-		}
-
-		if (finalLevelCompleted && varData.previousVal < Singleton<SettingsManager>.Instance.finalWorldLevel)
+		// Completing the final level completes the world.
+		if (finalLevelCompleted && ((VarData<int>)evt.data).previousVal < Singleton<SettingsManager>.Instance.finalWorldLevel)
 		{
 			_Complete();
 		}
