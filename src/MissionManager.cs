@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The missions of each world. A world's level is the int var named by the world id; its three
+/// The missions of each world. A world's level is the saved int var named by the world id (0 while
+/// locked, then 1, 2, ... up to SettingsManager.finalWorldLevel, where it is completed); its three
 /// mission slots are the string vars "<world>ActiveMission1".."3" holding mission ids. A slot whose
 /// mission is finished takes the next mission of the level not finished yet; when every mission of
 /// the level is finished the world levels up and the slots fill with the next level's missions.
@@ -31,11 +32,12 @@ public class MissionManager : Singleton<MissionManager>
 			string worldId = "WORLD_" + (w + 1);
 			_worldIds.Add(worldId);
 
+			// The world registers its level var; until then the first world is open.
 			if (!vars.HasVar(worldId))
 			{
-				vars.RegisterVar<int>(new VarData<int>(worldId, 0));
+				vars.RegisterVar<int>(new VarData<int>(worldId, w == 0 ? 1 : 0));
 			}
-			Singleton<SaveDataManager>.Instance.RegisterVar(worldId);
+			Singleton<EventManager>.Instance.AddEventListener(worldId, _HandleWorldLevelChanged);
 			for (int slot = 1; slot <= ACTIVE_MISSION_COUNT; slot++)
 			{
 				vars.RegisterVar<string>(new VarData<string>(worldId + "ActiveMission" + slot, string.Empty));
@@ -65,6 +67,10 @@ public class MissionManager : Singleton<MissionManager>
 		if (Singleton<EventManager>.exists)
 		{
 			Singleton<EventManager>.Instance.RemoveEventListener("SelectedWorld", _HandleWorldSelected);
+			foreach (string worldId in _worldIds)
+			{
+				Singleton<EventManager>.Instance.RemoveEventListener(worldId, _HandleWorldLevelChanged);
+			}
 		}
 	}
 
@@ -163,23 +169,18 @@ public class MissionManager : Singleton<MissionManager>
 
 	private void _LevelUp(string worldId)
 	{
+		// The world var's change fills the slots with the next level's missions (and opens the next
+		// world after the last level).
 		Singleton<VarManager>.Instance.AddToVar<int>(worldId, 1);
 		Singleton<EventManager>.Instance.DispatchEvent(new ProgressEvent(ProgressEvent.LEVEL_UP, worldId));
-
-		_FillSlots(worldId);
-		if (worldId == _selectedWorldId)
-		{
-			_ActivateSelectedWorld();
-		}
-
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.LEVEL_UP_COMPLETED, worldId));
 	}
 
 	private void _FillSlots(string worldId)
 	{
 		VarManager vars = Singleton<VarManager>.Instance;
-		int level = vars.GetVar<int>(worldId);
-		if (level >= Singleton<SettingsManager>.Instance.finalWorldLevel)
+		int level = _GetMissionLevel(worldId);
+		if (level < 0 || level >= Singleton<SettingsManager>.Instance.finalWorldLevel - 1)
 		{
 			return;
 		}
@@ -214,7 +215,7 @@ public class MissionManager : Singleton<MissionManager>
 				{
 					if (!mission.isActive)
 					{
-						mission.Activate(Singleton<VarManager>.Instance.GetVar<int>(worldId));
+						mission.Activate(_GetMissionLevel(worldId));
 					}
 				}
 				else if (mission.isActive)
@@ -223,6 +224,14 @@ public class MissionManager : Singleton<MissionManager>
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The index of the level being played (world level 1 plays the missions' first targets).
+	/// </summary>
+	private int _GetMissionLevel(string worldId)
+	{
+		return Singleton<VarManager>.Instance.GetVar<int>(worldId) - 1;
 	}
 
 	private List<Mission> _GetActiveMissions(string worldId)
@@ -275,6 +284,16 @@ public class MissionManager : Singleton<MissionManager>
 			result[i] = targets[i] + add;
 		}
 		return result;
+	}
+
+	private void _HandleWorldLevelChanged(BaseEvent evt)
+	{
+		string worldId = evt.type;
+		_FillSlots(worldId);
+		if (worldId == _selectedWorldId)
+		{
+			_ActivateSelectedWorld();
+		}
 	}
 
 	private void _HandleWorldSelected(BaseEvent evt)
