@@ -118,7 +118,7 @@ public class TutorialsManager : Singleton<TutorialsManager>
 	public void StartTutorials() {
 		currentTutorial.Enable();
 
-		GameObject tutorialsContainer = new GameObject();
+		GameObject tutorialsContainer = _tutorialsContainer = new GameObject();
 
 		Singleton<BrickManager>.Instance.PauseSpawn();
 
@@ -188,6 +188,9 @@ public class TutorialsManager : Singleton<TutorialsManager>
 		}
 		if(_tutorialWizardContainer != null) {
 			Destroy(_tutorialWizardContainer);
+		}
+		if(_tutorialsContainer != null) {
+			Destroy(_tutorialsContainer);
 		}
 	}
 	private void _Continue() {
