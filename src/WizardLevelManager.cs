@@ -1,15 +1,15 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The world levels: each world has SettingsManager.finalWorldLevel levels; completing the last
-/// one unlocks the next world.
+/// The world levels: each world has its levels up to SettingsManager.finalWorldLevel; completing
+/// the last one unlocks the next world.
 /// </summary>
 public class WizardLevelManager : Singleton<WizardLevelManager>
 {
 	public void Init()
 	{
 		List<World> worlds = Singleton<WorldManager>.Instance.worlds;
-		int levelCount = Singleton<SettingsManager>.Instance.finalWorldLevel;
+		int levelCount = Singleton<SettingsManager>.Instance.finalWorldLevel - 1;
 
 		for (int i = 0; i < worlds.Count; i++)
 		{
@@ -19,7 +19,7 @@ public class WizardLevelManager : Singleton<WizardLevelManager>
 				List<VarTarget> effects = null;
 				if (levelNr == levelCount && i + 1 < worlds.Count)
 				{
-					effects = new List<VarTarget> { new VarTarget(worlds[i + 1].id) };
+					effects = new List<VarTarget> { new VarTarget(worlds[i + 1].id, 1) };
 				}
 				worlds[i].levels.Add(new WorldLevel(effects));
 			}

@@ -1,25 +1,23 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A world of the menu. Its level is the saved int var named by its id, the number of its levels
-/// completed; at SettingsManager.finalWorldLevel its final level is completed, which unlocks the
-/// next world (the first world is unlocked from the start). Whether the unlock was shown is the
-/// saved var "&lt;id&gt;UnlockShown".
+/// A world of the menu. Its level is the saved int var named by its id: 0 while locked, then
+/// 1, 2, ... while its levels are played; at SettingsManager.finalWorldLevel its final level is
+/// completed. Completing a level applies that level's effects. Whether the unlock was shown is
+/// the saved var "&lt;id&gt;UnlockShown".
 /// </summary>
 public class World : Objective
 {
 	private string _id;
-	private World _previousWorld;
 	private List<WorldLevel> _levels = new List<WorldLevel>();
 
-	public World(string id, World previousWorld)
+	public World(string id, bool unlockedAtStart)
 	{
 		_id = id;
-		_previousWorld = previousWorld;
 
 		VarManager vars = Singleton<VarManager>.Instance;
-		vars.RegisterVar(new VarData<int>(_id, 0));
-		vars.RegisterVar(new VarData<bool>(_id + "UnlockShown", _previousWorld == null));
+		vars.RegisterVar(new VarData<int>(_id, unlockedAtStart ? 1 : 0));
+		vars.RegisterVar(new VarData<bool>(_id + "UnlockShown", unlockedAtStart));
 		foreach (string varName in new string[] { _id, _id + "UnlockShown" })
 		{
 			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
@@ -44,9 +42,14 @@ public class World : Objective
 		get { return _levels; }
 	}
 
+	public int level
+	{
+		get { return Singleton<VarManager>.Instance.GetVar<int>(_id); }
+	}
+
 	public bool unlocked
 	{
-		get { return _previousWorld == null || _previousWorld.finalLevelCompleted; }
+		get { return level >= 1; }
 	}
 
 	public bool unlockShown
@@ -64,15 +67,15 @@ public class World : Objective
 
 	public bool finalLevelCompleted
 	{
-		get { return Singleton<VarManager>.Instance.GetVar<int>(_id) >= Singleton<SettingsManager>.Instance.finalWorldLevel; }
+		get { return level >= Singleton<SettingsManager>.Instance.finalWorldLevel; }
 	}
 
 	/// <summary>
-	/// The level being played (the last one once all are completed).
+	/// The level being played (the last one once all are completed; the first while locked).
 	/// </summary>
 	public WorldLevel currentLevel
 	{
-		get { return _GetLevel(Singleton<VarManager>.Instance.GetVar<int>(_id)); }
+		get { return _GetLevel(level); }
 	}
 
 	/// <summary>
@@ -80,18 +83,34 @@ public class World : Objective
 	/// </summary>
 	public WorldLevel previousLevel
 	{
-		get { return _GetLevel(Singleton<VarManager>.Instance.GetVar<int>(_id) - 1); }
+		get { return _GetLevel(level - 1); }
 	}
 
-	private WorldLevel _GetLevel(int index)
+	private WorldLevel _GetLevel(int levelNr)
 	{
-		return _levels.Count == 0 ? null : _levels[System.Math.Max(0, System.Math.Min(index, _levels.Count - 1))];
+		if (_levels.Count == 0)
+		{
+			return null;
+		}
+		return _levels[System.Math.Max(0, System.Math.Min(levelNr, _levels.Count) - 1)];
 	}
 
 	private void _HandleLevelChanged(BaseEvent evt)
 	{
-		// Completing the final level completes the world.
-		if (finalLevelCompleted && ((VarData<int>)evt.data).previousVal < Singleton<SettingsManager>.Instance.finalWorldLevel)
+		VarData<int> varData = (VarData<int>)evt.data;
+		// Each level passed applies its effects; passing the final level completes the world.
+		for (int levelNr = System.Math.Max(varData.previousVal, 1); levelNr < varData.val && levelNr <= _levels.Count; levelNr++)
+		{
+			if (_levels[levelNr - 1].effects != null)
+			{
+				foreach (VarTarget effect in _levels[levelNr - 1].effects)
+				{
+					effect.Apply();
+				}
+			}
+		}
+
+		if (finalLevelCompleted && varData.previousVal < Singleton<SettingsManager>.Instance.finalWorldLevel)
 		{
 			_Complete();
 		}

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One level of a world, with what completing it unlocks (null when nothing).
+/// One level of a world; completing it applies its effects (null when it has none).
 /// </summary>
 public class WorldLevel
 {

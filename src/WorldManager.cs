@@ -27,7 +27,7 @@ public class WorldManager : Singleton<WorldManager>
 		_worldNames = new List<string>(_WORLD_IDS);
 		foreach (string worldId in _WORLD_IDS)
 		{
-			_worlds.Add(new World(worldId, _worlds.Count > 0 ? _worlds[_worlds.Count - 1] : null));
+			_worlds.Add(new World(worldId, worldId == _WORLD_IDS[0]));
 		}
 
 		Singleton<VarManager>.Instance.RegisterVar(new VarData<string>("SelectedWorld", _WORLD_IDS[0]));
