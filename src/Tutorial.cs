@@ -4,32 +4,55 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A tutorial: the types of its steps, made in order on the tutorials' container when it starts.
-/// Whether it is completed is kept in the bool var named after its id.
+/// A tutorial: the world it runs in (any world when null) and its condition, and its steps, added in
+/// order to the tutorials' container when it starts. Whether it is completed is the saved bool var
+/// named after its id.
 /// </summary>
 public class Tutorial
 {
 	public string id;
+	private string _worldId;
+	private Func<bool> _condition;
 	private bool _friendScoresEnabled;
 	private bool _enabled;
 	private GameObject _tutorialWizard;
-	private List<Type> _stepTypes = new List<Type>();
+	private List<Func<GameObject, TutorialStep>> _stepFactories = new List<Func<GameObject, TutorialStep>>();
 
-	public Tutorial(string id, bool friendScoresEnabled = false)
+	public Tutorial(string id, string worldId, Func<bool> condition = null, bool friendScoresEnabled = false)
 	{
 		this.id = id;
+		_worldId = worldId;
+		_condition = condition;
 		_friendScoresEnabled = friendScoresEnabled;
+
+		Singleton<VarManager>.Instance.RegisterVar<bool>(new VarData<bool>(id, false));
+		Singleton<SaveDataManager>.Instance.RegisterVar(id);
+		Singleton<SaveDataManager>.Instance.RegisterSaveEvent(id);
 	}
 
-	public bool active { get { return true; } }
-	public bool completed { get { return Singleton<VarManager>.Instance.HasVar(id) && Singleton<VarManager>.Instance.GetVar<bool>(id); } }
+	public bool active {
+		get {
+			return (_worldId == null || Singleton<WorldManager>.Instance.currentWorld.id == _worldId) && (_condition == null || _condition());
+		}
+	}
+	public bool completed { get { return Singleton<VarManager>.Instance.GetVar<bool>(id); } }
 	public bool friendScoresEnabled { get { return _friendScoresEnabled; } }
 	public GameObject tutorialWizard { get { return _tutorialWizard; } }
 	public bool enabled { get { return _enabled; } }
 
-	public void AddStep(Type stepType)
+	/// <summary>
+	/// Adds a step of type T; setup hands it its settings (its text, a power-up name...).
+	/// </summary>
+	public Tutorial AddStep<T>(Action<T> setup = null) where T : TutorialStep
 	{
-		_stepTypes.Add(stepType);
+		_stepFactories.Add(container => {
+			T step = container.AddComponent<T>();
+			if (setup != null) {
+				setup(step);
+			}
+			return step;
+		});
+		return this;
 	}
 
 	public void Enable()
@@ -52,8 +75,12 @@ public class Tutorial
 	{
 		_tutorialWizard = tutorialWizard;
 		ArrayList steps = new ArrayList();
-		foreach (Type stepType in _stepTypes) {
-			steps.Add(container.AddComponent(stepType));
+		foreach (Func<GameObject, TutorialStep> stepFactory in _stepFactories) {
+			TutorialStep step = stepFactory(container);
+			if (step is TutorialWizardStep) {
+				(step as TutorialWizardStep).wizardObject = tutorialWizard;
+			}
+			steps.Add(step);
 		}
 		return steps;
 	}
