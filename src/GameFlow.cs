@@ -16,6 +16,7 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
+		Singleton<EventManager>.Instance.AddEventListener(GameEvent.BACK, _HandleBackInPause);
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
@@ -54,8 +55,20 @@ public class GameFlow : StateManagerFlowController
 
 	#region Pause wiring
 		Singleton<GameManager>.Instance.paused = true;
+		Singleton<PopupManager>.Instance.openPopup("Pause", false);
 
 	#endregion
+	}
+
+	/// <summary>
+	/// The back key, like the Pause popup's resume button, closes the Pause popup.
+	/// </summary>
+	private void _HandleBackInPause(BaseEvent evt)
+	{
+		if (Singleton<StateManager>.Instance.state == "PAUSE")
+		{
+			Singleton<PopupManager>.Instance._CloseTopPopup();
+		}
 	}
 
 	private void _HandleCommandsDone(object result)
@@ -65,12 +78,14 @@ public class GameFlow : StateManagerFlowController
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
 		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<CoinsForAdManager>());
+		adManager.AddPersonalImplementation(adManager.GetComponentInChildren<HouseAdManager>());
 		adManager.AddBannerImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.Initialize();
 		Singleton<CrossPromotionManager>.Instance.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());
 		Singleton<CrossPromotionManager>.Instance.Initialize();
 		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
 		Singleton<OfferWallManager>.Instance.Initialize();
+		Singleton<OfferWallManager>.Instance.RegisterShowOfferWallEvent(CoinsForAdPopup.SHOW_OFFER_WALL);
 
 	#endregion
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The missions of each world. A world's level is the int var named by the world id; its three
+/// The missions of each world. A world's level is the saved int var named by the world id (0 while
+/// locked, then 1, 2, ... up to SettingsManager.finalWorldLevel, where it is completed); its three
 /// mission slots are the string vars "<world>ActiveMission1".."3" holding mission ids. A slot whose
 /// mission is finished takes the next mission of the level not finished yet; when every mission of
 /// the level is finished the world levels up and the slots fill with the next level's missions.
@@ -31,11 +32,12 @@ public class MissionManager : Singleton<MissionManager>
 			string worldId = "WORLD_" + (w + 1);
 			_worldIds.Add(worldId);
 
+			// The world registers its level var; until then the first world is open.
 			if (!vars.HasVar(worldId))
 			{
-				vars.RegisterVar<int>(new VarData<int>(worldId, 0));
+				vars.RegisterVar<int>(new VarData<int>(worldId, w == 0 ? 1 : 0));
 			}
-			Singleton<SaveDataManager>.Instance.RegisterVar(worldId);
+			Singleton<EventManager>.Instance.AddEventListener(worldId, _HandleWorldLevelChanged);
 			for (int slot = 1; slot <= ACTIVE_MISSION_COUNT; slot++)
 			{
 				vars.RegisterVar<string>(new VarData<string>(worldId + "ActiveMission" + slot, string.Empty));
@@ -46,7 +48,7 @@ public class MissionManager : Singleton<MissionManager>
 			_AddMission(worldId, new Mission(worldId + "_BRICKS", "MISSION_BRICKS", 1,
 				new VarMissionTarget("BricksInTower_MaxInGame", _Targets(new float[] { 5, 8, 10, 12, 15, 20 }, w * 2), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
 			_AddMission(worldId, new Mission(worldId + "_HEIGHT", "MISSION_HEIGHT", 1,
-				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 30, 50, 80, 100, 120, 150 }, w * 20), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
+				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 80, 100, 120, 150, 180, 200 }, w * 20), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}")));
 			_AddMission(worldId, new Mission(worldId + "_LOW_TOWER", "MISSION_LOW_TOWER", 2,
 				new VarMissionTarget("BricksInTower_MaxInGame", _Targets(new float[] { 6, 8, 10, 12, 14, 16 }, w * 2), VarMissionTarget.HIGHER_THAN_OR_EQUAL, false, "{TARGET}"),
 				new VarMissionTarget("Score_MaxInGame", _Targets(new float[] { 50, 60, 70, 80, 90, 100 }, w * 10), VarMissionTarget.LOWER_THAN, false, "{HEIGHT}")));
@@ -65,6 +67,10 @@ public class MissionManager : Singleton<MissionManager>
 		if (Singleton<EventManager>.exists)
 		{
 			Singleton<EventManager>.Instance.RemoveEventListener("SelectedWorld", _HandleWorldSelected);
+			foreach (string worldId in _worldIds)
+			{
+				Singleton<EventManager>.Instance.RemoveEventListener(worldId, _HandleWorldLevelChanged);
+			}
 		}
 	}
 
@@ -163,23 +169,18 @@ public class MissionManager : Singleton<MissionManager>
 
 	private void _LevelUp(string worldId)
 	{
+		// The world var's change fills the slots with the next level's missions (and opens the next
+		// world after the last level).
 		Singleton<VarManager>.Instance.AddToVar<int>(worldId, 1);
 		Singleton<EventManager>.Instance.DispatchEvent(new ProgressEvent(ProgressEvent.LEVEL_UP, worldId));
-
-		_FillSlots(worldId);
-		if (worldId == _selectedWorldId)
-		{
-			_ActivateSelectedWorld();
-		}
-
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.LEVEL_UP_COMPLETED, worldId));
 	}
 
 	private void _FillSlots(string worldId)
 	{
 		VarManager vars = Singleton<VarManager>.Instance;
-		int level = vars.GetVar<int>(worldId);
-		if (level >= Singleton<SettingsManager>.Instance.finalWorldLevel)
+		int level = _GetMissionLevel(worldId);
+		if (level < 0 || level >= Singleton<SettingsManager>.Instance.finalWorldLevel - 1)
 		{
 			return;
 		}
@@ -214,7 +215,7 @@ public class MissionManager : Singleton<MissionManager>
 				{
 					if (!mission.isActive)
 					{
-						mission.Activate(Singleton<VarManager>.Instance.GetVar<int>(worldId));
+						mission.Activate(_GetMissionLevel(worldId));
 					}
 				}
 				else if (mission.isActive)
@@ -223,6 +224,14 @@ public class MissionManager : Singleton<MissionManager>
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The index of the level being played (world level 1 plays the missions' first targets).
+	/// </summary>
+	private int _GetMissionLevel(string worldId)
+	{
+		return Singleton<VarManager>.Instance.GetVar<int>(worldId) - 1;
 	}
 
 	private List<Mission> _GetActiveMissions(string worldId)
@@ -277,6 +286,16 @@ public class MissionManager : Singleton<MissionManager>
 		return result;
 	}
 
+	private void _HandleWorldLevelChanged(BaseEvent evt)
+	{
+		string worldId = evt.type;
+		_FillSlots(worldId);
+		if (worldId == _selectedWorldId)
+		{
+			_ActivateSelectedWorld();
+		}
+	}
+
 	private void _HandleWorldSelected(BaseEvent evt)
 	{
 		_ActivateSelectedWorld();
@@ -288,7 +307,7 @@ public class MissionManager : Singleton<MissionManager>
 		{
 			VarManager vars = Singleton<VarManager>.Instance;
 			string worldId = vars.HasVar("SelectedWorld") ? vars.GetVarString("SelectedWorld") : null;
-			return string.IsNullOrEmpty(worldId) ? _worldIds[0] : worldId;
+			return string.IsNullOrEmpty(worldId) ? "WORLD_1" : worldId;
 		}
 	}
 }

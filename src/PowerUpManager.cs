@@ -166,6 +166,10 @@ public class PowerUpManager : Singleton<PowerUpManager>
 		_ExecutePending();
 	}
 
+	public List<PowerUp> powerUps {
+		get { return _powerUps; }
+	}
+
 	public PowerUp activePowerUp {
 		get { return _activePowerUp; }
 		set { _activePowerUp = value; }
