@@ -13,7 +13,11 @@ public class GameHarness
 	/// <summary>The widest the loading bar's fill got during the last boot.</summary>
 	public int maxFillWidth;
 
-	public GameHarness Boot(string deviceLanguage = "English")
+	/// <summary>
+	/// Boots to MAIN; the tutorials count as done (as for a player who has played them, so a round
+	/// starts at once) unless withTutorials.
+	/// </summary>
+	public GameHarness Boot(string deviceLanguage = "English", bool withTutorials = false)
 	{
 		Directory.CreateDirectory(saveFolder);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
@@ -29,6 +33,14 @@ public class GameHarness
 			maxFillWidth = Math.Max(maxFillWidth, fill.width);
 			return State == StateManager.MAIN;
 		}, 30f);
+
+		if (!withTutorials)
+		{
+			foreach (string id in new[] { "TUTORIAL_WORLD_1", "TUTORIAL_WORLD_2", "TUTORIAL_ENDLESS", "TUTORIAL_GAME_COMPLETED" })
+			{
+				Vars.SetVar<bool>(id, true);
+			}
+		}
 
 		return this;
 	}
