@@ -39,6 +39,8 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
+		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
+		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);
 	#endregion
 
 		_commandQueue.Start();

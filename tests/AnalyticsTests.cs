@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class AnalyticsTests
+{
+	class RecordingAnalytics : IAnalyticsManager
+	{
+		public List<AnalyticsEvent> events = new List<AnalyticsEvent>();
+		public void LogEvent(AnalyticsEvent analyticsEvent) { events.Add(analyticsEvent); }
+	}
+
+	static void Dispatch(BaseEvent evt) { Singleton<EventManager>.Instance.DispatchEvent(evt); }
+
+	[Fact]
+	public void SessionStartsAndRoundEndSendsTheRegisteredEventsWithTheirParameters()
+	{
+		new GameHarness().Boot();
+		GameAnalytics.sent.Clear();
+		GoogleAnalyticsV3 google = GameObject.Find("GAv3").GetComponent<GoogleAnalyticsV3>();
+		Assert.True(google.sessionStarted);
+		Assert.Equal(new[] { "Init" }, google.screens);
+
+		GameHarness.Vars.SetVar<int>("UndoUsed", 2);
+		Dispatch(new GameEvent(GameEvent.NORMAL_GAME_ENDED));
+
+		World world = Singleton<WorldManager>.Instance.currentWorld;
+		Assert.Contains("design Game:Tower:UndosUsed:" + world.id + "_" + world.level + " 2", GameAnalytics.sent);
+		Assert.Contains("design Game:Tower:UndosUsed:All 2", GameAnalytics.sent);
+	}
+
+	[Fact]
+	public void IgnoredParametersAndEventsReachOtherImplementationsButNotGameAnalytics()
+	{
+		new GameHarness().Boot();
+		RecordingAnalytics other = new RecordingAnalytics();
+		Singleton<AnalyticsManager>.Instance.AddImplementation(other);
+		Singleton<AnalyticsManager>.Instance.RegisterAnalyticsEvent("TEST_EVENT", "Test", new IAnalyticsEventParser[] { new AnalyticsEventDataParser("TimeRange", string.Empty, false) });
+		GameAnalytics.sent.Clear();
+
+		Dispatch(new GameEvent("TEST_EVENT", "10-20"));
+		Dispatch(new ShopEvent(ShopEvent.PURCHASE, "Coins", "100", "HAT_1"));
+
+		Assert.Equal(new[] { "design Test" }, GameAnalytics.sent);
+		Assert.Equal("10-20", other.events[0].parameters["TimeRange"]);
+		Assert.Equal("Market:Purchase:HAT_1", other.events[1].name);
+		Assert.Equal("Business", other.events[1].type);
+	}
+
+	[Fact]
+	public void ValueSetAndConditionDropEventsThatDoNotHold()
+	{
+		new GameHarness().Boot();
+		RecordingAnalytics other = new RecordingAnalytics();
+		Singleton<AnalyticsManager>.Instance.AddImplementation(other);
+		Singleton<AnalyticsManager>.Instance.RegisterAnalyticsEvent("TEST_SET", "Set", new IAnalyticsEventParser[] {
+			new AnalyticsEventDataParser("Value", string.Empty, false),
+			new AnalyticsParameterValueSetParser("Value", new string[] { "1" }, false, false) });
+
+		Dispatch(new GameEvent("TEST_SET", 1));
+		Dispatch(new GameEvent("TEST_SET", 2));
+		// The market's first-time event needs its var to say it is the first time.
+		Dispatch(new MenuEvent(MenuEvent.MENU_OPENED, "NO_SUCH_MENU"));
+
+		Assert.Single(other.events);
+		Assert.Equal("1", other.events[0].parameters["Value"]);
+	}
+}
