@@ -88,6 +88,12 @@ public class GameFlow : StateManagerFlowController
 	#endregion
 
 		Singleton<StateManager>.Instance.Init();
+		// After this frame's Starts, so the state controllers have run their _Init before the first state.
+		Invoke("_EnterFirstState", 0f);
+	}
+
+	private void _EnterFirstState()
+	{
 		Singleton<StateManager>.Instance.state = StateManager.MAIN;
 	}
 

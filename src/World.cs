@@ -18,7 +18,8 @@ public class World : Objective
 		VarManager vars = Singleton<VarManager>.Instance;
 		vars.RegisterVar(new VarData<int>(_id, unlockedAtStart ? 1 : 0));
 		vars.RegisterVar(new VarData<bool>(_id + "UnlockShown", unlockedAtStart));
-		foreach (string varName in new string[] { _id, _id + "UnlockShown" })
+		vars.RegisterVar(new VarData<float>(_id + "Score_MaxOverall", 0f));
+		foreach (string varName in new string[] { _id, _id + "UnlockShown", _id + "Score_MaxOverall" })
 		{
 			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
 			Singleton<SaveDataManager>.Instance.RegisterSaveEvent(varName);

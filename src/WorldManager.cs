@@ -30,6 +30,9 @@ public class WorldManager : Singleton<WorldManager>
 			_worlds.Add(new World(worldId, worldId == _WORLD_IDS[0]));
 		}
 
+		// The worlds come with their levels (InitContentCommand sets them up again at the start).
+		Singleton<WizardLevelManager>.Instance.Init();
+
 		Singleton<VarManager>.Instance.RegisterVar(new VarData<string>("SelectedWorld", _WORLD_IDS[0]));
 		Singleton<SaveDataManager>.Instance.RegisterVar("SelectedWorld");
 		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("SelectedWorld");

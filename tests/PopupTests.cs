@@ -49,4 +49,22 @@ public class PopupTests
 		Assert.Equal(StateManager.MAIN, GameHarness.State);
 		Assert.Null(GameObject.Find("GUI/GuiCamera/Popups/Statistics"));
 	}
+
+	[Fact]
+	public void PausingARoundOpensPauseWithTheMissionsAndClosingItResumesTheGame()
+	{
+		new GameHarness().Boot();
+		Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.GAME, 20f));
+
+		Host.Click("GUI/GuiCamera/Controls/PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Host.RunUntil(() => GameHarness.State == "PAUSE", 3f));
+		Assert.Contains("Pause/Table/RedLargeDivider/Label: World 1", Host.Look());
+
+		Host.Click("GUI/GuiCamera/Popups/Pause/ResumeButton");
+		Assert.Equal(StateManager.GAME, GameHarness.State);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
+	}
 }
