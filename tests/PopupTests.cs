@@ -67,4 +67,18 @@ public class PopupTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
 	}
+
+	[Fact]
+	public void SettingsTogglesFlipTheirVarAndShowIt()
+	{
+		new GameHarness().Boot();
+		GameHarness.Run(1.5f);
+		Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton");
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("MUSIC"));
+		Assert.DoesNotContain("Music on", Host.Look());
+
+		Host.Click("GUI/GuiCamera/Menu/SettingButtons/SoundOffButton");
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("SOUND"));
+		Assert.Contains("SoundOnButton/Label: Sound off", Host.Look());
+	}
 }
