@@ -149,6 +149,10 @@ public class PowerUpManager : Singleton<PowerUpManager>
 		_running = true;
 		_spawnTimer = 0f;
 		_pendingPowerUp = null;
+		// What the last round's power-ups left behind goes.
+		foreach (PowerUp powerUp in _powerUps) {
+			powerUp.Cleanup();
+		}
 	}
 
 	private void _HandleEndGame(BaseEvent evt)
