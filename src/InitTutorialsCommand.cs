@@ -21,6 +21,8 @@ public class InitTutorialsCommand : AbstractCommand
 		tutorialsManager.RegisterTutorial(new Tutorial("TUTORIAL_WORLD_2", "WORLD_2")
 			.AddStep<TutorialWizardMoveInStep>()
 			.AddStep<TutorialPanelStep>(step => step.textId = "TUTORIAL_WORLD_2_WELCOME")
+			.AddStep<TutorialPanelStep>(step => step.textId = "TUTORIAL_WORLD_2_STACK")
+			.AddStep<TutorialWaitForFallenBrickStep>()
 			.AddStep<TutorialUseUndoStep>(step => step.textId = "TUTORIAL_WORLD_2_UNDO")
 			.AddStep<TutorialUseEnemyZapperStep>(step => step.textId = "TUTORIAL_WORLD_2_ZAPPER")
 			.AddStep<TutorialWizardMoveOutStep>());

@@ -10,7 +10,7 @@ public class TutorialTests
 	private static List<string> _StartRound()
 	{
 		List<string> events = new List<string>();
-		foreach (string type in new[] { GameEvent.TUTORIAL_PANEL_OPEN, GameEvent.TUTORIAL_COMPLETE, GameEvent.BRICK_DROPPED, EffectEvent.TUTORIAL_SHOW_MASTER, EffectEvent.TUTORIAL_HIDE_MASTER }) {
+		foreach (string type in new[] { GameEvent.TUTORIAL_PANEL_OPEN, GameEvent.TUTORIAL_COMPLETE, GameEvent.BRICK_PLACED, GameEvent.BRICK_DROPPED, EffectEvent.TUTORIAL_SHOW_MASTER, EffectEvent.TUTORIAL_HIDE_MASTER }) {
 			string name = type;
 			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name));
 		}
@@ -82,5 +82,34 @@ public class TutorialTests
 		Assert.False(Singleton<TutorialsManager>.Instance.hasActiveTutorial);
 		Assert.Empty(events);
 		Assert.NotNull(Singleton<BrickManager>.Instance.currentBrick);
+	}
+
+	[Fact]
+	public void OnWorld2TheUndoAndZapperStepsGoOnOnlyWhenTheirButtonsAreUsed()
+	{
+		new GameHarness().Boot("English", true);
+		GameHarness.Vars.SetVar<bool>("TUTORIAL_WORLD_1", true);
+		GameHarness.Vars.SetVar<int>("WORLD_2", 1);
+		GameHarness.Vars.SetVar<string>("SelectedWorld", "WORLD_2");
+		List<string> events = _StartRound();
+
+		Assert.True(Host.RunUntil(() => _panel == _Text("TUTORIAL_WORLD_2_WELCOME"), 5f));
+		_TapAndWaitForPanel("TUTORIAL_WORLD_2_STACK");
+		Host.Tap("GameWorld");
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 20f));
+		Host.KeyDown(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => _panel == _Text("TUTORIAL_WORLD_2_UNDO"), 20f));
+		Host.KeyUp(KeyCode.RightArrow);
+		Host.Tap("GameWorld");
+		Host.Run(1f);
+		Assert.Equal(_Text("TUTORIAL_WORLD_2_UNDO"), _panel);
+
+		Host.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtons/UndoButton");
+		Assert.True(Host.RunUntil(() => _panel == _Text("TUTORIAL_WORLD_2_ZAPPER"), 5f));
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("BricksInTower"));
+		Assert.True(Host.RunUntil(() => GameObject.Find("BoostButtonsLeft/EnemyZapperButton/Button") != null, 2f));
+		Host.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtonsLeft/EnemyZapperButton");
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.GAME, 10f));
+		Assert.Contains(GameEvent.TUTORIAL_COMPLETE, events);
 	}
 }
