@@ -37,6 +37,7 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
 		_commandQueue.AddCommand(new InitColorsCommand(), false);
 		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
+		_commandQueue.AddCommand(new InitContentCommand(), false);
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 	#endregion

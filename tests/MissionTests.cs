@@ -13,7 +13,6 @@ public class MissionTests
 	static List<string> StartRound(GameHarness harness)
 	{
 		harness.Boot();
-		Singleton<MissionManager>.Instance.Init();
 		List<string> events = new List<string>();
 		foreach (string type in new[] { MissionEvent.COMPLETED, MissionEvent.FAILED }) {
 			string name = type;
