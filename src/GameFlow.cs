@@ -42,6 +42,8 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitPowerUpsCommand(), false);
 		_commandQueue.AddCommand(new InitContentCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
+		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
+		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);
 	#endregion
 
 		_commandQueue.Start();
