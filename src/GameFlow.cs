@@ -41,6 +41,7 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitEnemyCommand(), false);
 		_commandQueue.AddCommand(new InitPowerUpsCommand(), false);
+		_commandQueue.AddCommand(new InitContentCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
 		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);
