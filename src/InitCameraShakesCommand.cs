@@ -31,6 +31,9 @@ public class InitCameraShakesCommand : AbstractCommand
 		ShakerData<RoofShaker> roofShakeData = new ShakerData<RoofShaker>(new string[] { "GAMEWORLD_CAMERAS_GROUP" }, new Vector2(0.18f, 0f), -1f, true);
 		Singleton<CameraShakeManager>.Instance.RegisterShakeStarter(new string[] { ShakeEvent.START_PERMANENT_HEAVY_SHAKE }, roofShakeData);
 
+		ShakerData<PowerUpShaker> powerUpShakeData = new ShakerData<PowerUpShaker>(new string[] { "GAMEWORLD_CAMERAS_GROUP" }, new Vector2(0.1f, 0.1f), 0.3f, true);
+		Singleton<CameraShakeManager>.Instance.RegisterShakeStarter(new string[] { GameEvent.POWERUP_USED }, powerUpShakeData);
+
 		// One stop event cancels whatever shake is running; the end of a game stops it too.
 		Singleton<CameraShakeManager>.Instance.RegisterShakeStopper(ShakeEvent.STOP_CURRENT_SHAKE);
 		Singleton<CameraShakeManager>.Instance.RegisterShakeStopper(GameEvent.END_GAME);
