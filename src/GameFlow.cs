@@ -76,6 +76,7 @@ public class GameFlow : StateManagerFlowController
 	private void _HandleCommandsDone(object result)
 	{
 	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
+		Singleton<GameStatistics>.Instance.Initialize();
 		AdManager adManager = Singleton<AdManager>.Instance;
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
 		adManager.AddImplementation(adManager.GetComponentInChildren<ChartBoostAdManager>());

@@ -55,6 +55,7 @@ public class WorldScoreBoard : MonoBehaviour
 			_playGameAchievementsButtonDelegate.Release += _HandlePlayGameAchievemtentsClick;
 		}
 		
+		_openTextLabel = WBTools.FindInChildrenByName<UILanguageLabel>(gameObject, "OpenTextLabel");
         // setup onlineLeaderboardManager
         if (Singleton<LeaderboardManager>.Instance.leaderboardManagerImplementation != null && Singleton<LeaderboardManager>.Instance.leaderboardManagerImplementation is IOnlineLeaderboardManager)
         {
@@ -65,7 +66,6 @@ public class WorldScoreBoard : MonoBehaviour
             _HandleAuthenticationResult(!_onlineLeaderboardManager.authenticationFailed);
         }
 		
-		_openTextLabel = WBTools.FindInChildrenByName<UILanguageLabel>(gameObject, "OpenTextLabel");
 	}
 
 	private void _Init()

@@ -13,20 +13,22 @@ public class AnalyticsTests
 	static void Dispatch(BaseEvent evt) { Singleton<EventManager>.Instance.DispatchEvent(evt); }
 
 	[Fact]
-	public void SessionStartsAndRoundEndSendsTheRegisteredEventsWithTheirParameters()
+	public void SessionStartsAndARoundSendsTheRegisteredEventsWithTheirParameters()
 	{
-		new GameHarness().Boot();
-		GameAnalytics.sent.Clear();
+		RoundTests.StartRound();
 		GoogleAnalyticsV3 google = GameObject.Find("GAv3").GetComponent<GoogleAnalyticsV3>();
 		Assert.True(google.sessionStarted);
 		Assert.Equal(new[] { "Init" }, google.screens);
+		GameAnalytics.sent.Clear();
 
-		GameHarness.Vars.SetVar<int>("UndoUsed", 2);
-		Dispatch(new GameEvent(GameEvent.NORMAL_GAME_ENDED));
+		Host.KeyDown(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 
 		World world = Singleton<WorldManager>.Instance.currentWorld;
-		Assert.Contains("design Game:Tower:UndosUsed:" + world.id + "_" + world.level + " 2", GameAnalytics.sent);
-		Assert.Contains("design Game:Tower:UndosUsed:All 2", GameAnalytics.sent);
+		string level = world.id + "_" + world.level;
+		Assert.Contains("design Game:WorldProgress:Started:" + level, GameAnalytics.sent);
+		Assert.Contains("design Game:WorldProgress:GamesPlayed 1", GameAnalytics.sent);
+		Assert.Contains("design Game:Tower:UndosUsed:" + level + " 0", GameAnalytics.sent);
 	}
 
 	[Fact]
