@@ -77,7 +77,8 @@ public class RoundTests
 	[Fact]
 	public void PauseButtonStopsTheFallingBrickUntilResumed()
 	{
-		StartRound();
+		List<string> events = StartRound();
+		Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f);
 		Host.Run(0.5f);
 		float y = FallingBrick.transform.position.y;
 
@@ -85,8 +86,10 @@ public class RoundTests
 		Host.Run(1f);
 		Assert.Equal(y, FallingBrick.transform.position.y);
 
-		Singleton<GameManager>.Instance.paused = false;
+		Pause popup = (Pause)Object.FindObjectOfType(typeof(Pause));
+		GameHarness.Click(Host.PathOf(popup.gameObject) + "/ResumeButton");
 		Host.Run(0.5f);
+		Assert.Equal(StateManager.GAME, GameHarness.State);
 		Assert.True(FallingBrick.transform.position.y < y);
 	}
 
