@@ -40,6 +40,8 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitEnemyCommand(), false);
 		_commandQueue.AddCommand(new InitPowerUpsCommand(), false);
+		_commandQueue.AddCommand(new InitHousesCommand(), false);
+		_commandQueue.AddCommand(new InitContentCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
 		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's fixed menus by name: "Stats" lists the kept statistics, "InsufficientCoins" tells
-/// the player that the coins run short.
+/// the player that the coins run short, "Shop" lists what coins can buy.
 /// </summary>
 public class MenuManager : Singleton<MenuManager>
 {
@@ -26,6 +26,30 @@ public class MenuManager : Singleton<MenuManager>
 		{
 			menuGroup.AddMenuItem(new MenuDivider("INSUFFICIENT_COINS", "RedLargeDivider"));
 			menuGroup.AddMenuItem(new MenuTextItem(LanguageManager.Gets("INSUFFICIENT_COINSDESCRIPTION"), "TextItem"));
+		}
+		else if (menuName == "Shop")
+		{
+			// Wardrobe and staffs, power-up upgrades that count up to their limit, and a paid skip
+			// for each mission of the current world.
+			menuGroup.AddMenuItem(new MenuDivider("SHOP", "RedLargeDivider"));
+			foreach (SelectableShopItem item in Singleton<WardrobeManager>.Instance.items)
+			{
+				menuGroup.AddMenuItem(item);
+			}
+			foreach (Staff staff in Singleton<StaffManager>.Instance.items)
+			{
+				menuGroup.AddMenuItem(staff);
+			}
+			menuGroup.AddMenuItem(new ConsumableShopItem("UpgradableHealth", 2000, 3));
+			menuGroup.AddMenuItem(new ConsumableShopItem("UpgradableGoldenBricks", 2000, 3));
+			for (int slot = 1; slot <= MissionManager.ACTIVE_MISSION_COUNT; slot++)
+			{
+				MissionUnlockShopItem missionSkip = new MissionUnlockShopItem(Singleton<WorldManager>.Instance.currentWorld.id + "ActiveMission" + slot);
+				if (missionSkip.availableToBuy)
+				{
+					menuGroup.AddMenuItem(missionSkip);
+				}
+			}
 		}
 		else
 		{
