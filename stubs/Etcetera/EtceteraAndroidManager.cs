@@ -17,4 +17,11 @@ public class EtceteraAndroidManager
 		if (answer == ReviewAnswer.OpenMarket) EtceteraAndroid.reviewPagesOpened++;
 		if (handler != null) handler();
 	}
+
+	// A new boot starts with nothing recorded, as a new process would.
+	internal static void Reset()
+	{
+		EtceteraAndroid.reviewsAsked.Clear();
+		EtceteraAndroid.reviewPagesOpened = 0;
+	}
 }
