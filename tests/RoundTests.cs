@@ -41,7 +41,8 @@ public class RoundTests
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("BricksInTower"));
 		Host.Frame();
 		Assert.Equal(2, events.FindAll(e => e == GameEvent.BRICK_SPAWNED).Count);
-		Assert.Contains("NextBrick", events);
+		NextBrickGraphic preview = (NextBrickGraphic)Object.FindObjectOfType(typeof(NextBrickGraphic));
+		Assert.True(preview.brickGraphics[GameHarness.Vars.GetVar<int>("NextBrick")].activeSelf);
 	}
 
 	[Fact]
