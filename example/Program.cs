@@ -24,10 +24,11 @@ while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 			case "keyup": Host.KeyUp(Key(arg)); break;
 			case "axis": Host.SetAxis(arg.Split(' ')[0], float.Parse(arg.Split(' ')[1], CultureInfo.InvariantCulture)); break;
 			case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "rate": EtceteraAndroidManager.AnswerReview(Enum.Parse<EtceteraAndroidManager.ReviewAnswer>(arg, true)); break;
 			case "look": Console.Write(Host.Look()); break;
 			case "tree": Console.Write(Host.Tree()); break;
 			case "quit": return;
-			default: Console.WriteLine("? click <path> | press <path> down|up | tap <path> | swipe left|right | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | look | tree | quit"); break;
+			default: Console.WriteLine("? click <path> | press <path> down|up | tap <path> | swipe left|right | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | rate dontaskagain|remindmelater|openmarket | look | tree | quit"); break;
 		}
 	}
 	catch (Exception e) when (!(e is OutOfMemoryException)) { Console.WriteLine(e.Message); }
