@@ -37,9 +37,11 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
 		_commandQueue.AddCommand(new InitColorsCommand(), false);
 		_commandQueue.AddCommand(new InitCameraShakesCommand(), false);
+		_commandQueue.AddCommand(new InitTutorialsCommand(), false);
 		_commandQueue.AddCommand(new InitRatingsCommand(), false);
 		_commandQueue.AddCommand(new InitEnemyCommand(), false);
 		_commandQueue.AddCommand(new InitPowerUpsCommand(), false);
+		_commandQueue.AddCommand(new InitContentCommand(), false);
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
 		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);
