@@ -17,6 +17,7 @@ public class GameFlow : StateManagerFlowController
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.BACK, _HandleBackInPause);
+		AddStateController(StateManager.MAIN, gameObject.AddComponent<MainStateController>());
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());

@@ -73,6 +73,7 @@ public class MainStateController : BaseStateController {
 	
 	public override void Disable( string prevStateName  ) {		
 		FingerGestures.OnGestureEvent -= _HandleGesture;
+		iTween.Stop( gameObject );
 		
 		if( Singleton<EventManager>.exists ) {
 			Singleton<EventManager>.Instance.RemoveEventListener( GameEvent.START_WORLD, _HandleStartWorld );
