@@ -24,11 +24,7 @@ public class LanguageTests
 		new GameHarness().Boot("Japanese");
 		Assert.Equal("jp", GameHarness.Vars.GetVarString("SELECTED_LANGUAGE"));
 
-		GameObject popup = new GameObject("Popup");
-		UILabel label = popup.AddComponent<UILabel>();
-		label.bitmapFont = Singleton<ResourceManager>.Instance.GetByName("FntCoolvetica55").GetComponent<UIFont>();
-		WBTools.AddFontChanger(popup);
-		Host.Frame();
+		UILabel label = GameObject.Find("GUI/GuiCamera/Menu/ShopButton/Label").GetComponent<UILabel>();
 
 		Assert.Equal("Meiryo_30_O_JP_RU", label.bitmapFont.name);
 	}
