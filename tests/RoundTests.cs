@@ -20,9 +20,8 @@ public class RoundTests
 			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name + (evt.data is int ? ":" + evt.data : "")));
 		}
 		Singleton<EventManager>.Instance.AddEventListener(StateEvent.CHANGE, evt => events.Add("state:" + ((StateEvent)evt).stateName));
-		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
-		// Until the menu's MAIN controller handles START_WORLD, the round is entered as it would be.
-		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Host.RunUntil(() => GameObject.Find("GUI/GuiCamera/Menu/StartButton"), 2f);
+		GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
 		Assert.Equal(StateManager.INTRO, GameHarness.State);
 		return events;
 	}
