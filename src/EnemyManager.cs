@@ -13,7 +13,7 @@ public class EnemyManager : Singleton<EnemyManager>
 
 	// Tower height of a round's first enemy, and the height between one enemy and the next.
 	public float firstEnemyHeight = 8f;
-	public float enemyHeightInterval = 12f;
+	public float enemyHeightInterval = 20f;
 	// The enemy is spawned this far below its height, so it has slid in when the tower gets there.
 	public float spawnLead = 3f;
 
