@@ -21,6 +21,7 @@ public class GameFlow : StateManagerFlowController
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 		AddStateController("BASK", gameObject.AddComponent<BaskStateController>());
+		AddStateController("MISSION_UPDATE", gameObject.AddComponent<MissionUpdateStateController>());
 
 	#endregion
 	}

@@ -66,7 +66,7 @@ public class BaskTests
 	public void NextClosesTheCurtainAndGoesToMainWhenNoMissionWaits()
 	{
 		EndRound();
-		Host.Run(1f);
+		Host.Run(2.5f);
 
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 		Assert.Equal("BASK", GameHarness.State);

@@ -39,4 +39,29 @@ public class MissionTests
 		Assert.False(bricks.isFailed || Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission3").isCompleted);
 		Assert.True(Singleton<MissionManager>.Instance.hasMissionsToFinish);
 	}
+
+	[Fact]
+	public void MissionUpdateFinishesTheCompletedMissionTheNextComesInAndProgressIsKept()
+	{
+		GameHarness harness = new GameHarness();
+		List<string> events = StartRound(harness);
+		Assert.True(Host.RunUntil(() => events.Contains("COMPLETED:WORLD_1_BRICKS"), 60f));
+		Host.KeyDown(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
+		Host.KeyUp(KeyCode.RightArrow);
+		Host.Run(2.5f);
+
+		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
+		Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 10f));
+
+		MissionManager missions = Singleton<MissionManager>.Instance;
+		Assert.Equal("WORLD_1_COINS", missions.GetMissionByVarName("WORLD_1ActiveMission1").id);
+		Assert.Contains(Singleton<WorldSelectManager>.Instance.worldItemListContainer.currentWorldItemList.missionRenderers, r => r.mission.id == "WORLD_1_COINS");
+		Assert.False(missions.hasMissionsToFinish);
+
+		harness.Boot();
+		Assert.Equal("WORLD_1_COINS", Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1").id);
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("WORLD_1_BRICKSFinished"));
+	}
 }
