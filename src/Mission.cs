@@ -153,6 +153,7 @@ public class Mission
 	public int missionValue { get { return _missionValue; } }
 	public List<MissionTarget> targets { get { return _targets; } }
 	public bool isActive { get { return _active; } }
+	public int level { get { return _level; } }
 	public bool isFailed { get { return _failed; } }
 	public bool isCompleted { get { return Singleton<VarManager>.Instance.GetVar<bool>(_id + "Completed"); } }
 	public int finishedLevels { get { return Singleton<VarManager>.Instance.GetVar<int>(_id + "Finished"); } }

@@ -213,7 +213,8 @@ public class MissionManager : Singleton<MissionManager>
 			{
 				if (active.Contains(mission))
 				{
-					if (!mission.isActive)
+					// A world whose level changed plays its missions at the new level.
+					if (!mission.isActive || mission.level != _GetMissionLevel(worldId))
 					{
 						mission.Activate(_GetMissionLevel(worldId));
 					}

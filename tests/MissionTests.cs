@@ -64,4 +64,32 @@ public class MissionTests
 		Assert.Equal("WORLD_1_COINS", Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1").id);
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("WORLD_1_BRICKSFinished"));
 	}
+
+	[Fact]
+	public void FinishingTheLastLevelsMissionsLevelsTheWorldUpAndOpensTheNextWorld()
+	{
+		new GameHarness().Boot();
+		Host.Run(1f);
+		int finalLevel = Singleton<SettingsManager>.Instance.finalWorldLevel;
+		GameHarness.Vars.SetVar<int>("WORLD_1", finalLevel - 1);
+		int levelUps = 0;
+		Singleton<EventManager>.Instance.AddEventListener(GameEvent.LEVEL_UP_COMPLETED, evt => levelUps++);
+		MissionManager missions = Singleton<MissionManager>.Instance;
+
+		// Three missions fill the slots, the fourth comes in after: two rounds of MISSION_UPDATE.
+		for (int pass = 0; pass < 2; pass++) {
+			for (int slot = 1; slot <= 3; slot++) {
+				Mission mission = missions.GetMissionByVarName("WORLD_1ActiveMission" + slot);
+				if (mission != null) missions.ForceFinishMission(mission);
+			}
+			Singleton<StateManager>.Instance.state = "MISSION_UPDATE";
+			Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 15f));
+		}
+
+		Assert.Equal(1, levelUps);
+		Assert.Equal(finalLevel, GameHarness.Vars.GetVar<int>("WORLD_1"));
+		Assert.True(Singleton<WorldManager>.Instance.GetWorldByName("WORLD_2").unlocked);
+		Assert.NotNull(missions.GetMissionByVarName("WORLD_2ActiveMission1"));
+		Assert.Null(missions.GetMissionByVarName("WORLD_1ActiveMission1"));
+	}
 }
