@@ -18,6 +18,8 @@ public class MenuTests
 		Assert.True(Active("GUI/GuiCamera/Menu/StartButton"));
 		Assert.False(Active("GameWorld/WorldFloor/WORLD_1/Lock"));
 		Assert.True(Active("GameWorld/WorldFloor/WORLD_2/Lock/Body"));
+		GameHarness.Vars.SetVar<float>("WORLD_1Score_MaxOverall", 12f);
+		Assert.Contains("WorldScoreBoard(Clone)/HeightLabel: 12m", Host.Look());
 
 		Host.Click("GUI/GuiCamera/Menu/WorldNavigation/NextButton");
 		GameHarness.Run(1f);
