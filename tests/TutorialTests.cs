@@ -112,4 +112,25 @@ public class TutorialTests
 		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.GAME, 10f));
 		Assert.Contains(GameEvent.TUTORIAL_COMPLETE, events);
 	}
+
+	[Fact]
+	public void TheEndlessOnePlaysWhenWorld6sUnlockIsShownAndTheFinalOneWhenAllWorldsAreComplete()
+	{
+		GameHarness game = new GameHarness().Boot();
+		GameHarness.Vars.SetVar<bool>("TUTORIAL_ENDLESS", false);
+		GameHarness.Vars.SetVar<int>("WORLD_6", 1);
+		game.Boot("English", true);
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.INTRO, 10f));
+		Assert.Equal("TUTORIAL_ENDLESS", Singleton<TutorialsManager>.Instance.currentTutorial.id);
+
+		game = new GameHarness().Boot();
+		GameHarness.Vars.SetVar<bool>("TUTORIAL_GAME_COMPLETED", false);
+		foreach (World world in Singleton<WorldManager>.Instance.worlds) {
+			GameHarness.Vars.SetVar<int>(world.id, Singleton<SettingsManager>.Instance.finalWorldLevel);
+			GameHarness.Vars.SetVar<bool>(world.id + "UnlockShown", true);
+		}
+		game.Boot("English", true);
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.INTRO, 10f));
+		Assert.Equal("TUTORIAL_GAME_COMPLETED", Singleton<TutorialsManager>.Instance.currentTutorial.id);
+	}
 }
