@@ -169,8 +169,9 @@ public class MissionManager : Singleton<MissionManager>
 
 	private void _LevelUp(string worldId)
 	{
-		// The world var's change fills the slots with the next level's missions (and opens the next
-		// world after the last level).
+		// The completed level is reported first; the world var's change then fills the slots with
+		// the next level's missions (and opens the next world after the last level).
+		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.WORLD_LEVEL_COMPLETED, worldId));
 		Singleton<VarManager>.Instance.AddToVar<int>(worldId, 1);
 		Singleton<EventManager>.Instance.DispatchEvent(new ProgressEvent(ProgressEvent.LEVEL_UP, worldId));
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.LEVEL_UP_COMPLETED, worldId));

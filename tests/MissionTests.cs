@@ -73,6 +73,7 @@ public class MissionTests
 		int finalLevel = Singleton<SettingsManager>.Instance.finalWorldLevel;
 		GameHarness.Vars.SetVar<int>("WORLD_1", finalLevel - 1);
 		int levelUps = 0;
+		GameAnalytics.sent.Clear();
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.LEVEL_UP_COMPLETED, evt => levelUps++);
 		MissionManager missions = Singleton<MissionManager>.Instance;
 
@@ -87,6 +88,7 @@ public class MissionTests
 		}
 
 		Assert.Equal(1, levelUps);
+		Assert.Contains("design Game:WorldProgress:Completed:WORLD_1_" + (finalLevel - 1), GameAnalytics.sent);
 		Assert.Equal(finalLevel, GameHarness.Vars.GetVar<int>("WORLD_1"));
 		Assert.True(Singleton<WorldManager>.Instance.GetWorldByName("WORLD_2").unlocked);
 		Assert.NotNull(missions.GetMissionByVarName("WORLD_2ActiveMission1"));
