@@ -12,7 +12,7 @@ public class AdMob
 	public static void requestInterstital(string androidAdUnitId, string iosAdUnitId)
 	{
 		Debug.Log("AdMob: requestInterstital " + androidAdUnitId);
-		AdMobCallbacks.Later(() =>
+		PluginCallbacks.Later(() =>
 		{
 			if(interstitialFailedToReceiveAdEvent != null)
 			{

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class InAppBilling : MonoBehaviour
+public class InAppBilling
 {
 	public const string PRICE = "$1.99";
 
@@ -18,9 +18,7 @@ public class InAppBilling : MonoBehaviour
 	public static event Action<string, string> purchaseFailedEvent;
 	public static event Action<List<string>> restoreSucceededEvent;
 
-	private static InAppBilling _instance;
 	private static bool _nextPurchasePaid;
-	private List<Action> _pending = new List<Action>();
 
 	/// <summary>
 	/// Test hook: the next purchase answers paid. Nothing in the game calls this.
@@ -33,7 +31,7 @@ public class InAppBilling : MonoBehaviour
 	public static void init(string publicKey)
 	{
 		Debug.Log("InAppBilling: init");
-		_Later(() => { if(billingSupportedEvent != null) billingSupportedEvent(); });
+		PluginCallbacks.Later(() => { if(billingSupportedEvent != null) billingSupportedEvent(); });
 	}
 
 	public static void queryInventory(string[] skus)
@@ -43,7 +41,7 @@ public class InAppBilling : MonoBehaviour
 		{
 			products.Add(new InAppBillingProduct(sku, PRICE));
 		}
-		_Later(() => { if(queryInventorySucceededEvent != null) queryInventorySucceededEvent(products); });
+		PluginCallbacks.Later(() => { if(queryInventorySucceededEvent != null) queryInventorySucceededEvent(products); });
 	}
 
 	public static void purchaseProduct(string sku)
@@ -51,7 +49,7 @@ public class InAppBilling : MonoBehaviour
 		bool paid = _nextPurchasePaid;
 		_nextPurchasePaid = false;
 		Debug.Log("InAppBilling: purchaseProduct " + sku + (paid ? " answered paid" : " answered unpaid"));
-		_Later(() =>
+		PluginCallbacks.Later(() =>
 		{
 			if(paid)
 			{
@@ -67,27 +65,6 @@ public class InAppBilling : MonoBehaviour
 	public static void restoreTransactions()
 	{
 		Debug.Log("InAppBilling: restoreTransactions (nothing owned)");
-		_Later(() => { if(restoreSucceededEvent != null) restoreSucceededEvent(new List<string>()); });
-	}
-
-	private static void _Later(Action callback)
-	{
-		if(_instance == null)
-		{
-			GameObject go = new GameObject("InAppBilling");
-			DontDestroyOnLoad(go);
-			_instance = go.AddComponent<InAppBilling>();
-		}
-		_instance._pending.Add(callback);
-	}
-
-	private void Update()
-	{
-		Action[] pending = _pending.ToArray();
-		_pending.Clear();
-		foreach(Action callback in pending)
-		{
-			callback();
-		}
+		PluginCallbacks.Later(() => { if(restoreSucceededEvent != null) restoreSucceededEvent(new List<string>()); });
 	}
 }

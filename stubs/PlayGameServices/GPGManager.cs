@@ -1,5 +1,5 @@
 // Stand-in for the Play Game Services plugin's GPGManager: the component that raises the plugin's
-// events, a frame after the call that caused them.
+// events (PlayGameServices raises them a frame after the call that caused them).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,20 +14,6 @@ public class GPGManager : MonoBehaviour
 	public static event Action<string, List<GPGScore>> loadScoresSucceededEvent;
 	public static event Action<string, string> loadScoresFailedEvent;
 
-	private static GPGManager _instance;
-	private List<Action> _pending = new List<Action>();
-
-	internal static void Later(Action callback)
-	{
-		if(_instance == null)
-		{
-			GameObject go = new GameObject("GPGManager");
-			DontDestroyOnLoad(go);
-			_instance = go.AddComponent<GPGManager>();
-		}
-		_instance._pending.Add(callback);
-	}
-
 	internal static void RaiseAuthenticationSucceeded(string playerId) { if(authenticationSucceededEvent != null) authenticationSucceededEvent(playerId); }
 	internal static void RaiseAuthenticationFailed(string error) { if(authenticationFailedEvent != null) authenticationFailedEvent(error); }
 	internal static void RaiseUserSignedOut() { if(userSignedOutEvent != null) userSignedOutEvent(); }
@@ -35,14 +21,4 @@ public class GPGManager : MonoBehaviour
 	internal static void RaiseSubmitScoreFailed(string leaderboardId, string error) { if(submitScoreFailedEvent != null) submitScoreFailedEvent(leaderboardId, error); }
 	internal static void RaiseLoadScoresSucceeded(string leaderboardId, List<GPGScore> scores) { if(loadScoresSucceededEvent != null) loadScoresSucceededEvent(leaderboardId, scores); }
 	internal static void RaiseLoadScoresFailed(string leaderboardId, string error) { if(loadScoresFailedEvent != null) loadScoresFailedEvent(leaderboardId, error); }
-
-	private void Update()
-	{
-		Action[] pending = _pending.ToArray();
-		_pending.Clear();
-		foreach(Action callback in pending)
-		{
-			callback();
-		}
-	}
 }

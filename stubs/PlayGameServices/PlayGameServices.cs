@@ -27,7 +27,7 @@ public class PlayGameServices
 
 	public static void authenticate()
 	{
-		GPGManager.Later(() =>
+		PluginCallbacks.Later(() =>
 		{
 			if(signInFails)
 			{
@@ -56,7 +56,7 @@ public class PlayGameServices
 	public static void submitScore(string leaderboardId, long score)
 	{
 		Debug.Log("PlayGameServices: submitScore " + leaderboardId + " " + score);
-		GPGManager.Later(() =>
+		PluginCallbacks.Later(() =>
 		{
 			if(!_signedIn)
 			{
@@ -74,7 +74,7 @@ public class PlayGameServices
 
 	public static void loadScores(string leaderboardId, bool friendsOnly)
 	{
-		GPGManager.Later(() =>
+		PluginCallbacks.Later(() =>
 		{
 			if(!_signedIn)
 			{

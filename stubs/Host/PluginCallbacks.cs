@@ -1,20 +1,21 @@
-// Stand-in for the AdMob plugin's native side: delivers its callbacks on the next frame.
+// Stand-in for the native side of the plugins (ads, billing, sign-in): delivers their callbacks on the
+// next frame, as a device answers a plugin call later.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class AdMobCallbacks : MonoBehaviour
+public class PluginCallbacks : MonoBehaviour
 {
-	private static AdMobCallbacks _instance;
+	private static PluginCallbacks _instance;
 	private List<Action> _pending = new List<Action>();
 
 	public static void Later(Action callback)
 	{
 		if(_instance == null)
 		{
-			GameObject go = new GameObject("AdMobCallbacks");
+			GameObject go = new GameObject("PluginCallbacks");
 			DontDestroyOnLoad(go);
-			_instance = go.AddComponent<AdMobCallbacks>();
+			_instance = go.AddComponent<PluginCallbacks>();
 		}
 		_instance._pending.Add(callback);
 	}
