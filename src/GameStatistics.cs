@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the play statistics the menu, the ads and the analytics read: the time played (in the
-/// round and in total), the games played (in total and per world level) and each world's best height.
+/// round and in total), the games played (in total and per world level) and each world's best height
+/// (whose var each World registers).
 /// </summary>
 public class GameStatistics : Singleton<GameStatistics>
 {
@@ -18,10 +19,6 @@ public class GameStatistics : Singleton<GameStatistics>
 		VarManager vars = Singleton<VarManager>.Instance;
 		vars.RegisterVar<int>(new VarData<int>("GamesPlayed_Total", 0));
 		Singleton<SaveDataManager>.Instance.RegisterVar("GamesPlayed_Total");
-		foreach(string worldId in Singleton<WorldManager>.Instance.worldNames)
-		{
-			_RegisterSaved(worldId + "Score_MaxOverall", 0f);
-		}
 
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.GAME_OVER, _HandleGameOver);
 		_initialized = true;
