@@ -5,6 +5,7 @@ using Xunit;
 public class LeaderboardTests
 {
 	const string BUTTON = "GUI/GuiCamera/Menu/GameCenter/BtnGameCenter";
+	const string BOARD = "GUI/GuiCamera/Menu/WorldScoreBoardContainer/Container/WorldScoreBoard(Clone)";
 
 	static PlayStoreManager PlayStore
 	{
@@ -14,6 +15,11 @@ public class LeaderboardTests
 	static string ButtonText
 	{
 		get { return GameObject.Find(BUTTON + "/Label").GetComponent<UILabel>().text; }
+	}
+
+	static string BoardText
+	{
+		get { return GameObject.Find(BOARD + "/OpenTextLabel").GetComponent<UILabel>().text; }
 	}
 
 	static void EndRound(float height)
@@ -44,13 +50,14 @@ public class LeaderboardTests
 	}
 
 	[Fact]
-	public void SignedOutTheButtonSaysSignInAndATapSignsInAndSendsTheWaitingHeight()
+	public void SignedOutTheButtonAndTheBoardSaySignInAndATapOnTheBoardSignsInAndSendsTheWaitingHeight()
 	{
 		new GameHarness().Boot();
 		GameHarness.Run(0.2f);
 		string leaderboard = Singleton<WorldManager>.Instance.currentWorld.id + "_HEIGHT";
 		PlayGameServices.signOut();
 		Assert.Equal("Sign in", ButtonText);
+		Assert.Equal("Sign in", BoardText);
 		EndRound(300f);
 		Assert.Equal(0, PlayStore.GetLastSynchedScore(leaderboard));
 
@@ -67,9 +74,10 @@ public class LeaderboardTests
 			PlayGameServices.signInFails = false;
 		}
 
-		GameHarness.Click(BUTTON);
+		GameHarness.Click(BOARD + "/BoardLeaderboards");
 		GameHarness.Run(0.2f);
 		Assert.Equal("Leaderboards", ButtonText);
+		Assert.Equal("Open", BoardText);
 		Assert.Equal(300, PlayStore.GetLastSynchedScore(leaderboard));
 	}
 }
