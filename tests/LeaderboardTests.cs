@@ -30,9 +30,9 @@ public class LeaderboardTests
 	}
 
 	[Fact]
-	public void SignedInAtStartTheRoundsHeightIsReportedAndReadBackAndTheButtonShowsTheWorldsLeaderboard()
+	public void SignedInAtStartTheRoundsHeightIsReportedAndReadBackAfterARestartAndTheButtonShowsTheWorldsLeaderboard()
 	{
-		new GameHarness().Boot();
+		GameHarness game = new GameHarness().Boot();
 		GameHarness.Run(0.2f);
 		Assert.True(PlayGameServices.isSignedIn());
 		Assert.Equal("Leaderboards", ButtonText);
@@ -40,6 +40,7 @@ public class LeaderboardTests
 		string leaderboard = Singleton<WorldManager>.Instance.currentWorld.id + "_HEIGHT";
 		EndRound(4200f);
 		Assert.Equal(4200, PlayStore.GetLastSynchedScore(leaderboard));
+		game.Boot();
 		ScoreData[] loaded = null;
 		Singleton<LeaderboardManager>.Instance.LoadScores(leaderboard, scores => loaded = scores, UserScope.FriendsOnly, TimeScope.AllTime);
 		GameHarness.Run(0.2f);

@@ -1,8 +1,11 @@
 // Stand-in for the Play Game Services plugin (Android): signs in one local player, keeps the best
-// score reported to each leaderboard and returns them when loaded, keeps unlocked achievements and
-// records when a leaderboard or the achievements are shown. Answers come through GPGManager's events
-// a frame later. Only a test's own call signs out or makes sign-in fail.
+// score reported to each leaderboard (in a file in the save folder, so they outlast a restart) and
+// returns them when loaded, keeps unlocked achievements and records when a leaderboard or the
+// achievements are shown. Answers come through GPGManager's events a frame later. Only a test's own
+// call signs out or makes sign-in fail.
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 
 public class PlayGameServices
@@ -18,7 +21,12 @@ public class PlayGameServices
 	public static List<string> unlockedAchievements = new List<string>();
 
 	private static bool _signedIn;
-	private static Dictionary<string, long> _scores = new Dictionary<string, long>();
+	private static string _scoresFile { get { return Path.Combine(Application.persistentDataPath, "PlayGameServicesScores.json"); } }
+
+	private static Dictionary<string, long> _LoadScores()
+	{
+		return File.Exists(_scoresFile) ? JsonSerializer.Deserialize<Dictionary<string, long>>(File.ReadAllText(_scoresFile)) : new Dictionary<string, long>();
+	}
 
 	public static bool isSignedIn()
 	{
@@ -63,10 +71,12 @@ public class PlayGameServices
 				GPGManager.RaiseSubmitScoreFailed(leaderboardId, "NOT_SIGNED_IN");
 				return;
 			}
+			Dictionary<string, long> scores = _LoadScores();
 			long best;
-			if(!_scores.TryGetValue(leaderboardId, out best) || score > best)
+			if(!scores.TryGetValue(leaderboardId, out best) || score > best)
 			{
-				_scores[leaderboardId] = score;
+				scores[leaderboardId] = score;
+				File.WriteAllText(_scoresFile, JsonSerializer.Serialize(scores));
 			}
 			GPGManager.RaiseSubmitScoreSucceeded(leaderboardId, score);
 		});
@@ -83,7 +93,7 @@ public class PlayGameServices
 			}
 			List<GPGScore> scores = new List<GPGScore>();
 			long best;
-			if(_scores.TryGetValue(leaderboardId, out best))
+			if(_LoadScores().TryGetValue(leaderboardId, out best))
 			{
 				scores.Add(new GPGScore(LOCAL_PLAYER_ID, LOCAL_PLAYER_NAME, best));
 			}
