@@ -126,14 +126,16 @@ public class GameFlow : StateManagerFlowController
 		vars.RegisterVar<int>(new VarData<int>("CoinsSpent", 0));
 		vars.RegisterVar<float>(new VarData<float>("TimePlayed_Total", 0f));
 		vars.RegisterVar<float>(new VarData<float>("Score_MaxOverall", 0f));
+		vars.RegisterVar<bool>(new VarData<bool>("Shop_FirstTime", true));
 
-		foreach (string varName in new string[] { "HIGH_QUALITY", "Coins", "CoinsSpent", "TimePlayed_Total", "Score_MaxOverall" })
+		foreach (string varName in new string[] { "HIGH_QUALITY", "Coins", "CoinsSpent", "TimePlayed_Total", "Score_MaxOverall", "Shop_FirstTime" })
 		{
 			Singleton<SaveDataManager>.Instance.RegisterVar(varName);
 		}
 
 		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("HIGH_QUALITY");
 		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("Coins");
+		Singleton<SaveDataManager>.Instance.RegisterSaveEvent("Shop_FirstTime");
 
 		// The round
 		vars.RegisterVar<float>(new VarData<float>("Height", 0f));

@@ -11,6 +11,9 @@ public class ShopPopup : BasePopup
 		GameObject subMenu = NGUITools.AddChild(gameObject, Singleton<ResourceManager>.Instance.GetByName("SubMenuWithScrollbar"));
 		SubMenu subMenuComp = subMenu.GetComponentInChildren<UIRelativeTable>().gameObject.AddComponent<SubMenu>();
 		subMenuComp.CreateSubMenu(Singleton<MenuManager>.Instance.GetMenuByName("Shop"));
+		// Analytics read Shop_FirstTime as it is when the shop opens: true only the first time.
+		Singleton<EventManager>.Instance.DispatchEvent(new MenuEvent(MenuEvent.MENU_OPENED, "Shop"));
+		Singleton<VarManager>.Instance.SetVar("Shop_FirstTime", false);
 
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.BACK, _HandleBack);
 	}

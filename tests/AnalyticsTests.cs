@@ -50,7 +50,7 @@ public class AnalyticsTests
 	}
 
 	[Fact]
-	public void ValueSetAndConditionDropEventsThatDoNotHold()
+	public void AValueSetDropsEventsWhoseValueIsNotInIt()
 	{
 		new GameHarness().Boot();
 		RecordingAnalytics other = new RecordingAnalytics();
@@ -61,10 +61,28 @@ public class AnalyticsTests
 
 		Dispatch(new GameEvent("TEST_SET", 1));
 		Dispatch(new GameEvent("TEST_SET", 2));
-		// The market's first-time event needs its var to say it is the first time.
-		Dispatch(new MenuEvent(MenuEvent.MENU_OPENED, "NO_SUCH_MENU"));
 
 		Assert.Single(other.events);
 		Assert.Equal("1", other.events[0].parameters["Value"]);
+	}
+
+	[Fact]
+	public void TheShopsFirstOpeningSendsTheMarketEventWithTheGamesPlayedAndALaterOpeningSendsNone()
+	{
+		new GameHarness().Boot();
+		GameHarness.Run(1.5f);
+		GameAnalytics.sent.Clear();
+
+		Host.Click("GUI/GuiCamera/Menu/ShopButton");
+		GameHarness.Run(0.5f);
+		Host.KeyDown(KeyCode.Escape);
+		Host.KeyUp(KeyCode.Escape);
+		GameHarness.Run(0.5f);
+		Assert.Null(GameObject.Find("GUI/GuiCamera/Popups/Shop"));
+		Host.Click("GUI/GuiCamera/Menu/ShopButton");
+		GameHarness.Run(0.5f);
+
+		Assert.NotNull(GameObject.Find("GUI/GuiCamera/Popups/Shop"));
+		Assert.Equal(new[] { "design Market:Shop:FirstTime:True", "design Market:Shop:FirstTime:GamesPlayed 0" }, GameAnalytics.sent.FindAll(e => e.Contains("Market:")));
 	}
 }
