@@ -1,6 +1,6 @@
 /// <summary>
 /// When a parameter compares to the given value as asked, sets another parameter to a var's value;
-/// when it does not, the event is dropped unless it is to be sent anyway.
+/// when it does not, the event is dropped if the condition is required.
 /// </summary>
 public class AnalyticsEventConditionalVarParser : IAnalyticsEventParser
 {
@@ -9,16 +9,16 @@ public class AnalyticsEventConditionalVarParser : IAnalyticsEventParser
 	private string _conditionParameter;
 	private bool _conditionValue;
 	private ComparisonType _comparison;
-	private bool _sendWhenFalse;
+	private bool _required;
 
-	public AnalyticsEventConditionalVarParser(string parameterName, string varName, string conditionParameter, bool conditionValue, ComparisonType comparison, bool sendWhenFalse)
+	public AnalyticsEventConditionalVarParser(string parameterName, string varName, string conditionParameter, bool conditionValue, ComparisonType comparison, bool required)
 	{
 		_parameterName = parameterName;
 		_varName = varName;
 		_conditionParameter = conditionParameter;
 		_conditionValue = conditionValue;
 		_comparison = comparison;
-		_sendWhenFalse = sendWhenFalse;
+		_required = required;
 	}
 
 	public bool Parse(BaseEvent gameEvent, AnalyticsEvent analyticsEvent)
@@ -31,6 +31,6 @@ public class AnalyticsEventConditionalVarParser : IAnalyticsEventParser
 			analyticsEvent.SetParameter(_parameterName, AnalyticsEvent.GetVarValue(_varName));
 		}
 
-		return holds || _sendWhenFalse;
+		return holds || !_required;
 	}
 }

@@ -67,7 +67,7 @@ public class AnalyticsTests
 	}
 
 	[Fact]
-	public void TheShopsFirstOpeningSendsTheMarketEventWithTheGamesPlayedAndALaterOpeningSendsNone()
+	public void TheShopsFirstOpeningSendsTheMarketEventWithTheGamesPlayedAndALaterOpeningSendsItAsNotTheFirst()
 	{
 		new GameHarness().Boot();
 		GameHarness.Run(1.5f);
@@ -83,6 +83,6 @@ public class AnalyticsTests
 		GameHarness.Run(0.5f);
 
 		Assert.NotNull(GameObject.Find("GUI/GuiCamera/Popups/Shop"));
-		Assert.Equal(new[] { "design Market:Shop:FirstTime:True", "design Market:Shop:FirstTime:GamesPlayed 0" }, GameAnalytics.sent.FindAll(e => e.Contains("Market:")));
+		Assert.Equal(new[] { "design Market:Shop:FirstTime:True", "design Market:Shop:FirstTime:GamesPlayed 0", "design Market:Shop:FirstTime:False" }, GameAnalytics.sent.FindAll(e => e.Contains("Market:")));
 	}
 }
