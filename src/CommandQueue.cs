@@ -26,11 +26,6 @@ public class CommandQueue
 		_onError = onError;
 	}
 
-	public bool isRunning
-	{
-		get { return _currentCommand != null; }
-	}
-
 	/// <summary>
 	/// Adds a command at the end; with runNow it starts at once when the started queue is idle.
 	/// </summary>

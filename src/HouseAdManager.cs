@@ -32,7 +32,7 @@ public class HouseAdManager : MonoBehaviour, IAdManager
 	{
 		if(_ad == null)
 		{
-			_ad = Singleton<ResourceManager>.Instance.InstantiateByName("TrickyTowersAd");
+			_ad = Singleton<ResourceManager>.Instance.InstantiateByName("HouseAd");
 		}
 		return true;
 	}

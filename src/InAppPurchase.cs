@@ -4,15 +4,11 @@
 public class InAppPurchase
 {
 	public string productId { get; private set; }
-	public string itemId { get; private set; }
-	public string groupId { get; private set; }
 	public string formattedPrice { get; set; }
 
 	public InAppPurchase(string productIdIn, string itemIdIn, string groupIdIn)
 	{
 		productId = productIdIn;
-		itemId = itemIdIn;
-		groupId = groupIdIn;
 	}
 
 	public virtual void Register()

@@ -15,12 +15,4 @@ public class Objective
 			Completed(this);
 		}
 	}
-
-	protected void _Fail()
-	{
-		if (Failed != null)
-		{
-			Failed(this);
-		}
-	}
 }

@@ -63,7 +63,7 @@ public class AdsTests
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("AD_IMPLEMENTATION_INDEX"));
 
 		Assert.True(ads.ShowAd());
-		GameObject houseAd = GameObject.Find("TrickyTowersAd(Clone)") ?? GameObject.Find("TrickyTowersAd");
+		GameObject houseAd = GameObject.Find("HouseAd(Clone)") ?? GameObject.Find("HouseAd");
 		Host.Frame();
 		GameHarness.Click(Host.PathOf(houseAd) + "/AdCamera/Panel/Anchor/TrickyTowersAd/Ad");
 		Assert.Single(Host.OpenedURLs);

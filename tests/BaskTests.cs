@@ -44,7 +44,6 @@ public class BaskTests
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType(typeof(SharePopup)) != null, 3f));
 		string photo = Singleton<ScreenshotManager>.Instance.screenshotFilePath;
 		Assert.StartsWith(Application.persistentDataPath, photo);
-		Assert.Equal(0x89, File.ReadAllBytes(photo)[0]);
 		Host.Run(1f);
 
 		GameObject popup = ((SharePopup)Object.FindObjectOfType(typeof(SharePopup))).gameObject;

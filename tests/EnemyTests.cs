@@ -17,14 +17,15 @@ public class EnemyTests
 	}
 
 	/// <summary>
-	/// Starts a round of the world (unlocked and selected) as its Start button does.
+	/// Starts a round of the world (unlocked, its unlock shown, and selected) as its Start button does.
 	/// </summary>
 	public static void EnterRound(string worldId)
 	{
 		GameHarness.Vars.SetVar<int>(worldId, 1);
+		GameHarness.Vars.SetVar<bool>(worldId + "UnlockShown", true);
 		GameHarness.Vars.SetVar<string>("SelectedWorld", worldId);
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
-		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Assert.Equal(StateManager.INTRO, GameHarness.State);
 	}
 
 	static Enemy CurrentEnemy { get { return Singleton<EnemyManager>.Instance.currentEnemy; } }

@@ -1,14 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// Boots the game as a device would: Preloader, then the Game scene, until the state is MAIN.
-/// Each harness has its own save folder, kept across its boots (so a second boot is the next start).
+/// Each harness has its own save folder, kept across its boots (so a second boot is the next start)
+/// and removed when the test ends.
 /// </summary>
 public class GameHarness
 {
+	static readonly List<string> _saveFolders = new List<string>();
+
 	public readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	public class RemoveSaveFolders : Xunit.Sdk.BeforeAfterTestAttribute
+	{
+		public override void After(MethodInfo methodUnderTest)
+		{
+			_saveFolders.ForEach(folder => Directory.Delete(folder, true));
+			_saveFolders.Clear();
+		}
+	}
 
 	/// <summary>The widest the loading bar's fill got during the last boot.</summary>
 	public int maxFillWidth;
@@ -19,6 +33,7 @@ public class GameHarness
 	/// </summary>
 	public GameHarness Boot(string deviceLanguage = "English", bool withTutorials = false)
 	{
+		if (!_saveFolders.Contains(saveFolder)) _saveFolders.Add(saveFolder);
 		Directory.CreateDirectory(saveFolder);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saveFolder);
 		Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", deviceLanguage);

@@ -19,7 +19,7 @@ public class MissionTests
 			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name + ":" + ((Mission)evt.data).id));
 		}
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
-		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Assert.Equal(StateManager.INTRO, GameHarness.State);
 		return events;
 	}
 

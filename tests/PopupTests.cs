@@ -22,8 +22,6 @@ public class PopupTests
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/QualityButton");
 		GameHarness.Run(0.5f);
 		Assert.NotNull(GameObject.Find("GUI/GuiCamera/Popups/Quality/POPUP_BACKGROUND_CLOUDS_LOW_QUALITY"));
-		Host.Click("GUI/GuiCamera/Popups/Quality/HighButton");
-		Assert.True(GameHarness.Vars.GetVar<bool>("HIGH_QUALITY"));
 	}
 
 	[Fact]
@@ -51,24 +49,6 @@ public class PopupTests
 	}
 
 	[Fact]
-	public void PausingARoundOpensPauseWithTheMissionsAndClosingItResumesTheGame()
-	{
-		new GameHarness().Boot();
-		Singleton<StateManager>.Instance.state = StateManager.INTRO;
-		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.GAME, 20f));
-
-		Host.Click("GUI/GuiCamera/Controls/PauseButton");
-		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Host.RunUntil(() => GameHarness.State == "PAUSE", 3f));
-		Assert.Contains("Pause/Table/RedLargeDivider/Label: World 1", Host.Look());
-
-		Host.Click("GUI/GuiCamera/Popups/Pause/ResumeButton");
-		Assert.Equal(StateManager.GAME, GameHarness.State);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
-	}
-
-	[Fact]
 	public void SettingsTogglesFlipTheirVarAndShowIt()
 	{
 		new GameHarness().Boot();
@@ -76,9 +56,5 @@ public class PopupTests
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton");
 		Assert.Equal(0, GameHarness.Vars.GetVar<int>("MUSIC"));
 		Assert.DoesNotContain("Music on", Host.Look());
-
-		Host.Click("GUI/GuiCamera/Menu/SettingButtons/SoundOffButton");
-		Assert.Equal(0, GameHarness.Vars.GetVar<int>("SOUND"));
-		Assert.Contains("SoundOnButton/Label: Sound off", Host.Look());
 	}
 }

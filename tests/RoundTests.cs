@@ -85,6 +85,7 @@ public class RoundTests
 		GameHarness.Click("GUI/GuiCamera/Controls/PauseButton");
 		Host.Run(1f);
 		Assert.Equal(y, FallingBrick.transform.position.y);
+		Assert.Contains("Pause/Table/RedLargeDivider/Label: World 1", Host.Look());
 
 		Pause popup = (Pause)Object.FindObjectOfType(typeof(Pause));
 		GameHarness.Click(Host.PathOf(popup.gameObject) + "/ResumeButton");

@@ -18,8 +18,7 @@ public class TutorialTests
 		Singleton<EventManager>.Instance.AddEventListener(TextBubbleEvent.OPEN_COMPLETED, evt => _panel = ((TextBubble)evt.data).transform.Find("Text").GetComponent<UILabel>().text);
 		Singleton<EventManager>.Instance.AddEventListener(TextBubbleEvent.CLOSE_COMPLETED, evt => _panel = null);
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_WORLD));
-		// Until the menu's MAIN controller handles START_WORLD, the round is entered as it would be.
-		if (GameHarness.State == StateManager.MAIN) Singleton<StateManager>.Instance.state = StateManager.INTRO;
+		Assert.Equal(StateManager.INTRO, GameHarness.State);
 		return events;
 	}
 
@@ -90,6 +89,7 @@ public class TutorialTests
 		new GameHarness().Boot("English", true);
 		GameHarness.Vars.SetVar<bool>("TUTORIAL_WORLD_1", true);
 		GameHarness.Vars.SetVar<int>("WORLD_2", 1);
+		GameHarness.Vars.SetVar<bool>("WORLD_2UnlockShown", true);
 		GameHarness.Vars.SetVar<string>("SelectedWorld", "WORLD_2");
 		List<string> events = _StartRound();
 

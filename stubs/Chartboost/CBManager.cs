@@ -1,7 +1,6 @@
 // Stand-in for the Chartboost SDK's CBManager: the component that receives the SDK's callbacks. No
 // ad is ever cached; the failures that CBBinding's requests cause are raised here on the next frame.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Chartboost
@@ -18,26 +17,14 @@ namespace Chartboost
 		public static event Action<CBImpressionError> didFailToLoadMoreAppsEvent;
 		public static event Action<string> didCloseInterstitialEvent;
 
-		internal static List<Action> pending = new List<Action>();
-
 		internal static void FailInterstitial(string location)
 		{
-			pending.Add(() => { if(didFailToLoadInterstitialEvent != null) didFailToLoadInterstitialEvent(location, CBImpressionError.NoAdFound); });
+			PluginCallbacks.Later(() => { if(didFailToLoadInterstitialEvent != null) didFailToLoadInterstitialEvent(location, CBImpressionError.NoAdFound); });
 		}
 
 		internal static void FailMoreApps()
 		{
-			pending.Add(() => { if(didFailToLoadMoreAppsEvent != null) didFailToLoadMoreAppsEvent(CBImpressionError.NoAdFound); });
-		}
-
-		private void Update()
-		{
-			Action[] callbacks = pending.ToArray();
-			pending.Clear();
-			foreach(Action callback in callbacks)
-			{
-				callback();
-			}
+			PluginCallbacks.Later(() => { if(didFailToLoadMoreAppsEvent != null) didFailToLoadMoreAppsEvent(CBImpressionError.NoAdFound); });
 		}
 	}
 }

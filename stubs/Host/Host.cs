@@ -24,7 +24,6 @@ namespace UnityEngine
 			AndroidJavaObject._calls.Clear();
 			RenderTexture.active = null;
 			EtceteraAndroidManager.Reset();
-			ImmersiveMode.calls = 0;
 			// Listeners of the stand-ins' static events belonged to the objects just dropped.
 			foreach (Type type in typeof(Host).Assembly.GetTypes())
 				foreach (EventInfo e in type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

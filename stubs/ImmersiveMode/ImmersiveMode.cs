@@ -1,7 +1,5 @@
-// Stand-in for the Android immersive-mode plugin: there is no system bar to hide, so it records the call.
+// Stand-in for the Android immersive-mode plugin: there is no system bar to hide, so the call does nothing.
 public class ImmersiveMode
 {
-	public static int calls;
-
-	public static void AddCurrentActivity() { calls++; }
+	public static void AddCurrentActivity() { }
 }

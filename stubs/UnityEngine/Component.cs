@@ -35,7 +35,6 @@ namespace UnityEngine
 	{
 		internal bool _enabled = true;
 		public bool enabled { get { return _enabled; } set { Engine.SetEnabled(this, value); } }
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -43,16 +42,12 @@ namespace UnityEngine
 		internal bool _awoken, _started, _onEnableCalled;
 
 		public void Invoke(string methodName, float time) { Engine.Invokes.Add(new Engine.Invocation { target = this, method = methodName, time = Time.time + time }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invokes.Add(new Engine.Invocation { target = this, method = methodName, time = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke() { Engine.Invokes.RemoveAll(i => i.target == (object)this); }
 		public void CancelInvoke(string methodName) { Engine.Invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.Invokes.Any(i => i.target == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.Coroutines) if (c.owner == this && c.stack.Contains(routine)) c.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.Coroutines) if (c.owner == this) c.done = true; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -75,7 +70,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{

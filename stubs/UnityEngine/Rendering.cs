@@ -19,9 +19,7 @@ namespace UnityEngine
 		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public float pixelWidth { get { return Screen.width; } }
@@ -47,9 +45,7 @@ namespace UnityEngine
 		Material _material;
 		public bool enabled { get; set; } = true;
 		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
 		public Material material { get { return _material ??= new Material(); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { _material = value; } }
 		public Bounds bounds { get { return Physics.BoxBounds(transform, Vector3.zero, Vector3.one); } }
 	}
 
@@ -72,13 +68,11 @@ namespace UnityEngine
 	{
 		Mesh _mesh;
 		public Mesh mesh { get { return _mesh ??= new Mesh(); } set { _mesh = value; } }
-		public Mesh sharedMesh { get { return mesh; } set { _mesh = value; } }
 	}
 
 	// A quad: four vertices.
 	public sealed class Mesh : Object
 	{
-		public Vector3[] vertices { get; set; } = { new Vector3(-0.5f, -0.5f), new Vector3(0.5f, -0.5f), new Vector3(-0.5f, 0.5f), new Vector3(0.5f, 0.5f) };
 		public Vector2[] uv { get; set; } = { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
 		public Color[] colors { get; set; } = new Color[0];
 	}

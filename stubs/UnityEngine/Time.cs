@@ -34,9 +34,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
 
 		public static bool GetKey(KeyCode key) { return _held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static float GetAxisRaw(string axisName)
 		{
 			if (_axes.TryGetValue(axisName, out float v) && v != 0f) return v;
