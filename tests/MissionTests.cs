@@ -83,7 +83,13 @@ public class MissionTests
 				Mission mission = missions.GetMissionByVarName("WORLD_1ActiveMission" + slot);
 				if (mission != null) missions.ForceFinishMission(mission);
 			}
-			Singleton<StateManager>.Instance.state = "MISSION_UPDATE";
+			GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
+			Host.KeyDown(KeyCode.RightArrow);
+			Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
+			Host.KeyUp(KeyCode.RightArrow);
+			Host.Run(2.5f);
+			GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
+			Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
 			Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 15f));
 		}
 
