@@ -6,7 +6,7 @@ using UnityEngine;
 Host.Boot("Preloader");
 Host.Run(1f);
 string line;
-while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
 	string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 	if (w.Length == 0) continue;
@@ -27,12 +27,12 @@ while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 			case "rate": EtceteraAndroidManager.AnswerReview(Enum.Parse<EtceteraAndroidManager.ReviewAnswer>(arg, true)); break;
 			case "look": Console.Write(Host.Look()); break;
 			case "tree": Console.Write(Host.Tree()); break;
-			case "quit": return;
 			default: Console.WriteLine("? click <path> | press <path> down|up | tap <path> | swipe left|right | key|keydown|keyup <KeyCode> | axis <name> <value> | wait <seconds> | rate dontaskagain|remindmelater|openmarket | look | tree | quit"); break;
 		}
 	}
 	catch (Exception e) when (!(e is OutOfMemoryException)) { Console.WriteLine(e.Message); }
 	Host.Run(0.1f);
 }
+Host.Quit();
 
 static KeyCode Key(string name) { return Enum.Parse<KeyCode>(name, true); }

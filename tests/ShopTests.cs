@@ -14,7 +14,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void BuyingAnOutfitTakesItsPriceAndSelectingItDressesTheWizardKeptAfterARestart()
+	public void BuyingAnOutfitTakesItsPriceAndSelectingItDressesTheWizardKeptAfterQuitAndRestart()
 	{
 		GameHarness game = new GameHarness().Boot();
 		_OpenShop(3000);
@@ -30,11 +30,7 @@ public class ShopTests
 		Assert.StartsWith("OUTFIT_ROYAL_ANIMATION", WBTools.FindChildByName(((CharacterWardrobe)Object.FindObjectOfType(typeof(CharacterWardrobe))).gameObject, "Outfit").GetComponent<tk2dSpriteAnimator>().Library.name);
 		Assert.Contains("OUTFIT_ROYAL/Button/Price: Selected", Host.Look());
 
-		Host.KeyUp(KeyCode.Escape);
-		GameHarness.Run(0.5f);
-		// Starting a round is a save point.
-		Singleton<StateManager>.Instance.state = StateManager.INTRO;
-		GameHarness.Run(0.5f);
+		Host.Quit();
 		game.Boot();
 		Assert.True(GameHarness.Vars.GetVar<bool>("OUTFIT_ROYAL"));
 		Assert.Equal("OUTFIT_ROYAL", GameHarness.Vars.GetVar<string>("SelectedOutfit"));

@@ -33,6 +33,8 @@ namespace UnityEngine
 		}
 
 		public static void Frame() { Engine.Frame(); }
+		// The app closed: Unity sends OnApplicationPause(true), then OnApplicationQuit, to the live behaviours.
+		public static void Quit() { Engine.CallAll("OnApplicationPause", true, true); Engine.CallAll("OnApplicationQuit"); }
 		// Runs frames of Time.FrameStep (0.02 s) each; game time advances by that times Time.timeScale.
 		public static void Run(float seconds) { for (int i = 0, n = (int)Math.Round(seconds / Time.FrameStep); i < n; i++) Frame(); }
 		public static bool RunUntil(Func<bool> condition, float maxSeconds)
@@ -88,6 +90,5 @@ namespace UnityEngine
 		public static IReadOnlyList<string> Errors { get { return Debug._errors; } }
 		public static IReadOnlyList<string> AndroidCalls { get { return AndroidJavaObject._calls; } }
 		public static IReadOnlyList<string> OpenedURLs { get { return Application._openedURLs; } }
-		public static bool QuitRequested { get { return Application._quit; } }
 	}
 }

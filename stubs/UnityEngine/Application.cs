@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		internal static string _loadedLevelName = "", _persistentDataPath, _dataPath;
 		internal static readonly List<string> _openedURLs = new List<string>();
-		internal static bool _quit;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
@@ -53,9 +52,8 @@ namespace UnityEngine
 			return op;
 		}
 		public static void OpenURL(string url) { _openedURLs.Add(url); Debug.Log("OpenURL " + url); }
-		public static void Quit() { _quit = true; }
 
-		internal static void Reset() { _loadedLevelName = ""; _persistentDataPath = null; _dataPath = null; _openedURLs.Clear(); _quit = false; }
+		internal static void Reset() { _loadedLevelName = ""; _persistentDataPath = null; _dataPath = null; _openedURLs.Clear(); }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }

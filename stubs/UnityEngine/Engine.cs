@@ -143,13 +143,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void CallAll(string name)
+		internal static void CallAll(string name, object arg = null, bool hasArg = false)
 		{
 			foreach (MonoBehaviour mb in Behaviours.ToArray())
 			{
 				if (mb._destroyed || !mb._enabled || !mb._awoken || !mb.gameObject.activeInHierarchy || Find(mb.GetType(), name) == null) continue;
 				EnsureStarted(mb);
-				if (!mb._destroyed && mb._enabled && mb.gameObject.activeInHierarchy) Call(mb, name);
+				if (!mb._destroyed && mb._enabled && mb.gameObject.activeInHierarchy) Call(mb, name, arg, hasArg);
 			}
 		}
 
