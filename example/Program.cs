@@ -4,7 +4,10 @@ using System.Globalization;
 using UnityEngine;
 
 Host.Boot("Preloader");
-Host.Run(1f);
+// The first second, showing the loading bar's width each time it changes.
+UISprite fill = Host.Get("UI Root/Loading/Fill").GetComponent<UISprite>();
+for (int i = 0, width = -1; i < 50; i++, Host.Frame())
+	if (fill.width != width) Console.WriteLine("UI Root/Loading/Fill: " + (width = fill.width));
 string line;
 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
