@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A button that flips between selected and not on each click, showing selectedObject while
-/// selected; every change is told to OnSelectedChange.
+/// selected (from the start); every change is told to OnSelectedChange.
 /// </summary>
 public class UIToggleButton : MonoBehaviour
 {
@@ -28,6 +28,14 @@ public class UIToggleButton : MonoBehaviour
 			{
 				OnSelectedChange(this);
 			}
+		}
+	}
+
+	private void Awake()
+	{
+		if (selectedObject != null)
+		{
+			selectedObject.SetActive(_selected);
 		}
 	}
 
