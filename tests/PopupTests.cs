@@ -68,17 +68,34 @@ public class PopupTests
 		Assert.Equal(0, Singleton<PopupManager>.Instance.openPopupCount);
 	}
 
-	[Fact]
-	public void SettingsTogglesFlipTheirVarAndShowIt()
+	// What the game logs (the music and sounds it plays) while the action runs.
+	private static string _Heard(System.Action action)
 	{
-		new GameHarness().Boot();
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter heard = new System.IO.StringWriter();
+		System.Console.SetOut(heard);
+		action();
+		System.Console.SetOut(console);
+		return heard.ToString();
+	}
+
+	[Fact]
+	public void SettingsTogglesFlipTheirVarAndShowItMusicFollowingAndStayingOffAfterARestart()
+	{
+		GameHarness game = new GameHarness().Boot();
 		GameHarness.Run(1.5f);
-		Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton");
+		Assert.Contains("Music: stopped", _Heard(() => Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton")));
 		Assert.Equal(0, GameHarness.Vars.GetVar<int>("MUSIC"));
 		Assert.DoesNotContain("Music on", Host.Look());
 
 		Host.Click("GUI/GuiCamera/Menu/SettingButtons/SoundOffButton");
 		Assert.Equal(0, GameHarness.Vars.GetVar<int>("SOUND"));
 		Assert.Contains("SoundOnButton/Label: Sound off", Host.Look());
+
+		game.Boot();
+		GameHarness.Run(1.5f);
+		Assert.DoesNotContain("Music on", Host.Look());
+		Assert.Contains("Music: MUSIC_MENU", _Heard(() => Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton")));
+		Assert.Contains("Music on", Host.Look());
 	}
 }
