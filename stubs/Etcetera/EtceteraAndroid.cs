@@ -1,5 +1,5 @@
-// Stand-in for the Etcetera Android plugin: the rating dialog records that it was asked (EtceteraAndroidManager
-// gives its answer), the store page records that it was opened, and the gallery is a folder.
+// Stand-in for the Etcetera Android plugin: the rating dialog is printed and recorded when shown and stays open
+// until EtceteraAndroidManager gives its answer, the store page records that it was opened, and the gallery is a folder.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -8,8 +8,14 @@ public class EtceteraAndroid
 {
 	public static List<string> reviewsAsked = new List<string>();
 	public static int reviewPagesOpened;
+	internal static bool reviewOpen;
 
-	public static void askForReviewNow(string title, string message, bool isAmazonAppStore) { reviewsAsked.Add(title); }
+	public static void askForReviewNow(string title, string message, bool isAmazonAppStore)
+	{
+		reviewsAsked.Add(title);
+		reviewOpen = true;
+		Debug.Log("EtceteraAndroid: review dialog shown: " + title + " / " + message);
+	}
 
 	public static void openReviewPageInPlayStore(bool isAmazonAppStore) { reviewPagesOpened++; }
 

@@ -1,5 +1,5 @@
-// Stand-in for the Etcetera Android plugin's event manager: the player's answer to the rating dialog,
-// picked by the host or a test, raises the event the plugin would.
+// Stand-in for the Etcetera Android plugin's event manager: the player's answer to the open rating dialog,
+// picked by the host or a test, closes it and raises the event the plugin would.
 using System;
 
 public class EtceteraAndroidManager
@@ -12,6 +12,8 @@ public class EtceteraAndroidManager
 
 	public static void AnswerReview(ReviewAnswer answer)
 	{
+		if (!EtceteraAndroid.reviewOpen) return;
+		EtceteraAndroid.reviewOpen = false;
 		Action handler = answer == ReviewAnswer.DontAskAgain ? askForReviewDontAskAgainEvent
 			: answer == ReviewAnswer.RemindMeLater ? askForReviewRemindMeLaterEvent : askForReviewWillOpenMarketEvent;
 		if (answer == ReviewAnswer.OpenMarket) EtceteraAndroid.reviewPagesOpened++;
@@ -23,5 +25,6 @@ public class EtceteraAndroidManager
 	{
 		EtceteraAndroid.reviewsAsked.Clear();
 		EtceteraAndroid.reviewPagesOpened = 0;
+		EtceteraAndroid.reviewOpen = false;
 	}
 }
