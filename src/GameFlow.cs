@@ -16,7 +16,6 @@ public class GameFlow : StateManagerFlowController
 		_RegisterVars();
 
 	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
-		Singleton<EventManager>.Instance.AddEventListener(GameEvent.BACK, _HandleBackInPause);
 		AddStateController(StateManager.MAIN, gameObject.AddComponent<MainStateController>());
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
@@ -65,17 +64,6 @@ public class GameFlow : StateManagerFlowController
 		Singleton<PopupManager>.Instance.openPopup("Pause", false);
 
 	#endregion
-	}
-
-	/// <summary>
-	/// The back key, like the Pause popup's resume button, closes the Pause popup.
-	/// </summary>
-	private void _HandleBackInPause(BaseEvent evt)
-	{
-		if (Singleton<StateManager>.Instance.state == "PAUSE")
-		{
-			Singleton<PopupManager>.Instance._CloseTopPopup();
-		}
 	}
 
 	private void _HandleCommandsDone(object result)
