@@ -48,13 +48,30 @@ public class PopupTests
 		Assert.Null(GameObject.Find("GUI/GuiCamera/Popups/Statistics"));
 	}
 
-	[Fact]
-	public void SettingsTogglesFlipTheirVarAndShowIt()
+	// What the game logs (the music and sounds it plays) while the action runs.
+	private static string _Heard(System.Action action)
 	{
-		new GameHarness().Boot();
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter heard = new System.IO.StringWriter();
+		System.Console.SetOut(heard);
+		action();
+		System.Console.SetOut(console);
+		return heard.ToString();
+	}
+
+	[Fact]
+	public void SettingsTogglesFlipTheirVarAndShowItMusicFollowingAndStayingOffAfterARestart()
+	{
+		GameHarness game = new GameHarness().Boot();
 		GameHarness.Run(1.5f);
-		Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton");
+		Assert.Contains("Music: stopped", _Heard(() => Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton")));
 		Assert.Equal(0, GameHarness.Vars.GetVar<int>("MUSIC"));
 		Assert.DoesNotContain("Music on", Host.Look());
+
+		game.Boot();
+		GameHarness.Run(1.5f);
+		Assert.DoesNotContain("Music on", Host.Look());
+		Assert.Contains("Music: MUSIC_MENU", _Heard(() => Host.Click("GUI/GuiCamera/Menu/SettingButtons/MusicButton")));
+		Assert.Contains("Music on", Host.Look());
 	}
 }
