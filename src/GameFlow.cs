@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// The Game scene's root: registers the state controllers and the game's general vars, runs the
 /// startup commands in order through a command queue, then starts the state manager in MAIN.
-/// Feature code adds its controllers, commands and wiring in the marked regions.
 /// </summary>
 public class GameFlow : StateManagerFlowController
 {
@@ -15,15 +14,12 @@ public class GameFlow : StateManagerFlowController
 
 		_RegisterVars();
 
-	#region State controllers (add yours: AddStateController(name, gameObject.AddComponent<X>()))
 		AddStateController(StateManager.MAIN, gameObject.AddComponent<MainStateController>());
 		AddStateController(StateManager.INTRO, gameObject.AddComponent<IntroStateController>());
 		AddStateController(StateManager.GAME, gameObject.AddComponent<GameStateController>());
 		AddStateController("PLACE_ROOF", gameObject.AddComponent<PlaceRoofStateController>());
 		AddStateController("BASK", gameObject.AddComponent<BaskStateController>());
 		AddStateController("MISSION_UPDATE", gameObject.AddComponent<MissionUpdateStateController>());
-
-	#endregion
 	}
 
 	void Start()
@@ -33,7 +29,6 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.CommandDone += (command, result) => Debug.Log("Startup: " + command.GetType().Name + " " + result);
 		StateChanged += stateEvent => Debug.Log("State: " + stateEvent.stateName);
 
-	#region Startup commands, in order (fonts before language; content after colors, houses, enemies and power-ups; services last)
 		_commandQueue.AddCommand(new InitFontsCommand(), false);
 		_commandQueue.AddCommand(new InitLanguageCommand(), false);
 		_commandQueue.AddCommand(new InitColorsCommand(), false);
@@ -47,7 +42,6 @@ public class GameFlow : StateManagerFlowController
 		_commandQueue.AddCommand(new InitInAppPurchasesCommand(), false);
 		_commandQueue.AddCommand(new InitLeaderboardCommand(), false);
 		_commandQueue.AddCommand(new InitAnalyticsCommand(), false);
-	#endregion
 
 		_commandQueue.Start();
 	}
@@ -59,16 +53,12 @@ public class GameFlow : StateManagerFlowController
 	{
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.PAUSE));
 
-	#region Pause wiring
 		Singleton<GameManager>.Instance.paused = true;
 		Singleton<PopupManager>.Instance.openPopup("Pause", false);
-
-	#endregion
 	}
 
 	private void _HandleCommandsDone(object result)
 	{
-	#region Wiring after the startup commands (ads, purchases, analytics, leaderboards...)
 		Singleton<GameStatistics>.Instance.Initialize();
 		AdManager adManager = Singleton<AdManager>.Instance;
 		adManager.AddImplementation(adManager.GetComponentInChildren<AdMobAdManager>());
@@ -82,8 +72,6 @@ public class GameFlow : StateManagerFlowController
 		Singleton<OfferWallManager>.Instance.AddImplementation(Singleton<OfferWallManager>.Instance.GetComponentInChildren<PluginOfferWallManager>());
 		Singleton<OfferWallManager>.Instance.Initialize();
 		Singleton<OfferWallManager>.Instance.RegisterShowOfferWallEvent(CoinsForAdPopup.SHOW_OFFER_WALL);
-
-	#endregion
 
 		Singleton<StateManager>.Instance.Init();
 		// After this frame's Starts, so the state controllers have run their _Init before the first state.
@@ -147,9 +135,5 @@ public class GameFlow : StateManagerFlowController
 		vars.RegisterVar<int>(new VarData<int>("ZapperUsed", 0));
 		vars.RegisterVar<int>(new VarData<int>("UndoUsed", 0));
 		vars.RegisterVar<int>(new VarData<int>("IceBricksTurnedGold", 0));
-
-	#region Vars of other features that have no manager of their own
-
-	#endregion
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Etcetera Android plugin: the rating dialog is printed and recorded when shown and stays open
-// until EtceteraAndroidManager gives its answer, the store page records that it was opened, and the gallery is a folder.
+// until EtceteraAndroidManager gives its answer, the store page is printed when opened, and the gallery is a folder.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -7,7 +7,6 @@ using UnityEngine;
 public class EtceteraAndroid
 {
 	public static List<string> reviewsAsked = new List<string>();
-	public static int reviewPagesOpened;
 	internal static bool reviewOpen;
 
 	public static void askForReviewNow(string title, string message, bool isAmazonAppStore)
@@ -17,7 +16,7 @@ public class EtceteraAndroid
 		Debug.Log("EtceteraAndroid: review dialog shown: " + title + " / " + message);
 	}
 
-	public static void openReviewPageInPlayStore(bool isAmazonAppStore) { reviewPagesOpened++; }
+	public static void openReviewPageInPlayStore(bool isAmazonAppStore) { Debug.Log("EtceteraAndroid: review page opened"); }
 
 	public static bool saveImageToGallery(string pathToPhoto, string title)
 	{

@@ -16,7 +16,6 @@ public class EtceteraAndroidManager
 		EtceteraAndroid.reviewOpen = false;
 		Action handler = answer == ReviewAnswer.DontAskAgain ? askForReviewDontAskAgainEvent
 			: answer == ReviewAnswer.RemindMeLater ? askForReviewRemindMeLaterEvent : askForReviewWillOpenMarketEvent;
-		if (answer == ReviewAnswer.OpenMarket) EtceteraAndroid.reviewPagesOpened++;
 		if (handler != null) handler();
 	}
 
@@ -24,7 +23,6 @@ public class EtceteraAndroidManager
 	internal static void Reset()
 	{
 		EtceteraAndroid.reviewsAsked.Clear();
-		EtceteraAndroid.reviewPagesOpened = 0;
 		EtceteraAndroid.reviewOpen = false;
 	}
 }

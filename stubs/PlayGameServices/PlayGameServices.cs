@@ -1,7 +1,7 @@
 // Stand-in for the Play Game Services plugin (Android): signs in one local player, keeps the best
 // score reported to each leaderboard (in a file in the save folder, so they outlast a restart) and
-// returns them when loaded, keeps unlocked achievements and records when a leaderboard or the
-// achievements are shown. Answers come through GPGManager's events a frame later. Only a test's own
+// returns them when loaded, keeps unlocked achievements and records when a leaderboard is shown.
+// Answers come through GPGManager's events a frame later. Only a test's own
 // call signs out or makes sign-in fail.
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,6 @@ public class PlayGameServices
 	public static bool signInFails;
 
 	public static List<string> shownLeaderboards = new List<string>();
-	public static int achievementsShown;
 	public static List<string> unlockedAchievements = new List<string>();
 
 	private static bool _signedIn;
@@ -128,6 +127,5 @@ public class PlayGameServices
 	public static void showAchievements()
 	{
 		Debug.Log("PlayGameServices: showAchievements");
-		achievementsShown++;
 	}
 }

@@ -8,12 +8,10 @@ namespace UnityEngine
 {
 	public sealed class Application
 	{
-		internal static string _loadedLevelName = "", _persistentDataPath, _dataPath;
+		internal static string _persistentDataPath, _dataPath;
 		internal static readonly List<string> _openedURLs = new List<string>();
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get { return _loadedLevelName; } }
 		public static SystemLanguage systemLanguage
 		{
 			get { return Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English; }
@@ -53,7 +51,7 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) { _openedURLs.Add(url); Debug.Log("OpenURL " + url); }
 
-		internal static void Reset() { _loadedLevelName = ""; _persistentDataPath = null; _dataPath = null; _openedURLs.Clear(); }
+		internal static void Reset() { _persistentDataPath = null; _dataPath = null; _openedURLs.Clear(); }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
@@ -89,8 +87,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value); }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 		public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs)); }
 		internal static void Reload() { _prefs = null; }
 	}

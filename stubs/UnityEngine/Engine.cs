@@ -220,7 +220,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Objects.Where(g => g.transform.parent == null && !g._dontDestroy).ToArray()) DestroyNow(go);
 			Layout.LoadScene(name);
-			Application._loadedLevelName = name;
 		}
 		#endregion
 
