@@ -111,6 +111,12 @@ public class World : Objective
 			}
 		}
 
+		// A world just unlocked has its unlock still to show; setting the var also rebuilds its list.
+		if (unlocked && varData.previousVal < 1)
+		{
+			unlockShown = false;
+		}
+
 		if (finalLevelCompleted && varData.previousVal < Singleton<SettingsManager>.Instance.finalWorldLevel)
 		{
 			_Complete();

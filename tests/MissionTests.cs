@@ -68,10 +68,13 @@ public class MissionTests
 	[Fact]
 	public void FinishingTheLastLevelsMissionsLevelsTheWorldUpAndOpensTheNextWorld()
 	{
-		new GameHarness().Boot();
-		Host.Run(1f);
+		// World 1 seeded on its last level (dozens of rounds otherwise); the next start shows World 2's reward row.
+		GameHarness game = new GameHarness().Boot();
 		int finalLevel = Singleton<SettingsManager>.Instance.finalWorldLevel;
 		GameHarness.Vars.SetVar<int>("WORLD_1", finalLevel - 1);
+		game.Boot();
+		Host.Run(1f);
+		Assert.Contains("SubMenu/WorldUnlockItem/Label: World 2\n", Host.Look());
 		int levelUps = 0;
 		GameAnalytics.sent.Clear();
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.LEVEL_UP_COMPLETED, evt => levelUps++);
@@ -87,6 +90,10 @@ public class MissionTests
 			Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 15f));
 		}
 
+		// While World 2's unlock plays, its list tells it is open.
+		Assert.True(Host.RunUntil(() => Host.Look().Contains("World 1 completed: World 2 is open!"), 2f));
+		Assert.Contains("SubMenu/WorldUnlockItem/Label: World 2 is open", Host.Look());
+		Assert.False(Singleton<WorldManager>.Instance.GetWorldByName("WORLD_2").unlockShown);
 		Assert.Equal(1, levelUps);
 		Assert.Contains("design Game:WorldProgress:Completed:WORLD_1_" + (finalLevel - 1), GameAnalytics.sent);
 		Assert.Equal(finalLevel, GameHarness.Vars.GetVar<int>("WORLD_1"));
