@@ -44,6 +44,8 @@ public class BaseStateController : StateController
 		vars.SetVar<float>("DropSpeedSpeedUp", 0f);
 		vars.SetVar<float>("FLOATING_SPEED", 0f);
 		vars.SetVar<bool>("PHYSICS_PAUSED", false);
+		// The missions start the round on its reset vars, before START_GAME's listeners ask about them.
+		Singleton<MissionManager>.Instance.StartRound();
 
 		Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.START_GAME));
 	}

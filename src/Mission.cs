@@ -58,7 +58,6 @@ public class Mission
 		{
 			target.Activate(level);
 		}
-		Singleton<EventManager>.Instance.AddEventListener(GameEvent.START_GAME, _HandleStartGame);
 	}
 
 	public void DeActivate()
@@ -68,10 +67,14 @@ public class Mission
 		{
 			target.DeActivate();
 		}
-		if (Singleton<EventManager>.exists)
-		{
-			Singleton<EventManager>.Instance.RemoveEventListener(GameEvent.START_GAME, _HandleStartGame);
-		}
+	}
+
+	/// <summary>
+	/// A round starts (its vars already reset): the mission is no longer failed.
+	/// </summary>
+	public void StartRound()
+	{
+		_failed = false;
 	}
 
 	/// <summary>
@@ -142,11 +145,6 @@ public class Mission
 		{
 			Updated(this);
 		}
-	}
-
-	private void _HandleStartGame(BaseEvent evt)
-	{
-		_failed = false;
 	}
 
 	public string id { get { return _id; } }

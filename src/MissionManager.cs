@@ -130,6 +130,17 @@ public class MissionManager : Singleton<MissionManager>
 	}
 
 	/// <summary>
+	/// A round starts: the selected world's missions start it unfailed.
+	/// </summary>
+	public void StartRound()
+	{
+		foreach (Mission mission in _GetActiveMissions(_selectedWorldId))
+		{
+			mission.StartRound();
+		}
+	}
+
+	/// <summary>
 	/// Takes a completed mission out of its slot; the slot takes the next mission of the level, and
 	/// the world levels up once the level has none left.
 	/// </summary>

@@ -60,6 +60,14 @@ public class MissionTests
 		Assert.Contains(Singleton<WorldSelectManager>.Instance.worldItemListContainer.currentWorldItemList.missionRenderers, r => r.mission.id == "WORLD_1_COINS");
 		Assert.False(missions.hasMissionsToFinish);
 
+		// The low tower failed last round; the next round starts it anew, so the brick counter shows again.
+		Host.Run(1f);
+		GameHarness.Click("GUI/GuiCamera/Popups/CoinsForAd/CancelButton");
+		Host.Run(1f);
+		GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
+		Assert.True(Host.RunUntil(() => GameHarness.Vars.GetVar<int>("BricksInTower") == 2, 20f));
+		Assert.Equal("2", GameObject.Find("GUI/GuiCamera/Hud/BrickCounter/BRICK_COUNTER(Clone)/Counter").GetComponent<tk2dTextMesh>().text);
+
 		harness.Boot();
 		Assert.Equal("WORLD_1_COINS", Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1").id);
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("WORLD_1_BRICKSFinished"));
