@@ -9,12 +9,12 @@ public class MissionUnlockShopItem: BuyableShopItem
 	}
 	
 	/// <summary>
-	/// Price is the mission's value times 5000; an unknown mission costs 0 and so is not for sale.
+	/// Price is the mission's value times 5000; an unknown or completed mission costs 0 and so is not for sale.
 	/// </summary>
 	public override int GetPrice ()
 	{
 		Mission mission = Singleton<MissionManager>.Instance.GetMissionByVarName(varName);
-		if (mission == null)
+		if (mission == null || mission.isCompleted)
 		{
 			return 0;
 		}

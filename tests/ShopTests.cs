@@ -74,6 +74,14 @@ public class ShopTests
 		Mission mission = Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1");
 		Host.Click(_TABLE + "WORLD_1ActiveMission1/Button");
 		Assert.True(mission.isCompleted);
-		Assert.Equal(16000 - mission.missionValue * 5000, GameHarness.Vars.GetVar<int>("Coins"));
+		Assert.Equal(11000, GameHarness.Vars.GetVar<int>("Coins"));
+
+		// A completed mission's skip is neither sold again nor listed.
+		Host.Click(_TABLE + "WORLD_1ActiveMission1/Button");
+		Assert.Equal(11000, GameHarness.Vars.GetVar<int>("Coins"));
+		Host.KeyDown(KeyCode.Escape);
+		Host.KeyUp(KeyCode.Escape);
+		_OpenShop(11000);
+		Assert.Null(GameObject.Find(_TABLE + "WORLD_1ActiveMission1"));
 	}
 }
