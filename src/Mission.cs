@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A mission of a world: its targets are checked at the world's level. It completes when every
 /// target is met at once and fails for the rest of the round when one target fails. Completion is
 /// kept (saved) until the mission is finished on the MISSION_UPDATE screen; the number of levels it
-/// was finished for is saved too.
+/// was finished for and the rounds played while it is active are saved too.
 /// </summary>
 public class Mission
 {
@@ -38,6 +38,8 @@ public class Mission
 		Singleton<SaveDataManager>.Instance.RegisterVar(_id + "Completed");
 		Singleton<VarManager>.Instance.RegisterVar<int>(new VarData<int>(_id + "Finished", 0));
 		Singleton<SaveDataManager>.Instance.RegisterVar(_id + "Finished");
+		Singleton<VarManager>.Instance.RegisterVar<int>(new VarData<int>(_id + "GamesActive", 0));
+		Singleton<SaveDataManager>.Instance.RegisterVar(_id + "GamesActive");
 
 		foreach (MissionTarget target in _targets)
 		{
@@ -70,18 +72,22 @@ public class Mission
 	}
 
 	/// <summary>
-	/// A round starts (its vars already reset): the mission is no longer failed.
+	/// A round starts (its vars already reset): the mission is no longer failed, and one more round
+	/// is played while it is active.
 	/// </summary>
 	public void StartRound()
 	{
 		_failed = false;
+		Singleton<VarManager>.Instance.AddToVar<int>(_id + "GamesActive", 1);
 	}
 
 	/// <summary>
-	/// Done for this level: the mission stops watching its vars until it is activated again.
+	/// Done for this level: reported to the analytics with the rounds it was active, the mission
+	/// stops watching its vars until it is activated again.
 	/// </summary>
 	public void Finish()
 	{
+		Singleton<EventManager>.Instance.DispatchEvent(new MissionEvent(MissionEvent.ANALYTICS_COMPLETED, this));
 		DeActivate();
 		foreach (MissionTarget target in _targets)
 		{
@@ -89,6 +95,7 @@ public class Mission
 		}
 		Singleton<VarManager>.Instance.SetVar<bool>(_id + "Completed", false);
 		Singleton<VarManager>.Instance.SetVar<int>(_id + "Finished", _level + 1);
+		Singleton<VarManager>.Instance.SetVar<int>(_id + "GamesActive", 0);
 	}
 
 	/// <summary>

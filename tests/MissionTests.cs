@@ -51,9 +51,13 @@ public class MissionTests
 		Host.KeyUp(KeyCode.RightArrow);
 		Host.Run(2.5f);
 
+		GameAnalytics.sent.Clear();
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 		Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
 		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 10f));
+		// The finished mission is reported with the rounds it was active.
+		Assert.Contains("design Mission:GamesActive:WORLD_1_BRICKS 1", GameAnalytics.sent);
+		Assert.Contains("design Mission:WORLD_1_BRICKS:GamesActive 1", GameAnalytics.sent);
 
 		MissionManager missions = Singleton<MissionManager>.Instance;
 		Assert.Equal("WORLD_1_COINS", missions.GetMissionByVarName("WORLD_1ActiveMission1").id);
@@ -71,6 +75,7 @@ public class MissionTests
 		harness.Boot();
 		Assert.Equal("WORLD_1_COINS", Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1").id);
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("WORLD_1_BRICKSFinished"));
+		Assert.Equal(2, GameHarness.Vars.GetVar<int>("WORLD_1_LOW_TOWERGamesActive"));
 	}
 
 	[Fact]
