@@ -51,27 +51,43 @@ public class MissionTests
 		Host.KeyUp(KeyCode.RightArrow);
 		Host.Run(2.5f);
 
+		GameAnalytics.sent.Clear();
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 		Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
 		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 10f));
+		// The finished mission is reported with the rounds it was active.
+		Assert.Contains("design Mission:GamesActive:WORLD_1_BRICKS 1", GameAnalytics.sent);
+		Assert.Contains("design Mission:WORLD_1_BRICKS:GamesActive 1", GameAnalytics.sent);
 
 		MissionManager missions = Singleton<MissionManager>.Instance;
 		Assert.Equal("WORLD_1_COINS", missions.GetMissionByVarName("WORLD_1ActiveMission1").id);
 		Assert.Contains(Singleton<WorldSelectManager>.Instance.worldItemListContainer.currentWorldItemList.missionRenderers, r => r.mission.id == "WORLD_1_COINS");
 		Assert.False(missions.hasMissionsToFinish);
 
+		// The low tower failed last round; the next round starts it anew, so the brick counter shows again.
+		Host.Run(1f);
+		GameHarness.Click("GUI/GuiCamera/Popups/CoinsForAd/CancelButton");
+		Host.Run(1f);
+		GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
+		Assert.True(Host.RunUntil(() => GameHarness.Vars.GetVar<int>("BricksInTower") == 2, 20f));
+		Assert.Equal("2", GameObject.Find("GUI/GuiCamera/Hud/BrickCounter/BRICK_COUNTER(Clone)/Counter").GetComponent<tk2dTextMesh>().text);
+
 		harness.Boot();
 		Assert.Equal("WORLD_1_COINS", Singleton<MissionManager>.Instance.GetMissionByVarName("WORLD_1ActiveMission1").id);
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("WORLD_1_BRICKSFinished"));
+		Assert.Equal(2, GameHarness.Vars.GetVar<int>("WORLD_1_LOW_TOWERGamesActive"));
 	}
 
 	[Fact]
 	public void FinishingTheLastLevelsMissionsLevelsTheWorldUpAndOpensTheNextWorld()
 	{
-		new GameHarness().Boot();
-		Host.Run(1f);
+		// World 1 seeded on its last level (dozens of rounds otherwise); the next start shows World 2's reward row.
+		GameHarness game = new GameHarness().Boot();
 		int finalLevel = Singleton<SettingsManager>.Instance.finalWorldLevel;
 		GameHarness.Vars.SetVar<int>("WORLD_1", finalLevel - 1);
+		game.Boot();
+		Host.Run(1f);
+		Assert.Contains("SubMenu/WorldUnlockItem/Label: World 2\n", Host.Look());
 		int levelUps = 0;
 		GameAnalytics.sent.Clear();
 		Singleton<EventManager>.Instance.AddEventListener(GameEvent.LEVEL_UP_COMPLETED, evt => levelUps++);
@@ -93,6 +109,10 @@ public class MissionTests
 			Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 15f));
 		}
 
+		// While World 2's unlock plays, its list tells it is open.
+		Assert.True(Host.RunUntil(() => Host.Look().Contains("World 1 completed: World 2 is open!"), 2f));
+		Assert.Contains("SubMenu/WorldUnlockItem/Label: World 2 is open", Host.Look());
+		Assert.False(Singleton<WorldManager>.Instance.GetWorldByName("WORLD_2").unlockShown);
 		Assert.Equal(1, levelUps);
 		Assert.Contains("design Game:WorldProgress:Completed:WORLD_1_" + (finalLevel - 1), GameAnalytics.sent);
 		Assert.Equal(finalLevel, GameHarness.Vars.GetVar<int>("WORLD_1"));
