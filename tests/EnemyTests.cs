@@ -75,4 +75,32 @@ public class EnemyTests
 		Assert.Equal(mana - 1, GameHarness.Vars.GetVar<int>("Mana"));
 		Assert.True(Host.RunUntil(() => CurrentEnemy == null, 10f));
 	}
+
+	[Fact]
+	public void ABrickSteeredIntoTheBirdKnocksItDown()
+	{
+		new GameHarness().Boot();
+		// The bird's enemy comes once the two before it have had their rounds: seeded, not played.
+		GameHarness.Vars.SetVar<bool>("EnemySpeedUpINTRODUCTION_SHOWN", true);
+		GameHarness.Vars.SetVar<int>("EnemyIce_End_Count_Total", 3);
+		Singleton<EnemyManager>.Instance.firstEnemyHeight = 1f;
+		List<string> events = new List<string>();
+		foreach (string type in new[] { GameEvent.OBSTACLE_HIT, EnemyEvent.BIRD_HIT }) {
+			string name = type;
+			Singleton<EventManager>.Instance.AddEventListener(name, evt => events.Add(name));
+		}
+		EnterRound("WORLD_3");
+		Assert.True(Host.RunUntil(() => CurrentEnemy is EnemyObstacle && CurrentEnemy.state == "INTRODUCTION" && Object.FindObjectOfType(typeof(TextBubble)) != null, 30f));
+		Host.Run(1f);
+		Host.Tap("GameWorld");
+		BirdController bird = null;
+		Assert.True(Host.RunUntil(() => (bird = (BirdController)Object.FindObjectOfType(typeof(BirdController))) != null, 30f));
+
+		// Steers the falling brick toward the bird until the bird is gone.
+		Assert.True(Host.RunUntil(() => {
+			if (bird != null && RoundTests.FallingBrick != null) Host.SetAxis("Horizontal", Mathf.Clamp(Mathf.Round(bird.transform.position.x - RoundTests.FallingBrick.transform.position.x), -1, 1));
+			return bird == null;
+		}, 10f));
+		Assert.Equal(new[] { GameEvent.OBSTACLE_HIT, EnemyEvent.BIRD_HIT }, events);
+	}
 }
