@@ -52,6 +52,18 @@ public class PowerUpTests
 	}
 
 	[Fact]
+	public void LongBrickPowerUpMakesTheNextBrickTheLongOne()
+	{
+		StartRound();
+		Brick falling = RoundTests.FallingBrick;
+
+		TapFloating("UpgradableLongBrick");
+
+		Assert.True(Host.RunUntil(() => RoundTests.FallingBrick != null && RoundTests.FallingBrick != falling, 15f));
+		Assert.Equal("BRICK_I(Clone)", RoundTests.FallingBrick.name);
+	}
+
+	[Fact]
 	public void ExtraHealthIsOfferedOnlyBelowMaximumAndAddsALife()
 	{
 		StartRound();
