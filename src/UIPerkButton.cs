@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A boost button that uses its perk when clicked.
+/// A boost button that uses its perk when clicked; a click with no charges (mana) left makes the
+/// mana meter flash.
 /// </summary>
 public class UIPerkButton : MonoBehaviour
 {
@@ -9,6 +10,9 @@ public class UIPerkButton : MonoBehaviour
 
 	protected virtual void OnClick()
 	{
+		if (Singleton<VarManager>.Instance.GetVar<int>(perk.varPicker.selected) == 0) {
+			Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.USE_DEPLETED_MANA));
+		}
 		perk.UsePerk();
 	}
 }
