@@ -126,7 +126,13 @@ public class BrickManager : Singleton<BrickManager>
 		if (vars.GetVar<int>("BricksInTower") > vars.GetVar<int>("BricksInTower_MaxInGame")) {
 			vars.SetVar<int>("BricksInTower_MaxInGame", vars.GetVar<int>("BricksInTower"));
 		}
-		vars.AddToVar<int>("CoinsEarned", Singleton<SettingsManager>.Instance.coinsPerBrick * (1 + brick.goldenLevel));
+		int multiplier = 1 + brick.goldenLevel;
+		vars.AddToVar<int>("CoinsEarned", Singleton<SettingsManager>.Instance.coinsPerBrick * multiplier);
+		if (brick.goldenLevel > 0) {
+			GoldenMultiplier label = Singleton<ResourceManager>.Instance.InstantiateByName("GOLDEN_MULTIPLIER", Vector3.zero, labelContainer).GetComponent<GoldenMultiplier>();
+			label.multiplier = multiplier;
+			label.position = Camera.main.WorldToScreenPoint(brick.transform.position);
+		}
 		_Dispatch(GameEvent.BRICK_CHANGED, brick);
 		_Dispatch(GameEvent.BRICK_PLACED, brick);
 	}

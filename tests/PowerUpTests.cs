@@ -40,7 +40,7 @@ public class PowerUpTests
 	}
 
 	[Fact]
-	public void GoldenBrickPowerUpTurnsTheFallingBrickGold()
+	public void GoldenBrickPowerUpTurnsTheFallingBrickGoldAndItsLandingShowsTheMultiplier()
 	{
 		List<string> events = StartRound();
 		Brick brick = RoundTests.FallingBrick;
@@ -49,6 +49,10 @@ public class PowerUpTests
 
 		Assert.Equal("GOLDEN", brick.state);
 		Assert.Contains(GameEvent.POWERUP_USED, events);
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+		Assert.Contains("GUI/GuiCamera/DangerLabels/GOLDEN_MULTIPLIER(Clone)/Label: 2X", Host.Look());
+		Host.Run(1f);
+		Assert.DoesNotContain("GOLDEN_MULTIPLIER", Host.Tree());
 	}
 
 	[Fact]
