@@ -40,6 +40,26 @@ public class PowerUpTests
 	}
 
 	[Fact]
+	public void AFloatingPowerUpStopsNoBrickAndATapOnItLeavesTheWizard()
+	{
+		List<string> events = RoundTests.StartRound();
+		PowerUpManager powerUps = Singleton<PowerUpManager>.Instance;
+		GameObject floating = powerUps.SpawnFloatingPowerup(powerUps.GetPowerUpById("UpgradableStabilize"));
+		CharacterPositioner wizard = (CharacterPositioner)Object.FindObjectOfType(typeof(CharacterPositioner));
+
+		Host.KeyDown(KeyCode.LeftArrow);
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_DROPPED), 10f));
+		Host.KeyUp(KeyCode.LeftArrow);
+		Assert.DoesNotContain(GameEvent.BRICK_PLACED, events);
+		Host.Run(6f);
+		Host.Tap(Host.PathOf(floating));
+
+		Host.Frame();
+		Assert.True(floating == null);
+		Assert.True(wizard != null);
+	}
+
+	[Fact]
 	public void GoldenBrickPowerUpTurnsTheFallingBrickGold()
 	{
 		List<string> events = StartRound();
