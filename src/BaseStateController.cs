@@ -34,6 +34,7 @@ public class BaseStateController : StateController
 		VarManager vars = Singleton<VarManager>.Instance;
 		vars.SetVar<int>("Health", Singleton<SettingsManager>.Instance.startHealth);
 		vars.SetVar<int>("MaxHealth", Singleton<SettingsManager>.Instance.startHealth);
+		vars.SetVar<int>("Mana", Singleton<SettingsManager>.Instance.startMana);
 		vars.SetVar<float>("Height", 0f);
 		vars.SetVar<int>("TowerLevel", 0);
 		vars.SetVar<int>("BricksInTower", 0);
@@ -41,6 +42,10 @@ public class BaseStateController : StateController
 		vars.SetVar<float>("Score_MaxInGame", 0f);
 		vars.SetVar<float>("Score_NewMaxOverall", 0f);
 		vars.SetVar<int>("CoinsEarned", 0);
+		vars.SetVar<float>("TimePlayed", 0f);
+		vars.SetVar<int>("UndoUsed", 0);
+		vars.SetVar<int>("ZapperUsed", 0);
+		vars.SetVar<int>("ManaUsed", 0);
 		vars.SetVar<float>("DropSpeedSpeedUp", 0f);
 		vars.SetVar<float>("FLOATING_SPEED", 0f);
 		vars.SetVar<bool>("PHYSICS_PAUSED", false);

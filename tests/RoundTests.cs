@@ -75,6 +75,29 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void ASecondRoundCountsItsOwnTimeAndUndosAndStartsWithFullMana()
+	{
+		List<string> events = StartRound();
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+		GameHarness.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtons/UndoButton");
+		Host.KeyDown(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
+		Host.KeyUp(KeyCode.RightArrow);
+		Assert.Equal(1, GameHarness.Vars.GetVar<int>("UndoUsed"));
+		Host.Run(2.5f);
+		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
+		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 2f));
+
+		GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
+		Host.Frame();
+
+		Assert.True(GameHarness.Vars.GetVar<float>("TimePlayed") < 0.1f);
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("UndoUsed"));
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("ManaUsed"));
+		Assert.Equal(Singleton<SettingsManager>.Instance.startMana, GameHarness.Vars.GetVar<int>("Mana"));
+	}
+
+	[Fact]
 	public void PauseButtonStopsTheFallingBrickUntilResumed()
 	{
 		List<string> events = StartRound();
