@@ -144,7 +144,7 @@ public class GameFlow : StateManagerFlowController
 		vars.RegisterVar<int>(new VarData<int>("MaxMana", Singleton<SettingsManager>.Instance.startMana));
 		vars.RegisterVar<bool>(new VarData<bool>("PHYSICS_PAUSED", false));
 		vars.RegisterVar<float>(new VarData<float>("FLOATING_SPEED", 0f));
-		vars.RegisterVar<float>(new VarData<float>("WindForce", 0f));
+		vars.RegisterVar<float>(new VarData<float>("WindForce", Singleton<SettingsManager>.Instance.windForce));
 		vars.RegisterVar<float>(new VarData<float>("DropSpeedSpeedUp", 0f));
 		vars.RegisterVar<int>(new VarData<int>("RotationAllowed", 1));
 		vars.RegisterVar<int>(new VarData<int>("EnemyBaseLevel", 0));
