@@ -155,6 +155,7 @@ public class BaskStateController : BaseStateController {
 		// Cancels the pending start sequence, the wave loop and any pending share popup, so none
 		// of them can run against the destroyed _msg.
 		CancelInvoke();
+		iTween.Stop( gameObject );
 	}
 	
 	private void _HandleNext( BaseEvent evt ) {

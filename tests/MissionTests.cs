@@ -49,11 +49,13 @@ public class MissionTests
 		Host.KeyDown(KeyCode.RightArrow);
 		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 		Host.KeyUp(KeyCode.RightArrow);
-		Host.Run(2.5f);
+		Host.Run(1.5f);
 
+		// Next while the height still counts up.
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 		Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
 		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 10f));
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 
 		MissionManager missions = Singleton<MissionManager>.Instance;
 		Assert.Equal("WORLD_1_COINS", missions.GetMissionByVarName("WORLD_1ActiveMission1").id);
