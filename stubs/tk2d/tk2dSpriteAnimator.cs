@@ -1,5 +1,6 @@
 // Stand-in for 2D Toolkit's tk2dSpriteAnimator: plays a clip of its library frame by frame, raises the clip's
-// frame event, then AnimationCompleted when the clip ends (a looping clip starts over instead).
+// frame event, then AnimationCompleted when the clip ends (a looping clip starts over instead); with
+// playAutomatically it plays its default clip on Start.
 using System;
 using UnityEngine;
 
@@ -9,10 +10,16 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
 	public tk2dSpriteAnimation Library { get; set; }
 	public float ClipFps { get; set; } = tk2dSpriteAnimationClip.FPS;
+	public bool playAutomatically;
 
 	private tk2dSpriteAnimationClip _clip;
 	private float _frame;
 	private bool _playing;
+
+	private void Start()
+	{
+		if (playAutomatically) Play(GetClipByName(""));
+	}
 
 	public tk2dSpriteAnimationClip GetClipByName(string name)
 	{
