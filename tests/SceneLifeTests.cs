@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The round's surroundings: colours by tower level and the camera shakes.
+/// The round's surroundings: colours by tower level, the camera shakes, breezes and fireworks.
 /// </summary>
 public class SceneLifeTests
 {
@@ -31,5 +31,26 @@ public class SceneLifeTests
 		Assert.NotEqual(start, cameras.localPosition);
 		Host.Run(0.5f);
 		Assert.Equal(start, cameras.localPosition);
+	}
+
+	static Component Find(System.Type type, string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType(type), o => o.name == name) as Component;
+	}
+
+	[Fact]
+	public void ABreezeAndTheFireworksOfANewBestGoOnceTheyHavePlayed()
+	{
+		List<string> events = RoundTests.StartRound();
+		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
+		Host.KeyDown(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
+		Host.KeyUp(KeyCode.RightArrow);
+		Assert.True(Host.RunUntil(() => Find(typeof(tk2dSpriteAnimator), "BREEZE(Clone)") && Find(typeof(ParticleSystem), "FIREWORKS(Clone)"), 5f));
+		Component breeze = Find(typeof(tk2dSpriteAnimator), "BREEZE(Clone)"), fireworks = Find(typeof(ParticleSystem), "FIREWORKS(Clone)");
+
+		Host.Run(1.5f);
+		Assert.True(breeze == null);
+		Assert.True(fireworks == null);
 	}
 }
