@@ -49,12 +49,14 @@ public class MissionTests
 		Host.KeyDown(KeyCode.RightArrow);
 		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 		Host.KeyUp(KeyCode.RightArrow);
-		Host.Run(2.5f);
+		Host.Run(1.5f);
 
+		// Next while the height still counts up.
 		GameAnalytics.sent.Clear();
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 		Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));
 		Assert.True(Host.RunUntil(() => GameHarness.State == StateManager.MAIN, 10f));
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 		// The finished mission is reported with the rounds it was active.
 		Assert.Contains("design Mission:GamesActive:WORLD_1_BRICKS 1", GameAnalytics.sent);
 		Assert.Contains("design Mission:WORLD_1_BRICKS:GamesActive 1", GameAnalytics.sent);
