@@ -13,6 +13,14 @@ public class BaskTests
 	public static void EndRound()
 	{
 		RoundTests.StartRound();
+		LoseRound();
+	}
+
+	/// <summary>
+	/// Pushes every brick off the running round until the game moves on to BASK.
+	/// </summary>
+	public static void LoseRound()
+	{
 		Host.KeyDown(KeyCode.RightArrow);
 		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
 		Host.KeyUp(KeyCode.RightArrow);

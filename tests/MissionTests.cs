@@ -46,9 +46,7 @@ public class MissionTests
 		GameHarness harness = new GameHarness();
 		List<string> events = StartRound(harness);
 		Assert.True(Host.RunUntil(() => events.Contains("COMPLETED:WORLD_1_BRICKS"), 60f));
-		Host.KeyDown(KeyCode.RightArrow);
-		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
-		Host.KeyUp(KeyCode.RightArrow);
+		BaskTests.LoseRound();
 		Host.Run(1.5f);
 
 		// Next while the height still counts up.
@@ -102,9 +100,7 @@ public class MissionTests
 				if (mission != null) missions.ForceFinishMission(mission);
 			}
 			GameHarness.Click("GUI/GuiCamera/Menu/StartButton");
-			Host.KeyDown(KeyCode.RightArrow);
-			Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
-			Host.KeyUp(KeyCode.RightArrow);
+			BaskTests.LoseRound();
 			Host.Run(2.5f);
 			GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");
 			Assert.True(Host.RunUntil(() => GameHarness.State == "MISSION_UPDATE", 2f));

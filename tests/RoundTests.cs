@@ -80,9 +80,7 @@ public class RoundTests
 		List<string> events = StartRound();
 		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
 		GameHarness.Click("GUI/GuiCamera/Hud/BoostButtonsPanel/BoostButtons/UndoButton");
-		Host.KeyDown(KeyCode.RightArrow);
-		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
-		Host.KeyUp(KeyCode.RightArrow);
+		BaskTests.LoseRound();
 		Assert.Equal(1, GameHarness.Vars.GetVar<int>("UndoUsed"));
 		Host.Run(2.5f);
 		GameHarness.Click("GUI/GuiCamera/Top/BASK_MESSAGE(Clone)/Content/NextButton");

@@ -43,9 +43,7 @@ public class SceneLifeTests
 	{
 		List<string> events = RoundTests.StartRound();
 		Assert.True(Host.RunUntil(() => events.Contains(GameEvent.BRICK_PLACED), 10f));
-		Host.KeyDown(KeyCode.RightArrow);
-		Assert.True(Host.RunUntil(() => GameHarness.State == "BASK", 60f));
-		Host.KeyUp(KeyCode.RightArrow);
+		BaskTests.LoseRound();
 		Assert.True(Host.RunUntil(() => Find(typeof(tk2dSpriteAnimator), "BREEZE(Clone)") && Find(typeof(ParticleSystem), "FIREWORKS(Clone)"), 5f));
 		Component breeze = Find(typeof(tk2dSpriteAnimator), "BREEZE(Clone)"), fireworks = Find(typeof(ParticleSystem), "FIREWORKS(Clone)");
 
