@@ -156,7 +156,7 @@ public class BrickManager : Singleton<BrickManager>
 	{
 		VarManager vars = Singleton<VarManager>.Instance;
 		int index = vars.GetVar<int>("NextBrick");
-		Vector3 position = new Vector3(0f, vars.GetVar<float>("Height") + Singleton<SettingsManager>.Instance.brickSpawnOffset, 0f);
+		Vector3 position = new Vector3(0f, vars.GetVar<float>("Height") + Singleton<SettingsManager>.Instance.brickSpawnOffset, 5f);
 		GameObject brickObject = (GameObject)Instantiate(brickPrefabs[index], position, Quaternion.identity);
 		if (brickContainer != null) brickObject.transform.parent = brickContainer.transform;
 		_currentBrick = brickObject.GetComponent<Brick>();

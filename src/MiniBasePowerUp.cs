@@ -31,7 +31,7 @@ public class MiniBasePowerUp : PowerUp
 	{
 		_OnPowerUpExecuted();
 		Brick brick = Singleton<BrickManager>.Instance.currentBrick;
-		Vector3 position = new Vector3(brick != null ? brick.transform.position.x : 0f, Singleton<VarManager>.Instance.GetVar<float>("Height") + 0.25f, 0f);
+		Vector3 position = new Vector3(brick != null ? brick.transform.position.x : 0f, Singleton<VarManager>.Instance.GetVar<float>("Height") + 0.25f, 5f);
 		GameObject miniBase = Singleton<ResourceManager>.Instance.InstantiateByName("MINIBASE", position);
 		_miniBases.Add(miniBase);
 		Singleton<EventManager>.Instance.DispatchEvent(new PowerUpEvent(PowerUpEvent.MINIBASE_SPAWNED, miniBase));

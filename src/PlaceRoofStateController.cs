@@ -28,7 +28,7 @@ public class PlaceRoofStateController : BaseStateController
 		base.Enable(prevStateName, data);
 		float height = Singleton<VarManager>.Instance.GetVar<float>("Height");
 		_RemoveRoof();
-		_roof = Singleton<ResourceManager>.Instance.InstantiateByName("ROOF", new Vector3(0f, height + Singleton<SettingsManager>.Instance.brickSpawnOffset, 0f));
+		_roof = Singleton<ResourceManager>.Instance.InstantiateByName("ROOF", new Vector3(0f, height + Singleton<SettingsManager>.Instance.brickSpawnOffset, 5f));
 		Singleton<EventManager>.Instance.DispatchEvent(new ShakeEvent(ShakeEvent.START_PERMANENT_HEAVY_SHAKE, _roof));
 
 		Hashtable tween = new Hashtable();

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The round's surroundings: colours by tower level, the camera shakes, breezes and fireworks.
+/// The round's surroundings: colours by tower level, the camera shakes, the wind, breezes and fireworks.
 /// </summary>
 public class SceneLifeTests
 {
@@ -31,6 +31,24 @@ public class SceneLifeTests
 		Assert.NotEqual(start, cameras.localPosition);
 		Host.Run(0.5f);
 		Assert.Equal(start, cameras.localPosition);
+	}
+
+	[Fact]
+	public void TheWindPushesALandedBrickOffThePlatformButLeavesAFrozenOne()
+	{
+		RoundTests.StartRound();
+		GameHarness.Vars.SetVar<float>("WindForce", 8f);
+		Host.RunUntil(() => RoundTests.FallingBrick != null, 5f);
+		Brick brick = RoundTests.FallingBrick;
+		Assert.True(Host.RunUntil(() => brick.collided, 10f));
+
+		brick.ChangeState("ICE");
+		Host.Run(1f);
+		Assert.Equal(0f, brick.transform.position.x);
+
+		brick.ChangeState("NORMAL");
+		Assert.True(Host.RunUntil(() => brick.transform.position.y < 0f, 5f));
+		Assert.True(brick.transform.position.x > 4f);
 	}
 
 	static Component Find(System.Type type, string name)
