@@ -104,6 +104,7 @@ public class CharacterPositioner : MonoBehaviour {
 			newPosition.z = _characterZ;
 
 			// fix - not as before, but stick to the world :)
+			gameObject.transform.parent = null;
 			gameObject.transform.position = newPosition;
 			gameObject.transform.up = Vector3.up;
 
@@ -143,7 +144,7 @@ public class CharacterPositioner : MonoBehaviour {
 					position.platform = info.collider.gameObject;
 					// The point is stored in the platform's local space so it stays correct as the
 					// brick moves.
-					position.localSurfacePosition = info.transform.InverseTransformPoint(info.point);
+					position.localSurfacePosition = info.collider.transform.InverseTransformPoint(info.point);
 					position.localSurfaceNormal = info.normal;
 					foundPositions.Add(position);
 

@@ -115,12 +115,13 @@ public class CloudManager : MonoBehaviour {
 	}
 	
 	void _HandleTowerLevelChange(BaseEvent evt) {
-		// The index is stored even when out of range, so later clouds use the same index in
-		// SetColor. Only 0 is valid with one colour.
-		_currentColorIndex = Singleton<VarManager>.Instance.GetVar<int>("TowerLevel");
-		if(_currentColorIndex < 0 || _currentColorIndex >= _backgroundColors.Length) {
+		// A level without its own colour keeps the current index, so later clouds can still use it
+		// in SetColor. Only 0 is valid with one colour.
+		int towerLevel = Singleton<VarManager>.Instance.GetVar<int>("TowerLevel");
+		if(towerLevel < 0 || towerLevel >= _backgroundColors.Length) {
 			return;
 		}
+		_currentColorIndex = towerLevel;
 		foreach(GameObject cloud in _clouds) {
 			Vector3 position = cloud.transform.position;
 			CloudBehaviour script = cloud.GetComponent<CloudBehaviour>();

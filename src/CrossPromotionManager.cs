@@ -87,9 +87,13 @@ public class CrossPromotionManager : Singleton<CrossPromotionManager>, ICrossPro
 	{
 		if(_implementations != null && _implementations.Count > 0)
 		{
-			// No bounds reset is done here, unlike in AdManager; a saved index past the current
-			// list size throws.
+			// As in AdManager, a saved index past the current list size starts again at 0.
 			int index = Singleton<VarManager>.Instance.GetVar<int>("CROSS_PROMOTION_IMPLEMENTATION_INDEX");
+			
+			if(index >= _implementations.Count)
+			{
+				index = 0;
+			}
 			
 			int old = index;
 			

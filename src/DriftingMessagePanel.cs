@@ -54,13 +54,13 @@ public class DriftingMessagePanel : MonoBehaviour {
         var targetPos = new Vector3();
         _originalTargetPosition = targetPos;
         var startPos = targetPos;
-        // On first show the content jumps to x -15; after a move-out it stays where it ended, and
-        // the target is set to x +15.
+        // On first show the content jumps to x -15; after a move-out it is put back there from the
+        // right.
         if (!_hidden) {
             startPos.x += _OFFSET_X_HIDDEN;
             content.transform.localPosition = startPos;
         } else {
-            targetPos.x -= _OFFSET_X_HIDDEN;
+            content.transform.localPosition = new Vector3(_OFFSET_X_HIDDEN, 0f, 0f);
         }
         content.SetActive(true);
 

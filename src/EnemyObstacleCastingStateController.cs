@@ -18,8 +18,11 @@ public class EnemyObstacleCastingStateController : EnemyCastingStateController {
     public override void Enable (string prevStateName, object data = null)
     {
         base.Enable (prevStateName, data);
-        // A new list on each cast; birds from earlier casts are no longer tracked.
-        _obstacleSharedData.obstacles = new List <GameObject> ();
+        // One list for all the casts of this enemy, so the spacing rule and the cleanup see the
+        // birds of earlier casts.
+        if (_obstacleSharedData.obstacles == null) {
+            _obstacleSharedData.obstacles = new List <GameObject> ();
+        }
     }
     
     public override void Disable (string prevStateName)
@@ -43,6 +46,8 @@ public class EnemyObstacleCastingStateController : EnemyCastingStateController {
     protected override void _ExecuteSpell()
     {
         float x = EnemyObstacleCastingStateController._SPAWN_START_X;
+        // Birds destroyed while no casting state listened to them are dropped here.
+        _obstacleSharedData.obstacles.RemoveAll (obj => obj == null);
 
         if (_obstacleSharedData.obstacles.Count > 0) {
             // With the last bird at x = -2 the next spawns at -7; with the last at 3 it would be

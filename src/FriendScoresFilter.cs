@@ -24,9 +24,8 @@ public class FriendScoresFilter
 		// is last.
 		_sortedScores = new List<ScoreData>(scores);
 		_sortedScores.Sort(sortFriendScoresByScore());
-		// Runs before the empty check and reads the last element, so an empty input array throws
-		// here.
-		_filterByCheckpointHeights();
+		// Reads the last element, so it runs only when there are scores.
+		if(_sortedScores.Count > 0) _filterByCheckpointHeights();
 
 		if(_sortedScores.Count > 0) {
 			ScoreData topScoreData = _sortedScores[_sortedScores.Count - 1];

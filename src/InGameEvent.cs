@@ -490,6 +490,7 @@ public class InGameEvent : MonoBehaviour
 	
 	private void _HandleCastDone()
 	{
+		_enemy.OnCastDone -= _HandleCastDone;
 		_enemyCasting = false;
 		// The exit sequence runs once; the laughing animation is expected to end with
 		// OnMoveOutDone.

@@ -53,9 +53,9 @@ public class InitEnemyCommand : AbstractCommand
 		Singleton<EnemyManager>.Instance.RegisterEnemy("WORLD_6", enemyInvisible);
 		Singleton<EnemyManager>.Instance.RegisterEnemy("WORLD_6", enemyLarge);
 
-		// A performance-measuring run keeps the manager's default first enemy. Otherwise the large
-		// enemy is forced first.
-		if(!Singleton<SettingsManager>.Instance.debugMeasurePerformance)
+		// A performance-measuring run forces the large enemy first. Otherwise the manager keeps its
+		// default first enemy.
+		if(Singleton<SettingsManager>.Instance.debugMeasurePerformance)
 		{
 			Singleton<EnemyManager>.Instance.firstEnemy = enemyLarge;
 		}

@@ -113,6 +113,7 @@ public class InvisibleBrick : InGameBrickEvent
 			_startY = _brick.transform.position.y;
 			// Blinking starts after the brick falls one unit.
 			_blinkTriggerDistance = blinkRateStart;
+			_blinkRate = blinkRateStart;
 		}
 		_EventCastDone();
 	}

@@ -99,9 +99,13 @@ public class OfferWallManager : Singleton<OfferWallManager>, IOfferWallManager
 	{
 		if(_implementations != null && _implementations.Count > 0)
 		{
-			// As with cross promotion, a saved index at or beyond the provider count throws,
-			// because it is not reset to 0.
+			// As in AdManager, a saved index at or beyond the provider count starts again at 0.
 			int index = Singleton<VarManager>.Instance.GetVar<int>("OFFER_WALL_IMPLEMENTATION_INDEX");
+			
+			if(index >= _implementations.Count)
+			{
+				index = 0;
+			}
 			
 			int old = index;
 			

@@ -234,14 +234,14 @@ public class RemoveAdsPopup : BasePopup
 	{
 		if(success)
 		{
-			// The result can arrive after the popup was destroyed, so close only while the object
+			// The result can arrive after the popup was destroyed, so close only while the popup
 			// still exists.
-			if(gameObject != null)
+			if(this != null)
 			{
 				Singleton<PopupManager>.Instance.ClosePopup(gameObject);
 			}
 		}
-		else
+		else if(this != null)
 		{
 			_EnableButtons();
 		}

@@ -63,7 +63,7 @@ public class ScreenshotManager : Singleton<ScreenshotManager>
 	{
 		if(string.IsNullOrEmpty(filePath))
 		{
-			filePath = Application.persistentDataPath + "/" + DEFAULT_FILENAME + "_" + DateTime.Now.ToString("MMddyy_hhmmss") + ".png";
+			filePath = Application.persistentDataPath + "/" + DEFAULT_FILENAME + "_" + DateTime.Now.ToString("MMddyy_HHmmss") + ".png";
 		}
 		StartCoroutine(_TakeScreenshot(filePath));
 	}
@@ -104,6 +104,7 @@ public class ScreenshotManager : Singleton<ScreenshotManager>
 		_screenshot.ReadPixels(captureArea, 0, 0);
 		_screenshot.Apply();
 		RenderTexture.active = null;
+		Destroy(rt);
 		
 		byte[] bytes = _screenshot.EncodeToPNG();
 		

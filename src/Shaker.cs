@@ -49,17 +49,19 @@ public class Shaker : GraphicalEffect {
         float yPosDelta = UnityEngine.Random.Range(-_shakeAmount.y, _shakeAmount.y);
 
         for (int i = 0; i < _targetObjects.Count; i++) {
-            Vector3 pos = _initialPositions[_targetObjects[i]];
-            pos.x += xPosDelta;
-            pos.y += yPosDelta;
-            _targetObjects[i].transform.localPosition = pos;
+            // Targets destroyed mid-shake are skipped.
+            if (_targetObjects[i] != null) {
+                Vector3 pos = _initialPositions[_targetObjects[i]];
+                pos.x += xPosDelta;
+                pos.y += yPosDelta;
+                _targetObjects[i].transform.localPosition = pos;
+            }
         }
     }
 
     protected virtual void _PlaceAtInitialPositions() {
         for (int i = 0; i < _targetObjects.Count; i++) {
-            // Targets destroyed mid-shake are skipped here, though the random placement does not
-            // check for them.
+            // Targets destroyed mid-shake are skipped here too.
             if (_targetObjects[i] != null) {
                 Vector3 pos = _initialPositions[_targetObjects[i]];
                 _targetObjects[i].transform.localPosition = pos;

@@ -164,6 +164,7 @@ public class TutorialsManager : Singleton<TutorialsManager>
 			_DoTutorialStep();
 		} else {
 			_currentTutorial.Complete();
+			_RemoveTextBubbleEventListeners();
 			_CleanupTutorials();
 			Singleton<EventManager>.Instance.DispatchEvent(new GameEvent(GameEvent.TUTORIAL_COMPLETE));
 

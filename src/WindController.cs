@@ -110,6 +110,8 @@ public class WindController : MonoBehaviour
 				} else {
 					_windForcePositionMap.Remove(_currentRaycastIndex);
 				}
+			} else {
+				_windForcePositionMap.Remove(_currentRaycastIndex);
 			}
 			
 			_currentRaycastIndex++;

@@ -51,6 +51,12 @@ public class WorldUnlockItemRenderer : MenuItemRenderer
 			iconResourceName = Singleton<ResourceManager>.Instance.GetResourceByName("LOCKED_ICON");
 		}
 		
+        // The icon of an earlier SetData is replaced, not stacked.
+        foreach (GameObject oldIcon in WBTools.GetChildGameObjects(iconContainer))
+        {
+            Destroy(oldIcon);
+        }
+
         if (iconResourceName != null)
         {
             // The icon is added under IconContainer with its own UIPanels removed and its layer

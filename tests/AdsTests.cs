@@ -45,6 +45,17 @@ public class AdsTests
 	}
 
 	[Fact]
+	public void TheOfferWallOpensFromTheCoinsForAdPopupWhenTheSavedProviderIndexIsPastTheProviders()
+	{
+		new GameHarness().Boot();
+		GameHarness.Vars.SetVar<int>("OFFER_WALL_IMPLEMENTATION_INDEX", 1);
+		GameObject popup = OpenPopup("CoinsForAd");
+
+		GameHarness.Click(Host.PathOf(popup) + "/OfferWallButton");
+		Assert.Equal(0, GameHarness.Vars.GetVar<int>("OFFER_WALL_IMPLEMENTATION_INDEX"));
+	}
+
+	[Fact]
 	public void AfterEnoughPlayAdsRotateThroughThePersonalAdsAndEachNetworkFromTheSavedIndex()
 	{
 		new GameHarness().Boot();

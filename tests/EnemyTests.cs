@@ -60,6 +60,17 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void InWorld4TheFirstEnemyIsTheFirstOfTheUnlockChain()
+	{
+		new GameHarness().Boot();
+		Singleton<EnemyManager>.Instance.firstEnemyHeight = 1f;
+		EnterRound("WORLD_4");
+
+		Assert.True(Host.RunUntil(() => CurrentEnemy != null, 30f));
+		Assert.IsType<EnemySpeedUp>(CurrentEnemy);
+	}
+
+	[Fact]
 	public void ZappingAWaitingEnemySpendsAChargeAndSendsItAway()
 	{
 		new GameHarness().Boot();
@@ -103,5 +114,30 @@ public class EnemyTests
 			return bird == null;
 		}, 10f));
 		Assert.Equal(new[] { GameEvent.OBSTACLE_HIT, EnemyEvent.BIRD_HIT }, events);
+	}
+
+	[Fact]
+	public void TheBirdOfASecondCastSpawnsFiveUnitsBehindTheFirst()
+	{
+		new GameHarness().Boot();
+		GameHarness.Vars.SetVar<bool>("EnemySpeedUpINTRODUCTION_SHOWN", true);
+		GameHarness.Vars.SetVar<int>("EnemyIce_End_Count_Total", 3);
+		GameHarness.Vars.SetVar<int>("EnemyBaseLevel", 1);
+		Singleton<EnemyManager>.Instance.firstEnemyHeight = 1f;
+		List<float> spacings = new List<float>();
+		Singleton<EventManager>.Instance.AddEventListener(PowerUpEvent.BIRD_SPAWNED, evt => {
+			List<float> xs = new List<float>();
+			foreach (BirdController b in Object.FindObjectsOfType(typeof(BirdController))) xs.Add(b.transform.position.x);
+			spacings.Add(xs.Count == 2 ? Mathf.Abs(xs[0] - xs[1]) : 0f);
+		});
+		EnterRound("WORLD_3");
+		Assert.True(Host.RunUntil(() => CurrentEnemy is EnemyObstacle && CurrentEnemy.state == "INTRODUCTION" && Object.FindObjectOfType(typeof(TextBubble)) != null, 30f));
+		Host.Run(1f);
+		Host.Tap("GameWorld");
+		// Bricks dropped fast, so the second cast comes before the first bird is past x 0.
+		Host.KeyDown(KeyCode.DownArrow);
+
+		Assert.True(Host.RunUntil(() => spacings.Count == 2, 30f));
+		Assert.Equal(5f, spacings[1], 2);
 	}
 }
