@@ -70,7 +70,8 @@ public class BirdController : ObstacleCollider {
     private void _StopSquawking()
     {
         squawking = false;
-        _SetFlyingAnimation();
+        // An electrocuted bird keeps its animation; the electrocution's end sets the flying one.
+        if (!electrocuted) _SetFlyingAnimation();
     }
 
     private void _CreateLightning()
@@ -200,6 +201,9 @@ public class BirdController : ObstacleCollider {
             this.transform.position = position;
             if (transform.position.x > _MAX_X_POSITION)
             {
+                // Off as on a hit, so a second physics step before the destroy does not report it
+                // again.
+                collider.enabled = false;
                 DestroyObstacle();
             }
         }

@@ -31,6 +31,8 @@ public class CameraFlash : MonoBehaviour {
 
     public void OnDestroy() {
         iTween.Stop(gameObject);
+        Destroy(_material);
+        Destroy(GetComponent<MeshFilter>().mesh);
     }
 
     private void _CameraFlashUpdateCallBack(float newValue) {

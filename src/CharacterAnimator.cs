@@ -68,6 +68,8 @@ public class CharacterAnimator : MonoBehaviour {
     }
 
     void _HandlePerkUsed(BaseEvent evt) {
+        // A cast already running keeps its lock and its one release timer.
+        if (_castingSpell) return;
         _PlayCharacterAnimation("cast", false, true, null);
         _castingSpell = true;
         // Cast locks out other animations for one second; the lock is released by timer, not by
@@ -76,6 +78,7 @@ public class CharacterAnimator : MonoBehaviour {
     }
 
     void _HandleUndoUsed(BaseEvent evt) {
+        if (_castingSpell) return;
         _PlayCharacterAnimation("action", false, true, null);
         _castingSpell = true;
         // Undo and the blocker use a shorter 0.6 second lock than a full cast.
@@ -83,6 +86,7 @@ public class CharacterAnimator : MonoBehaviour {
     }
 
     void _HandleEnemyBlockerUsed(BaseEvent evt) {
+        if (_castingSpell) return;
         _PlayCharacterAnimation("action", false, true, null);
         _castingSpell = true;
         Invoke("_HandleCastDone", 0.6f);

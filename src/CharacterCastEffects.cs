@@ -101,6 +101,7 @@ public class CharacterCastEffects : MonoBehaviour {
 		CancelInvoke("_EffectDone");
 
 		// clean lightnings
+		rays.SetActive(false);
 		_RemoveLightnings();
 
 		// destroy zapp lightning if any
@@ -159,8 +160,9 @@ public class CharacterCastEffects : MonoBehaviour {
 		// If the brick was destroyed during the 0.3 s delay, no bolt is made, but the removal
 		// below still runs, so CAST_EFFECT_COMPLETE is still sent.
 		if (_undoneBrick != null) {
-			// Only one zap object is tracked; a second zap started before the first is removed
-			// overwrites the field, and the older bolt is then never destroyed.
+			// Only one zap object is tracked; an older bolt still shown is destroyed before the
+			// field is overwritten.
+			if (_zappLightningObject != null) { Destroy(_zappLightningObject); }
 			_zappLightningObject = Singleton<ResourceManager>.Instance.InstantiateByName("LIGHTNING", new Vector3(0,0,6));
 			Lightning lightning = _zappLightningObject.GetComponent<Lightning>();
 			lightning.segments = 10;
@@ -226,6 +228,7 @@ public class CharacterCastEffects : MonoBehaviour {
 		// create a lightning ball to the brick
 		if (Singleton<EnemyManager>.Instance.currentEnemy != null) {
 			// The same zap setup as the undo path; here the bolt stays for 1 s and not 0.2 s.
+			if (_zappLightningObject != null) { Destroy(_zappLightningObject); }
 			_zappLightningObject = Singleton<ResourceManager>.Instance.InstantiateByName("LIGHTNING", new Vector3(0,0,6));
 			Lightning lightning = _zappLightningObject.GetComponent<Lightning>();
 			Vector3 testPosition = Singleton<EnemyManager>.Instance.currentEnemy.enemyPosition;
@@ -270,6 +273,7 @@ public class CharacterCastEffects : MonoBehaviour {
 		
 		// create a lightning ball to the brick
 		if (Singleton<TutorialsManager>.Instance.currentTutorial != null) {
+			if (_zappLightningObject != null) { Destroy(_zappLightningObject); }
 			_zappLightningObject = Singleton<ResourceManager>.Instance.InstantiateByName("LIGHTNING", new Vector3(0,0,6));
 			Lightning lightning = _zappLightningObject.GetComponent<Lightning>();
 
@@ -390,8 +394,8 @@ public class CharacterCastEffects : MonoBehaviour {
 
 		// add some delay
 		lightningDone = false;
-		// This is cancelled on game over, so rays and lightningDone stay as they were when the
-		// game ended.
+		// This is cancelled on game over, which shuts off the rays itself; lightningDone stays as it
+		// was when the game ended.
 		Invoke("_EffectDone", 0.5f);
 	}
 

@@ -67,8 +67,10 @@ public class ChartBoostAdManager : MonoBehaviour, IAdManager, ICrossPromotionMan
 			return;
 		}
 		
+		Chartboost.CBManager.didCacheInterstitialEvent -= _HandleAdSuccess;
 		Chartboost.CBManager.didFailToLoadInterstitialEvent -= _HandleAdError;
 		Chartboost.CBManager.didFailToLoadMoreAppsEvent -= _HandleCrossPromotionError;
+		Chartboost.CBManager.didCloseInterstitialEvent -= _HandleCloseInterstitial;
 	}
 
 	private void OnApplicationPause(bool paused)

@@ -76,9 +76,8 @@ public class EnemyController : MonoBehaviour
 		
 		Vector3 pos = transform.localPosition;
 		pos.x = _startX;
-		// Only X is meant to change, but Y and Z reset to 0 as well. Negative X scale faces the
-		// enemy right while it enters.
-		transform.localPosition = new Vector3(_startX,0,0);
+		// Only X changes. Negative X scale faces the enemy right while it enters.
+		transform.localPosition = pos;
 		transform.localScale = new Vector3(-1,1,1);
 		iTween.Init(gameObject);
 	}

@@ -59,12 +59,12 @@ public class StateFlowController : MonoBehaviour
 	
 	protected virtual void AddStateController(string state, StateController stateController)
 	{
-		if (_stateControllers.ContainsKey(state))
+		if (_stateControllers.ContainsKey(state) && _stateControllers[state] != stateController)
 		{
 			RemoveStateController(state);
 		}
 		
-		_stateControllers.Add(state, stateController);
+		_stateControllers[state] = stateController;
 		
 		stateController.stateFlowController = this;
 		stateController.sharedData = _sharedStateData;
@@ -74,7 +74,8 @@ public class StateFlowController : MonoBehaviour
 	{
 		StateController controller = _stateControllers[state];
 		_stateControllers.Remove(state);
-		Destroy(controller);
+		// A controller still registered under another state stays.
+		if (!_stateControllers.ContainsValue(controller)) Destroy(controller);
 	}
 	
 	protected void AddStateController(string[] states, StateController stateController)

@@ -61,10 +61,13 @@ public class WorldItemList : MonoBehaviour {
                 // The unlock-shown event name is built from the world id, so it must be rebuilt
                 // from the same id to remove it.
                 Singleton<EventManager>.Instance.RemoveEventListener(_world.id + "UnlockShown", new DelegateEventHandler(this._HandleWorldUnlockShown));
-                Singleton<EventManager>.Instance.RemoveEventListener(EffectEvent.SHOW_DIPLOMA, new DelegateEventHandler(this._HandleShowDiploma));
                 Singleton<EventManager>.Instance.RemoveEventListener(GameEvent.LEVEL_UP_COMPLETED, new DelegateEventHandler(this._HandleWorldLevelUpComplete));
-                Singleton<EventManager>.Instance.RemoveEventListener("wa_iap_remove_ads", new DelegateEventHandler(this._HandleUpdateRemoveAdsButton));
             }
+        }
+        // Added in _Init, with or without a world.
+        if (Singleton<EventManager>.exists) {
+            Singleton<EventManager>.Instance.RemoveEventListener(EffectEvent.SHOW_DIPLOMA, new DelegateEventHandler(this._HandleShowDiploma));
+            Singleton<EventManager>.Instance.RemoveEventListener("wa_iap_remove_ads", new DelegateEventHandler(this._HandleUpdateRemoveAdsButton));
         }
         if(_subMenuTable) {
             _subMenuTable.onReposition -= this._HandleTableUpdate;
