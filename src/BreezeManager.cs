@@ -131,13 +131,13 @@ public class BreezeManager : MonoBehaviour
 			
 			// register for the exit event
 			var breezeAnimation = breezeInstance.GetComponent<tk2dSpriteAnimator>();
-			breezeAnimation.AnimationCompleted = _HandleCastAnimationCompleted;
+			breezeAnimation.AnimationCompleted = _HandleBreezeAnimationCompleted;
 			
 			_breezes.Add(breezeInstance);
 		}
 	}
 
-    private void _HandleCastAnimationCompleted(tk2dSpriteAnimator caller, tk2dSpriteAnimationClip currentClip)
+    private void _HandleBreezeAnimationCompleted(tk2dSpriteAnimator caller, tk2dSpriteAnimationClip currentClip)
     {
         // Unhooks the callback so a finished breeze is queued only once.
         caller.AnimationCompleted = null;

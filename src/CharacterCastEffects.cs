@@ -231,7 +231,7 @@ public class CharacterCastEffects : MonoBehaviour {
 			if (_zappLightningObject != null) { Destroy(_zappLightningObject); }
 			_zappLightningObject = Singleton<ResourceManager>.Instance.InstantiateByName("LIGHTNING", new Vector3(0,0,6));
 			Lightning lightning = _zappLightningObject.GetComponent<Lightning>();
-			Vector3 testPosition = Singleton<EnemyManager>.Instance.currentEnemy.enemyPosition;
+			Vector3 enemyPosition = Singleton<EnemyManager>.Instance.currentEnemy.enemyPosition;
 
 			// set lightning start and direction
 			lightning.segments = 10;
@@ -239,7 +239,7 @@ public class CharacterCastEffects : MonoBehaviour {
 			lightning.endWidth = 0.4f;
 			lightning.range = 0.6f;
 			lightning.start = castEffectsContainer.transform.position;
-			lightning.end = testPosition;
+			lightning.end = enemyPosition;
 		}
 
 		// remove lightning

@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class GoldenMultiplier : MonoBehaviour {
 
-    private Camera _topGuiCamera;
+    private Camera _guiCamera;
 
     public int multiplier {
         set {
-            var goldenMeter = GetComponentInChildren<UILabel>();
-            goldenMeter.text = value + "X";
+            var multiplierLabel = GetComponentInChildren<UILabel>();
+            multiplierLabel.text = value + "X";
         }
     }
 
@@ -18,8 +18,8 @@ public class GoldenMultiplier : MonoBehaviour {
         set {
             // The given position is in screen pixels, mapped into world space through the GUI
             // camera.
-            _topGuiCamera = GameObject.Find("GUI/GuiCamera").GetComponent<Camera>();
-            transform.position = _topGuiCamera.ScreenToWorldPoint(value);
+            _guiCamera = GameObject.Find("GUI/GuiCamera").GetComponent<Camera>();
+            transform.position = _guiCamera.ScreenToWorldPoint(value);
             
             var tweenTarget = WBTools.FindChildByName(gameObject, "Label");
             var moveTargetPos = tweenTarget.transform.localPosition;

@@ -231,8 +231,8 @@ public class InGameEvent : MonoBehaviour
 	protected void _SpawnEnemy()
 	{
 		_enemyHolder = new GameObject();
-		GameObject _gameWorld = GameObject.Find("/GameWorld");
-		_enemyHolder.transform.parent = _gameWorld.transform;
+		GameObject gameWorld = GameObject.Find("/GameWorld");
+		_enemyHolder.transform.parent = gameWorld.transform;
 		_enemyHolder.name = "Enemy " + varPicker.selected;
 		// Example: an eventHeight of 20 spawns the enemy at y = 24, z = 4.
 		_enemyStartY = eventHeight + _EXTRA_EVENT_HEIGHT;

@@ -24,16 +24,16 @@ public class InitAnalyticsCommand:AbstractCommand
 		google.StartSession();
 		google.LogScreen("Init");
 		
-		GameAnalyticsManager game = WBTools.CreateMonoBehaviourObject<GameAnalyticsManager>();
+		GameAnalyticsManager gameAnalytics = WBTools.CreateMonoBehaviourObject<GameAnalyticsManager>();
 		
 		// These parameter names are dropped for the GameAnalytics implementation only; other
 		// implementations registered with the manager still receive them.
-		game.ignoreParameters = new string[] { "DownDragsPerBrickRange", "TimeRange", "CoinsEarnedRange", "TrueCoinsEarnedRange", "TotalCoinsEarnedRange", "TowerHeightRange", "BricksInTowerRange", "Item" };
+		gameAnalytics.ignoreParameters = new string[] { "DownDragsPerBrickRange", "TimeRange", "CoinsEarnedRange", "TrueCoinsEarnedRange", "TotalCoinsEarnedRange", "TowerHeightRange", "BricksInTowerRange", "Item" };
 		// Purchases still reach other implementations, but this name is skipped for GameAnalytics.
-		game.ignoreEvents = new string[] { "Market:Purchase" };
+		gameAnalytics.ignoreEvents = new string[] { "Market:Purchase" };
 		
 		
-		Singleton<AnalyticsManager>.Instance.AddImplementation(game);
+		Singleton<AnalyticsManager>.Instance.AddImplementation(gameAnalytics);
 		Singleton<AnalyticsManager>.Instance.Initialize();
 		
 		// Set to an empty array rather than left null, so _GetParsers can add its Length; any

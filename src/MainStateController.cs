@@ -135,8 +135,8 @@ public class MainStateController : BaseStateController {
 			return false;
 		}
 
-		int tutorialCount = Singleton<VarManager>.Instance.GetVar<int>("WORLD_2");
-		bool canShowRateUs = tutorialCount >= 1;
+		int world2Level = Singleton<VarManager>.Instance.GetVar<int>("WORLD_2");
+		bool canShowRateUs = world2Level >= 1;
 		
 		if( canShowRateUs ) {
 			Debug.Log ("Asking For Rating");

@@ -11,7 +11,7 @@ public class Obstacle : InGameEvent
 
 	private List<GameObject> _obstacles;
 	private int _obstacleCount;
-	private bool __paused;
+	private bool _paused;
 
 	protected override void _StartEvent()
 	{

@@ -6,12 +6,12 @@ public class PowerUpShaker : Shaker {
         
         // Reads the level count stored under the power-up's class name; the event data is expected
         // to be that name as a string.
-        int numWhatever = Singleton<VarManager>.Instance.GetVar<int>(powerupClassName);
+        int powerupLevel = Singleton<VarManager>.Instance.GetVar<int>(powerupClassName);
         
         // Strengthen the shake for each leveled up powerup. 
-        _shakeAmount *= (numWhatever + 1);
+        _shakeAmount *= (powerupLevel + 1);
         // With level 2 the amplitude is tripled and 0.2 seconds are added to the duration.
-        _duration += 0.1f * numWhatever;
+        _duration += 0.1f * powerupLevel;
         
         base.StartEffect(evt);
     }

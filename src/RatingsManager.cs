@@ -39,8 +39,8 @@ public class RatingsManager : Singleton<RatingsManager>
 
 	public bool CheckForRating(string title, string message)
 	{
-		bool _dontAskAgain = Singleton<VarManager>.Instance.GetVar<bool> ("DONT_ASK_FOR_RATE_AGAIN");
-		if (_dontAskAgain)
+		bool dontAskAgain = Singleton<VarManager>.Instance.GetVar<bool> ("DONT_ASK_FOR_RATE_AGAIN");
+		if (dontAskAgain)
 		{
 			Debug.Log("Dont ask for review again");
 			return false;

@@ -157,7 +157,7 @@ public class TutorialsManager : Singleton<TutorialsManager>
 			_currentStep.StartStep();
 		}
 	}
-	private void _HandleTutorialStepDone(TutorialStep tutorialPanel) {
+	private void _HandleTutorialStepDone(TutorialStep tutorialStep) {
 		// Example: with 4 steps, indices 0 to 3 run; done on index 3 completes the tutorial.
 		if(_currentStepIndex < _tutorialSteps.Count - 1) {
 			_currentStepIndex++;

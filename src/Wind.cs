@@ -40,14 +40,14 @@ public class Wind : InGameEvent
 		if (_started) {
 			// mod goes between 0 and 1 and drives both the dust velocity and the brick force.
 			float mod = (Mathf.Sin(Time.time - _startTime) + 1) / 2;
-			ParticleSystem.Particle[] _particles = new ParticleSystem.Particle[_dust.particleCount];
-			int lengthParticles = _dust.GetParticles(_particles);
+			ParticleSystem.Particle[] particles = new ParticleSystem.Particle[_dust.particleCount];
+			int lengthParticles = _dust.GetParticles(particles);
 			for (int i = 0; i < lengthParticles; i++) {
-				Vector3 velocity = _particles[i].velocity;
-				velocity.z = mod * 10 * _particles[i].size + 0.2f;
-				_particles[i].velocity = velocity;
+				Vector3 velocity = particles[i].velocity;
+				velocity.z = mod * 10 * particles[i].size + 0.2f;
+				particles[i].velocity = velocity;
 			}
-			_dust.SetParticles(_particles, _particles.Length);
+			_dust.SetParticles(particles, particles.Length);
 			foreach (Brick brick in Singleton<BrickManager>.Instance.bricks) {
 				// The brick being dropped is left out of the push.
 				if (brick != Singleton<BrickManager>.Instance.currentBrick) {

@@ -34,7 +34,7 @@ public class WorldScoreBoardContainer : MonoBehaviour
 
 	private void _SpawnScoreBoards()
 	{
-		int worldItemListIndex = 0;
+		int scoreBoardIndex = 0;
 
 		// create a list for each world
 		foreach (var worldName in Singleton<WorldManager>.Instance.worldNames)
@@ -42,7 +42,7 @@ public class WorldScoreBoardContainer : MonoBehaviour
 			var world = Singleton<WorldManager>.Instance.GetWorldByName(worldName);
 			// Boards sit 2000 units apart; the index grows only for boards that spawned, so a
 			// failed world leaves no gap.
-			var scoreBoardGO = _SpawnScoreBoard(worldItemListIndex * _WORLD_SCORE_BOARD_SPACING);
+			var scoreBoardGO = _SpawnScoreBoard(scoreBoardIndex * _WORLD_SCORE_BOARD_SPACING);
             if (scoreBoardGO != null)
             {
 				var worldScoreBoard = scoreBoardGO.GetComponent<WorldScoreBoard>();
@@ -50,7 +50,7 @@ public class WorldScoreBoardContainer : MonoBehaviour
                 {
 				worldScoreBoard.world = world;
                 }
-				worldItemListIndex++;
+				scoreBoardIndex++;
 			}
 			else
 			{
