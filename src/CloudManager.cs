@@ -66,12 +66,11 @@ public class CloudManager : MonoBehaviour {
 	void _CreateClouds(int min, int max) {
 		for(int i=min;i<max;++i) {
 			// Prefabs cycle through eleven names; index 11 maps back to Cloud1.
-			GameObject clousPool = Resources.Load("Game/Clouds/Cloud" + (i%11+1), typeof(GameObject)) as GameObject;
-			GameObject cloud = Instantiate(clousPool, new Vector3(), Quaternion.identity) as GameObject;
+			GameObject cloudPrefab = Resources.Load("Game/Clouds/Cloud" + (i%11+1), typeof(GameObject)) as GameObject;
+			GameObject cloud = Instantiate(cloudPrefab, new Vector3(), Quaternion.identity) as GameObject;
 			CloudBehaviour cloudBehaviour = cloud.GetComponent<CloudBehaviour>();
 			float speed = 0;
 			Vector3 pos = new Vector3();
-			pos = new Vector3();
 			speed = Random.Range(0.5f, 1f);
 			cloudBehaviour.minY = 0.3f;
 			cloudBehaviour.maxY = 1.3f;

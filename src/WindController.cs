@@ -87,9 +87,7 @@ public class WindController : MonoBehaviour
 		_forcePerHit.x = _force - _forceVariance + _forceVariance * _windFase;
 		
 		
-		float height = Singleton<VarManager>.Instance.GetVar<float>("Height");
-		
-		float baseRaycastY = height;
+		float baseRaycastY = Singleton<VarManager>.Instance.GetVar<float>("Height");
 		float offset = 1.0f / (float)_RAYS_PER_UNIT;
 
 		// Only two rows are cast per physics step, so a full sweep of 30 rows takes 15 steps;
@@ -102,11 +100,11 @@ public class WindController : MonoBehaviour
 			if(Physics.Raycast(new Vector3(-10.0f, raycastY - 0.5f, 5.0f), Vector3.right, out hit, 20.0f, _physicsLayerMask)) {
 				Brick brick = WBTools.FindComponentInParent<Brick>(hit.collider.gameObject);
 				if(brick != null && !brick.frozen && brick.collided) {
-					Vector3 offset2 = hit.point - brick.transform.position;
+					Vector3 hitOffset = hit.point - brick.transform.position;
 
 					// Dictionary.Add throws on an existing key, so the old entry is removed first.
 					_windForcePositionMap.Remove(_currentRaycastIndex);
-					_windForcePositionMap.Add(_currentRaycastIndex, new WindForceInfo(brick.gameObject, offset2));
+					_windForcePositionMap.Add(_currentRaycastIndex, new WindForceInfo(brick.gameObject, hitOffset));
 				} else {
 					_windForcePositionMap.Remove(_currentRaycastIndex);
 				}

@@ -156,15 +156,13 @@ public class WorldItemList : MonoBehaviour {
     }
     
     private void _HandleTableHeightUpdate(float value) {
-        float margTarget = value;
-
         // The sprite height is an int, so fractional tween values are cut off.
         _backgroundSprite.height = (int)value;
 
         float panelYPos      = _listPanel.transform.localPosition.y;
         // The clip height follows the background, less the fixed bottom gap. Example: value 300,
         // panel y -20, margin 80 gives 200.
-        float newridgetY     = margTarget + panelYPos - _listPanelBottomMargin;
+        float newClipHeight  = value + panelYPos - _listPanelBottomMargin;
 
         // Addidtional space if a diploma seal is present at the bottom of the list
         DiplomaRenderer dipRend = _subMenuTable.GetComponentInChildren<DiplomaRenderer>();
@@ -172,14 +170,14 @@ public class WorldItemList : MonoBehaviour {
             float bottomSpaceForDiplomaSeal = 42f;
             // With the seal showing, 42 is added only when the clip is already taller than 42, so
             // a nearly empty list does not grow.
-            if(newridgetY > bottomSpaceForDiplomaSeal)
-                newridgetY += bottomSpaceForDiplomaSeal; //only if list is non-empty
+            if(newClipHeight > bottomSpaceForDiplomaSeal)
+                newClipHeight += bottomSpaceForDiplomaSeal; //only if list is non-empty
         }
 
         Vector4 clipRegion = _listPanel.baseClipRegion;
-        clipRegion.w = newridgetY;
+        clipRegion.w = newClipHeight;
         // Centres the clip region below the panel origin, so the list grows downwards.
-        clipRegion.y = -newridgetY/2;
+        clipRegion.y = -newClipHeight/2;
         _listPanel.baseClipRegion = clipRegion;
         
     }
