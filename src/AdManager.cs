@@ -185,7 +185,7 @@ public class AdManager : Singleton<AdManager>, IAdManager, IBannerAdManager
 		{
 			// The counter is float-modulo adInterval. With an interval of 3, calls 1, 4, 7 and so
 			// on pass. A fractional interval can match rarely or never.
-			if(ignoreAdInterval || (_showAdCounter = (_showAdCounter + 1)) % adInterval == 0)
+			if(ignoreAdInterval || ++_showAdCounter % adInterval == 0)
 			{
 				// play Ad every other time from personal first
 				if((_personalAdCounter = (_personalAdCounter + 1)) % _PERSONAL_AD_INTERVAL == 0)

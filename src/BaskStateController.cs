@@ -93,7 +93,7 @@ public class BaskStateController : BaseStateController {
 
 		// Reschedules itself every 6 to 8 seconds, because the integer overload of Random.Range
 		// excludes the upper bound.
-		Invoke("_CharacterWave", (float)UnityEngine.Random.Range(6, 9));
+		Invoke("_CharacterWave", UnityEngine.Random.Range(6, 9));
 	}
 
 	private void _ScoreTweenStartCallBack()
@@ -250,8 +250,7 @@ public class BaskStateController : BaseStateController {
 	}
 	
 	private void _ShowFlash() {
-		GameObject tempObj = GameObject.Find("Center");
-		_cameraFlash = Singleton<ResourceManager>.Instance.InstantiateByName("CAMERA_FLASH", new Vector3(), tempObj);
+		_cameraFlash = Singleton<ResourceManager>.Instance.InstantiateByName("CAMERA_FLASH", new Vector3(), GameObject.Find("Center"));
 		
 		Singleton<EventManager>.Instance.DispatchEvent( new EffectEvent( EffectEvent.PHOTO_FLASH ) );
 	}
@@ -262,7 +261,7 @@ public class BaskStateController : BaseStateController {
 		// The wave loop restarts only when no other popup is still open.
 		if(Singleton<PopupManager>.Instance.openPopupCount == 0)
 		{
-			Invoke("_CharacterWave", (float)UnityEngine.Random.Range(3, 7));
+			Invoke("_CharacterWave", UnityEngine.Random.Range(3, 7));
 		}
 	}
 	

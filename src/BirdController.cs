@@ -79,8 +79,7 @@ public class BirdController : ObstacleCollider {
         _lightning = Singleton<ResourceManager>.Instance.InstantiateByName("LIGHTNING", new Vector3(0.0f, 0.0f, 1.0f), this.gameObject);
         Lightning lightning = _lightning.GetComponent<Lightning>();
 
-        // The bolt's segment count reuses the x limit, which is 10.
-        lightning.segments = _MAX_X_POSITION;
+        lightning.segments = 10;
         lightning.startWidth = 0.2f;
         lightning.endWidth = 0.8f;
         lightning.range = 0.6f;

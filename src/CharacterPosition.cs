@@ -39,8 +39,7 @@ public class CharacterPosition {
 	 * Get global platform position.
 	 */
 	public Vector3 getPlatformPosition() {
-		Vector3 point = platform.transform.TransformPoint(localSurfacePosition);
-		return point;
+		return platform.transform.TransformPoint(localSurfacePosition);
 	}
 
 	/**

@@ -21,7 +21,7 @@ public class DangerLabelBehaviour : MonoBehaviour
 		transform.localScale = new Vector3 (1, 1, 1);
 		_guiCamera = GameObject.Find ("GuiCamera").camera;
 		
-		_dangerMarker = _dangerMarker = WBTools.FindChildByName (gameObject, "DangerMarker");
+		_dangerMarker = WBTools.FindChildByName (gameObject, "DangerMarker");
 		_dangerMarker.SetActive(false);
 
 		if (_brick != null) {

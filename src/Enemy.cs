@@ -27,13 +27,13 @@ public class Enemy : StateMachineFlowController
 		_InitSharedStateData ();
 
 		// add state controllers
-		AddStateController( "FEED_FORWARD", gameObject.AddComponent<EnemyFeedForwardStateController>() as StateController );
-		AddStateController( "WAIT_TO_START", gameObject.AddComponent<EnemyWaitingToStartStateController>() as StateController );
-		AddStateController( "INTRODUCTION", gameObject.AddComponent<EnemyIntroductionStateController>() as StateController );
-		AddStateController( "WAIT_TO_CAST", gameObject.AddComponent<EnemyWaitingToCastStateController>() as StateController );
-		AddStateController( "MOVE_OUT", gameObject.AddComponent<EnemyMoveOutStateController>() as StateController );
-		AddStateController( "STOPPING", gameObject.AddComponent<EnemyStoppingStateController>() as StateController );
-		AddStateController( "ZAPPED", gameObject.AddComponent<EnemyZappedStateController>() as StateController );
+		AddStateController( "FEED_FORWARD", gameObject.AddComponent<EnemyFeedForwardStateController>() );
+		AddStateController( "WAIT_TO_START", gameObject.AddComponent<EnemyWaitingToStartStateController>() );
+		AddStateController( "INTRODUCTION", gameObject.AddComponent<EnemyIntroductionStateController>() );
+		AddStateController( "WAIT_TO_CAST", gameObject.AddComponent<EnemyWaitingToCastStateController>() );
+		AddStateController( "MOVE_OUT", gameObject.AddComponent<EnemyMoveOutStateController>() );
+		AddStateController( "STOPPING", gameObject.AddComponent<EnemyStoppingStateController>() );
+		AddStateController( "ZAPPED", gameObject.AddComponent<EnemyZappedStateController>() );
 
 		// The selected var's count adds to the base, plus one. For example, base 2 and count 3
 		// give level 6, which also caps the casts.

@@ -94,7 +94,7 @@ public class FriendScoreMarker : MonoBehaviour
 	{
 		// Colour comes from the FRIEND_SCORES palette; Start uses level 0 until a colour change
 		// event arrives.
-		Color color = Singleton<ColorManager>.Instance.GetColorForLevel((int)colorIndex, "FRIEND_SCORES");
+		Color color = Singleton<ColorManager>.Instance.GetColorForLevel(colorIndex, "FRIEND_SCORES");
 		
 		if(_scoreLabel != null)
 		{

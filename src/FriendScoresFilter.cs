@@ -163,7 +163,7 @@ public class FriendScoresFilter
 
 	public static IComparer<ScoreData> sortFriendScoresByScore()
 	{
-		return (IComparer<ScoreData>) new SortFriendScoresByScoreHelper();
+		return new SortFriendScoresByScoreHelper();
 	}
 	
 	private class SortFriendScoresByScoreHelper: IComparer<ScoreData>

@@ -19,9 +19,9 @@ public class InitLeaderboardCommand : AbstractCommand
 		PlayStoreManager leaderboardImplementation;
 
 		// the leaderboard implementation is best connected to achievements. so we try to use the same instance which is used for achievements
-		if(Singleton<AchievementManager>.exists && Singleton<AchievementManager>.Instance.achievementManagerImplementation != null && (object)Singleton<AchievementManager>.Instance.achievementManagerImplementation is PlayStoreManager)
+		if(Singleton<AchievementManager>.exists && Singleton<AchievementManager>.Instance.achievementManagerImplementation != null && Singleton<AchievementManager>.Instance.achievementManagerImplementation is PlayStoreManager)
 		{
-			leaderboardImplementation = (PlayStoreManager)(object)Singleton<AchievementManager>.Instance.achievementManagerImplementation;
+			leaderboardImplementation = (PlayStoreManager)Singleton<AchievementManager>.Instance.achievementManagerImplementation;
 		}
 		else
 		{

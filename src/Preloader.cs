@@ -16,9 +16,7 @@ public class Preloader : MonoBehaviour
 	
 	void _LoadLevel(string name)
 	{
-		AsyncOperation _async = Application.LoadLevelAsync(name);
-		
-		StartCoroutine(_LoadLevelAsync(_async));
+		StartCoroutine(_LoadLevelAsync(Application.LoadLevelAsync(name)));
 	}
 	
 	IEnumerator _LoadLevelAsync(AsyncOperation async)
