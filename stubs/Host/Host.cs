@@ -75,10 +75,10 @@ namespace UnityEngine
 		{
 			StringBuilder screen = new StringBuilder();
 			foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy).ToArray())
-				foreach (MonoBehaviour text in go.GetComponents<MonoBehaviour>())
+				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 				{
-					string shown = text is UILabel label && label.alpha > 0f ? label.text : text is tk2dTextMesh mesh ? mesh.text : null;
-					if (text.enabled && !string.IsNullOrEmpty(shown)) screen.Append(PathOf(go)).Append(": ").Append(shown.Replace("\n", " / ")).Append('\n');
+					string shown = mb is UILabel label && label.alpha > 0f ? label.text : mb is tk2dTextMesh mesh ? mesh.text : null;
+					if (mb.enabled && !string.IsNullOrEmpty(shown)) screen.Append(PathOf(go)).Append(": ").Append(shown.Replace("\n", " / ")).Append('\n');
 				}
 			return screen.ToString();
 		}

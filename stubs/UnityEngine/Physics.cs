@@ -190,10 +190,10 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++)
 				for (int j = i + 1; j < n; j++)
 				{
-					Rigidbody ra = body[i], rbb = body[j];
-					if (ReferenceEquals(ra, rbb)) continue;
+					Rigidbody ra = body[i], rb = body[j];
+					if (ReferenceEquals(ra, rb)) continue;
 					bool trigger = cols[i].isTrigger || cols[j].isTrigger;
-					if (trigger ? ra == null && rbb == null : (ra == null || ra.isKinematic) && (rbb == null || rbb.isKinematic)) continue;
+					if (trigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					if (Overlap(bounds[i], bounds[j], 0) < -Skin || Overlap(bounds[i], bounds[j], 1) < -Skin || Overlap(bounds[i], bounds[j], 2) < -Skin) continue;
 					now.Add(cols[i]._id < cols[j]._id ? (cols[i], cols[j]) : (cols[j], cols[i]));
 				}
