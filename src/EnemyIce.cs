@@ -11,7 +11,7 @@ public class EnemyIce : Enemy {
     protected override void _Init ()
     {
         base._Init();
-        AddStateController("CASTING", base.gameObject.AddComponent<EnemyIceCastingStateController>());
+        AddStateController("CASTING", gameObject.AddComponent<EnemyIceCastingStateController>());
         _maxCastCount = level + 1;
         // Stops snow left over from any earlier ice cast.
         Singleton<EventManager>.Instance.DispatchEvent(new ParticleEvent(ParticleEvent.SNOW_STOP, null));

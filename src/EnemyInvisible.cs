@@ -8,7 +8,7 @@ public class EnemyInvisible : Enemy {
     protected override void _Init ()
     {
         base._Init ();
-        AddStateController ("CASTING", base.gameObject.AddComponent<EnemyInvisibleCastingStateController>());
+        AddStateController ("CASTING", gameObject.AddComponent<EnemyInvisibleCastingStateController>());
     }
     
     public override void Cleanup (bool natural = true)

@@ -9,6 +9,6 @@ public class EnemyLarge : Enemy {
     {
         base._Init ();
         // Registers the enlarge spell as the casting state.
-        AddStateController ("CASTING", base.gameObject.AddComponent<EnemyLargeCastingStateController>());
+        AddStateController ("CASTING", gameObject.AddComponent<EnemyLargeCastingStateController>());
     }
 }

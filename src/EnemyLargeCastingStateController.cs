@@ -35,7 +35,7 @@ public class EnemyLargeCastingStateController : EnemyBrickCastingStateController
         // The completion callback runs on this controller, not on the brick, so it can end the
         // cast.
         tweenHash.Add ("oncomplete", "_HandleEnlargeComplete");
-        tweenHash.Add ("oncompletetarget", base.gameObject);
+        tweenHash.Add ("oncompletetarget", gameObject);
         iTween.ScaleTo (_currentBrick.gameObject, tweenHash);
     }
     

@@ -8,7 +8,7 @@ public class EnemyObstacle : Enemy {
     protected override void _Init ()
     {
         base._Init();
-        AddStateController ("CASTING", base.gameObject.AddComponent<EnemyObstacleCastingStateController>());
+        AddStateController ("CASTING", gameObject.AddComponent<EnemyObstacleCastingStateController>());
     }
     
     protected override void _InitSharedStateData ()

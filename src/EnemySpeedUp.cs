@@ -8,7 +8,7 @@ public class EnemySpeedUp : Enemy {
     protected override void _Init ()
     {
         base._Init();
-        AddStateController ("CASTING", base.gameObject.AddComponent <EnemySpeedUpCastingStateController> ());
+        AddStateController ("CASTING", gameObject.AddComponent <EnemySpeedUpCastingStateController> ());
         // Allows one more cast than its level.
         _maxCastCount = level + 1;
     }

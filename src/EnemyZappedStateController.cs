@@ -18,7 +18,7 @@ public class EnemyZappedStateController : EnemyStateController {
     public override void Enable (string prevStateName, object data = null)
     {
         // Base Enable is not called here; the first step runs after a 0.3 s delay.
-        base.Invoke ("_Electrocute", 0.3f);
+        Invoke ("_Electrocute", 0.3f);
     }
     
     public override void Disable (string prevStateName)
@@ -40,7 +40,7 @@ public class EnemyZappedStateController : EnemyStateController {
         }
 
         Singleton<EventManager>.Instance.DispatchEvent (new EnemyEvent (EnemyEvent.ZAPPED, null));
-        base.Invoke ("_SetScorched", 1f);
+        Invoke ("_SetScorched", 1f);
     }
 
     private void _SetScorched ()
@@ -61,7 +61,7 @@ public class EnemyZappedStateController : EnemyStateController {
             anim.Play ("EnemyScorchedBlink");
         }
 
-        base.Invoke ("_MoveOut", 0.5f);
+        Invoke ("_MoveOut", 0.5f);
     }
 
     private void _MoveOut()

@@ -60,7 +60,7 @@ public class LargeBrick : InGameBrickEvent
 		// The scale tween calls back on this object, so the method name must match
 		// _HandleEnlargeComplete.
 		vars.Add("oncomplete", "_HandleEnlargeComplete");
-		vars.Add("oncompletetarget", base.gameObject);
+		vars.Add("oncompletetarget", gameObject);
 		iTween.ScaleTo(_largeBrick.gameObject, vars);
 	}
 	

@@ -4,7 +4,7 @@ public class SpeedUpMotionBlurEffect : MonoBehaviour {
 
     void Start () {
         // Fades from 0.25 alpha to 0 over 0.15 s, then removes itself.
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[]{"from", 0.25f, "to", 0,"time", 0.15f, "delay", 0,"includeChildren", false, "onupdate", "OnUpdateTween", "oncomplete", "_DestroyObject", "oncompletetarget", this.gameObject}));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0.25f, "to", 0,"time", 0.15f, "delay", 0,"includeChildren", false, "onupdate", "OnUpdateTween", "oncomplete", "_DestroyObject", "oncompletetarget", gameObject));
     }
 
     private void OnUpdateTween (float value)

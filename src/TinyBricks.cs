@@ -90,7 +90,7 @@ public class TinyBricks : InGameBrickEvent
 		vars.Add("time", 0.8f);
 		vars.Add("islocal", true);
 		vars.Add("oncomplete", "_HandleShrinkComplete");
-		vars.Add("oncompletetarget", base.gameObject);
+		vars.Add("oncompletetarget", gameObject);
 		iTween.ScaleTo(_tinyBrick.gameObject, vars);
 	}
 	
