@@ -42,7 +42,7 @@ public class Lightning : MonoBehaviour {
 		{
 		
 			
-			Vector3 d = Vector3.Lerp(start, end, ((float)i)/((float)(segments - 1)));
+			Vector3 d = Vector3.Lerp(start, end, ((float)i)/(segments - 1));
 			
 			d.x += Random.Range(-range, range);
 			d.y += Random.Range(-range, range);

@@ -57,7 +57,7 @@ public class WindController : MonoBehaviour
 		_time = 0.0f;
 		_forcePerHit = new Vector3(0.0f, 0.0f, 0.0f);
 		_physicsLayerMask = 1 << LayerMask.NameToLayer("Physical");
-		_forceVariance = WIND_VARIANCE / (float)_RAYS_PER_UNIT;
+		_forceVariance = WIND_VARIANCE / _RAYS_PER_UNIT;
 		
 		Singleton<EventManager>.Instance.AddEventListener("WindForce", _HandleWindUpdated);
 		_HandleWindUpdated(null);
@@ -88,13 +88,13 @@ public class WindController : MonoBehaviour
 		
 		
 		float baseRaycastY = Singleton<VarManager>.Instance.GetVar<float>("Height");
-		float offset = 1.0f / (float)_RAYS_PER_UNIT;
+		float offset = 1.0f / _RAYS_PER_UNIT;
 
 		// Only two rows are cast per physics step, so a full sweep of 30 rows takes 15 steps;
 		// cached hits keep getting force in between.
 		int raysPerFrame = 2;
 		for(int i=0; i<raysPerFrame; i++) {
-			float raycastY = baseRaycastY - ((float)_currentRaycastIndex * offset);
+			float raycastY = baseRaycastY - (_currentRaycastIndex * offset);
 			RaycastHit hit;
 
 			if(Physics.Raycast(new Vector3(-10.0f, raycastY - 0.5f, 5.0f), Vector3.right, out hit, 20.0f, _physicsLayerMask)) {
@@ -127,6 +127,6 @@ public class WindController : MonoBehaviour
 	private void _HandleWindUpdated(BaseEvent evt) {
 		_baseWindForce = Singleton<VarManager>.Instance.GetVar<float>("WindForce");
 		// Each unit of height can be hit by two rays, so the force is split between them.
-		_force = _baseWindForce / (float)_RAYS_PER_UNIT;
+		_force = _baseWindForce / _RAYS_PER_UNIT;
 	}
 }
